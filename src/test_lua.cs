@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class test_lua : MonoBehaviour {
+
+
+    void Awake()
+    {
+
+    }
+}
