@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using CGEngine.Memory;
-using CGString;
 using DataType;
 
 using Color = UnityEngine.Color;

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using DataType;
-using P31RestKit.Http;
-using P31RestKit.Json;
-using Tallerix;
 using UnityEngine;
-using UnityThreading;
 
 
 public class Reward_Main : DataType.BaseData

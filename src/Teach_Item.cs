@@ -1,10 +1,6 @@
 using System.Collections.Generic;
-using Tallerix;
 using DataType;
-using P31RestKit.Http;
-using P31RestKit.Json;
 using UnityEngine;
-using UnityThreading;
 
 
 public class Teach_Item : DataType.BaseData

@@ -1,9 +1,6 @@
 using System;
 using System.Security.Cryptography;
-using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
-using LxResManager;
-using P31RestKit;
 
 //=======================================
 // 유니티 인터페이스					

@@ -1,10 +1,6 @@
 using System.Security.Cryptography;
-using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 
-using RestSharp;
-using P31RestKit;
-using P31;
 
 public class UI_ShowConnect : UIBase
 {

@@ -1,10 +1,6 @@
-using Tallerix;
 using DataType;
-using P31RestKit.Http;
-using P31RestKit.Json;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityThreading;
 
 
 public class UiHelp_Main : DataType.BaseData

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using DataType;
-using P31RestKit.Http;
-using P31RestKit.Json;
-using Tallerix;
 using UnityEngine;
-using UnityThreading;
 
 
 public class WeekActive_Main : DataType.BaseData

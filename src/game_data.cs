@@ -1,6 +1,4 @@
 using UnityEngine;
-using P31RestKit;
-using NetMessage;
 using DataType;
 using System.Security;
 using System;

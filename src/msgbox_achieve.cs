@@ -1,5 +1,4 @@
 using UnityEngine;
-using MultiLanguage;
 
 public class msgbox_achieve : msgbox_base {
 

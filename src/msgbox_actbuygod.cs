@@ -1,5 +1,4 @@
 using UnityEngine;
-using MultiLanguage;
 
 public class msgbox_actbuygod : msgbox_base {
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Security;
-using P31RestKit;
-using JsonFx.Json;
 
 public class msgbox_friend : msgbox_base
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Security;
 using System;
-using P31RestKit;
-using JsonFx.Json;
 
 public class msgbox_friendList : msgbox_base
 {

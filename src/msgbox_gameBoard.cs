@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Security;
 using System;
-using JsonFx.Json;
-using P31RestKit;
 
 public class msgbox_gameBoard : msgbox_base
 {

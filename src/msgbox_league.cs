@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using CS_GameData;
 using DataType;
 
 public class msgbox_league : msgbox_base

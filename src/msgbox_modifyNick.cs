@@ -1,6 +1,5 @@
 using UnityEngine;
 using DataType;
-using net;
 
 public class msgbox_modifyNick : msgbox_base
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DataType;
-using net;
 using System.Collections.Generic;
 
 public class msgbox_modifyTitle : msgbox_base

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using CGEngine.Memory;
-using P31RestKit;
 
 
 namespace DataType
