@@ -1,0 +1,230 @@
+using System;
+using CGEngine.Memory;
+
+// 玩家基本資料 (002_001): PlayerData.SetBaseInfo 依序取用
+public class RNet_PlayerBaseInfo : IByteArraySerialize
+{
+    public DateTime CreateTime;
+    public int CreateDay;
+    public string Nick;
+    public DateTime NextEditNickTime;
+    public string Signature;
+    public byte TitleNo;
+    public ushort Lv;
+    public int Exp;
+    public byte Gender;
+    public byte VIP;
+    public int TRealCash;
+    public int GameGold;
+    public byte Occupation;
+    public byte Fire_Spi;
+    public byte Earth_Spi;
+    public byte Wind_Spi;
+    public byte Water_Spi;
+    public int Fire_Exp;
+    public int Earth_Exp;
+    public int Wind_Exp;
+    public int Water_Exp;
+    public byte Area;
+    public byte Mission;
+    public byte NextArea;
+    public byte NextMission;
+    public DataType.RSkillS SkillS;
+    public DataType.REqSkillS[] EqSkillS;
+    public int Material;
+    public ushort Honor;
+    public ushort Reputation;
+    public int Lucky;
+    public DateTime NextFightTime;
+    public DataType.RFlag Flag;
+    public byte SkillNum;
+    public DataType.RFight Fight;
+    public DataType.RItemData ItemData;
+    public DataType.REquipS EquipS;
+    public byte AvgFtTime;
+    public byte VictoryRatio;
+    public int AvgExp;
+    public int AvgGameGold;
+    public DataType.RAutoSellEQ[] AutoSellEQ;
+    public DataType.RItemOrEQ[] CustomItemS;
+    public int[] BlackMarketItemS;
+    public DataType.RMercenaryS MercenaryS;
+    public DateTime ConfidentialTime;
+    public ushort Confidential_LastStage;
+    public ushort StoreLuck;
+    public DataType.RShop_Store Shop_Store;
+    public DataType.RShop_Honor Shop_Honor;
+    public DateTime JoinBrigadeLimitTime;
+    public int BrigadeID;
+    public int Contribution;
+    public DataType.RTimeBufAddS TimeBufAddS;
+    public DateTime MonthCardTime;
+    public DateTime WeekCardTime;
+    public DateTime TreasureBowlTime;
+    public int[] FashionChip;
+    public byte[] FashionStar;
+    public byte FashionEQ;
+    public DataType.RTroopS TroopS;
+    public DataType.RShop_Daily Shop_Daily;
+
+    public void Serialize(ByteArrayBuffer iData)
+    {
+        iData.WriteDateTime(this.CreateTime);
+        iData.WriteInt(this.CreateDay);
+        iData.WriteStringByByte(this.Nick);
+        iData.WriteDateTime(this.NextEditNickTime);
+        iData.WriteStringByByte(this.Signature);
+        iData.WriteByte(this.TitleNo);
+        iData.WriteUShort(this.Lv);
+        iData.WriteInt(this.Exp);
+        iData.WriteByte(this.Gender);
+        iData.WriteByte(this.VIP);
+        iData.WriteInt(this.TRealCash);
+        iData.WriteInt(this.GameGold);
+        iData.WriteByte(this.Occupation);
+        iData.WriteByte(this.Fire_Spi);
+        iData.WriteByte(this.Earth_Spi);
+        iData.WriteByte(this.Wind_Spi);
+        iData.WriteByte(this.Water_Spi);
+        iData.WriteInt(this.Fire_Exp);
+        iData.WriteInt(this.Earth_Exp);
+        iData.WriteInt(this.Wind_Exp);
+        iData.WriteInt(this.Water_Exp);
+        iData.WriteByte(this.Area);
+        iData.WriteByte(this.Mission);
+        iData.WriteByte(this.NextArea);
+        iData.WriteByte(this.NextMission);
+        this.SkillS.Serialize(iData);
+        for (int i = 0; i < this.EqSkillS.Length; ++i) this.EqSkillS[i].Serialize(iData);
+        iData.WriteInt(this.Material);
+        iData.WriteUShort(this.Honor);
+        iData.WriteUShort(this.Reputation);
+        iData.WriteInt(this.Lucky);
+        iData.WriteDateTime(this.NextFightTime);
+        this.Flag.Serialize(iData);
+        iData.WriteByte(this.SkillNum);
+        this.Fight.Serialize(iData);
+        this.ItemData.Serialize(iData);
+        this.EquipS.Serialize(iData);
+        iData.WriteByte(this.AvgFtTime);
+        iData.WriteByte(this.VictoryRatio);
+        iData.WriteInt(this.AvgExp);
+        iData.WriteInt(this.AvgGameGold);
+        for (int i = 0; i < this.AutoSellEQ.Length; ++i) this.AutoSellEQ[i].Serialize(iData);
+        for (int i = 0; i < this.CustomItemS.Length; ++i) this.CustomItemS[i].Serialize(iData);
+        for (int i = 0; i < this.BlackMarketItemS.Length; ++i) iData.WriteInt(this.BlackMarketItemS[i]);
+        this.MercenaryS.Serialize(iData);
+        iData.WriteDateTime(this.ConfidentialTime);
+        iData.WriteUShort(this.Confidential_LastStage);
+        iData.WriteUShort(this.StoreLuck);
+        this.Shop_Store.Serialize(iData);
+        this.Shop_Honor.Serialize(iData);
+        iData.WriteDateTime(this.JoinBrigadeLimitTime);
+        iData.WriteInt(this.BrigadeID);
+        iData.WriteInt(this.Contribution);
+        this.TimeBufAddS.Serialize(iData);
+        iData.WriteDateTime(this.MonthCardTime);
+        iData.WriteDateTime(this.WeekCardTime);
+        iData.WriteDateTime(this.TreasureBowlTime);
+        for (int i = 0; i < this.FashionChip.Length; ++i) iData.WriteInt(this.FashionChip[i]);
+        for (int i = 0; i < this.FashionStar.Length; ++i) iData.WriteByte(this.FashionStar[i]);
+        iData.WriteByte(this.FashionEQ);
+        this.TroopS.Serialize(iData);
+        this.Shop_Daily.Serialize(iData);
+    }
+
+    public void Deserialize(ByteArrayBuffer iData)
+    {
+        this.CreateTime = iData.ReadDateTime();
+        this.CreateDay = iData.ReadInt();
+        this.Nick = iData.ReadStringByByte();
+        this.NextEditNickTime = iData.ReadDateTime();
+        this.Signature = iData.ReadStringByByte();
+        this.TitleNo = iData.ReadByte();
+        this.Lv = iData.ReadUShort();
+        this.Exp = iData.ReadInt();
+        this.Gender = iData.ReadByte();
+        this.VIP = iData.ReadByte();
+        this.TRealCash = iData.ReadInt();
+        this.GameGold = iData.ReadInt();
+        this.Occupation = iData.ReadByte();
+        this.Fire_Spi = iData.ReadByte();
+        this.Earth_Spi = iData.ReadByte();
+        this.Wind_Spi = iData.ReadByte();
+        this.Water_Spi = iData.ReadByte();
+        this.Fire_Exp = iData.ReadInt();
+        this.Earth_Exp = iData.ReadInt();
+        this.Wind_Exp = iData.ReadInt();
+        this.Water_Exp = iData.ReadInt();
+        this.Area = iData.ReadByte();
+        this.Mission = iData.ReadByte();
+        this.NextArea = iData.ReadByte();
+        this.NextMission = iData.ReadByte();
+        this.SkillS = new DataType.RSkillS();
+        this.SkillS.Deserialize(iData);
+        this.EqSkillS = new DataType.REqSkillS[3];
+        for (int i = 0; i < this.EqSkillS.Length; ++i)
+        {
+            this.EqSkillS[i] = new DataType.REqSkillS();
+            this.EqSkillS[i].Deserialize(iData);
+        }
+        this.Material = iData.ReadInt();
+        this.Honor = iData.ReadUShort();
+        this.Reputation = iData.ReadUShort();
+        this.Lucky = iData.ReadInt();
+        this.NextFightTime = iData.ReadDateTime();
+        this.Flag = new DataType.RFlag();
+        this.Flag.Deserialize(iData);
+        this.SkillNum = iData.ReadByte();
+        this.Fight = new DataType.RFight();
+        this.Fight.Deserialize(iData);
+        this.ItemData = new DataType.RItemData();
+        this.ItemData.Deserialize(iData);
+        this.EquipS = new DataType.REquipS();
+        this.EquipS.Deserialize(iData);
+        this.AvgFtTime = iData.ReadByte();
+        this.VictoryRatio = iData.ReadByte();
+        this.AvgExp = iData.ReadInt();
+        this.AvgGameGold = iData.ReadInt();
+        this.AutoSellEQ = new DataType.RAutoSellEQ[4];
+        for (int i = 0; i < this.AutoSellEQ.Length; ++i)
+        {
+            this.AutoSellEQ[i] = new DataType.RAutoSellEQ();
+            this.AutoSellEQ[i].Deserialize(iData);
+        }
+        this.CustomItemS = new DataType.RItemOrEQ[3];
+        for (int i = 0; i < this.CustomItemS.Length; ++i)
+        {
+            this.CustomItemS[i] = new DataType.RItemOrEQ();
+            this.CustomItemS[i].Deserialize(iData);
+        }
+        this.BlackMarketItemS = new int[10];
+        for (int i = 0; i < this.BlackMarketItemS.Length; ++i) this.BlackMarketItemS[i] = iData.ReadInt();
+        this.MercenaryS = new DataType.RMercenaryS();
+        this.MercenaryS.Deserialize(iData);
+        this.ConfidentialTime = iData.ReadDateTime();
+        this.Confidential_LastStage = iData.ReadUShort();
+        this.StoreLuck = iData.ReadUShort();
+        this.Shop_Store = new DataType.RShop_Store();
+        this.Shop_Store.Deserialize(iData);
+        this.Shop_Honor = new DataType.RShop_Honor();
+        this.Shop_Honor.Deserialize(iData);
+        this.JoinBrigadeLimitTime = iData.ReadDateTime();
+        this.BrigadeID = iData.ReadInt();
+        this.Contribution = iData.ReadInt();
+        this.TimeBufAddS = new DataType.RTimeBufAddS();
+        this.TimeBufAddS.Deserialize(iData);
+        this.MonthCardTime = iData.ReadDateTime();
+        this.WeekCardTime = iData.ReadDateTime();
+        this.TreasureBowlTime = iData.ReadDateTime();
+        this.FashionChip = new int[5];
+        for (int i = 0; i < this.FashionChip.Length; ++i) this.FashionChip[i] = iData.ReadInt();
+        this.FashionStar = new byte[300];
+        for (int i = 0; i < this.FashionStar.Length; ++i) this.FashionStar[i] = iData.ReadByte();
+        this.FashionEQ = iData.ReadByte();
+        this.TroopS = new DataType.RTroopS();
+        this.TroopS.Deserialize(iData);
+        this.Shop_Daily = new DataType.RShop_Daily();
+        this.Shop_Daily.Deserialize(iData);
+    }
+}
