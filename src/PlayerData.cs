@@ -670,11 +670,11 @@ public class PlayerData: IMobileNetInfo {
     public static int OccupationToMaxDMG {
         get {
             switch(Occupation) {
-                case (byte)Occupation_Type.Occu_Brave:
+                case (byte)game_protocol.I_Occupation.WarChariot:
                     return Mathf.FloorToInt(Fight.Str * Base_Main.Data(100).N1 / 100);
-                case (byte)Occupation_Type.Occu_Ranger:
+                case (byte)game_protocol.I_Occupation.TankDestroyer:
                     return Mathf.FloorToInt(Fight.Dex * Base_Main.Data(101).N1 / 100);
-                case (byte)Occupation_Type.Occu_Thief:
+                case (byte)game_protocol.I_Occupation.SelfPropelledGuns:
                     return Mathf.FloorToInt(Fight.Tac * Base_Main.Data(102).N1 / 100);
                 default:
                     return 0;
@@ -684,11 +684,11 @@ public class PlayerData: IMobileNetInfo {
     public static int OccupationToMiniDMG {
         get {
             switch(Occupation) {
-                case (byte)Occupation_Type.Occu_Brave:
+                case (byte)game_protocol.I_Occupation.WarChariot:
                     return Mathf.FloorToInt(Fight.Str * Base_Main.Data(100).N2 / 100);
-                case (byte)Occupation_Type.Occu_Ranger:
+                case (byte)game_protocol.I_Occupation.TankDestroyer:
                     return Mathf.FloorToInt(Fight.Dex * Base_Main.Data(101).N2 / 100);
-                case (byte)Occupation_Type.Occu_Thief:
+                case (byte)game_protocol.I_Occupation.SelfPropelledGuns:
                     return Mathf.FloorToInt(Fight.Tac * Base_Main.Data(102).N2 / 100);
                 default:
                     return 0;
@@ -982,7 +982,7 @@ public class PlayerData: IMobileNetInfo {
     public static int MakeCustomItemNeedMaterial(byte kind) {
         int result = Base_Main.Data(210).N((byte)(kind + 1));
         if(CustomItemS[kind].Kind == 2) {
-            if(kind == 0 && CustomItemS[kind].EQ.Color == (byte)Equip_Color.purple) {
+            if(kind == 0 && CustomItemS[kind].EQ.Color == (byte)game_protocol.I_Color.purple) {
                 result = Base_Main.Data(211).N1;
             }
             if(kind == 1 && CustomItemS[kind].EQ.Elit_Kind > 0) {
