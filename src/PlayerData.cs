@@ -1093,6 +1093,7 @@ public class PlayerData: IMobileNetInfo {
         }
         return 0;
     }
+    public enum DAY_FLAG { CASH_2_GOLD = 30000 + 9 }   // 每日旗標 (同 FreeUseCashBuyGameGold)
     public static int DayFlagS_Temporary(ushort flagid) {
         if(flagid <= 0) { return -1; }
         for(int i = 0; i < PlayerData.Flag.DayFlagS_Temporary.Length; ++i) {

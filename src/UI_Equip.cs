@@ -140,7 +140,7 @@ public class UI_Equip : UIBase
         _tbg = transform.FindChild("UI_Fitout_base").FindChild("UI_TANK-BASE").gameObject;
         
         UITexture q_bg = transform.FindChild("BG").GetComponent<UITexture>();
-        q_bg.mainTexture = bundle_loader.LoadMap_Texture("FitOut_BG");
+        q_bg.mainTexture = (Texture)bundle_loader.LoadMap_Texture("FitOut_BG");
 
         UITexture[] charator = new UITexture[3];
         charator[0] = transform.FindChild("CH01").GetComponent<UITexture>();
@@ -152,17 +152,17 @@ public class UI_Equip : UIBase
 
         if (PlayerData.Occupation == 1)
         {
-            charator[0].mainTexture   = bundle_loader.LoadMap_Texture("Character_01");
+            charator[0].mainTexture   = (Texture)bundle_loader.LoadMap_Texture("Character_01");
             charator[0].gameObject.SetActive(true);
         }
         if (PlayerData.Occupation == 2)
         {
-            charator[1].mainTexture = bundle_loader.LoadMap_Texture("Character_02");
+            charator[1].mainTexture = (Texture)bundle_loader.LoadMap_Texture("Character_02");
             charator[1].gameObject.SetActive(true);
         }
         if (PlayerData.Occupation == 3)
         {
-            charator[2].mainTexture = bundle_loader.LoadMap_Texture("Character_03");
+            charator[2].mainTexture = (Texture)bundle_loader.LoadMap_Texture("Character_03");
             charator[2].gameObject.SetActive(true);
         }
 	}

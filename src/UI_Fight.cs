@@ -132,7 +132,7 @@ public class UI_Fight : UIBase
 	
 	void ButtonCmap(GameObject button)
 	{
-		msgbox_base mb = UI_Msgbox.MsgBox_Map();
+		msgbox_base mb = UI_Msgbox.MsgBox_Map(null);
 		mb.__close__ = this._on_close_mapbox;
 	}
 	
@@ -219,7 +219,7 @@ public class UI_Fight : UIBase
 	
 	void ButtonQset(GameObject button)
 	{
-		UI_Msgbox.MsgBox_Qset();
+		UI_Msgbox.MsgBox_Qset(null);
 	}
 	
 	void to_play_boss(msgbox_base dlg)
@@ -273,7 +273,7 @@ public class UI_Fight : UIBase
 	
 	void ButtonCount(GameObject button)
 	{
-		UI_Msgbox.MsgBox_Count();
+		UI_Msgbox.MsgBox_Count(null);
 	}
 
 	public void initialize_update ()

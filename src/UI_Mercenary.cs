@@ -90,7 +90,7 @@ public class UI_Mercenary : MonoBehaviour
                 return;
             }
 
-            msgbox_base f = UI_Msgbox.MsgBox_SoldierSkill();
+            msgbox_base f = UI_Msgbox.MsgBox_SoldierSkill(null);
             f.GetComponent<msgbox_soldierSkill>().Attach(_f);
             f.__update__ = dlg_update;
         }
@@ -143,7 +143,7 @@ public class UI_Mercenary : MonoBehaviour
         msgbox_base f;
         if (g._src.Item_ID == 0)
         {
-            f = UI_Msgbox.MsgBox_ChangeEquip();
+            f = UI_Msgbox.MsgBox_ChangeEquip(null);
             f.__update__ = dlg_update2;
 
             msgbox_change box = f.GetComponent<msgbox_change>();
@@ -153,7 +153,7 @@ public class UI_Mercenary : MonoBehaviour
         }
         else
         {
-            f = UI_Msgbox.MsgBox_Icon();
+            f = UI_Msgbox.MsgBox_Icon(null);
             f.GetComponent<msgbox_icon>().Attach(g, _f);
             f.__close__ = dlg_update;
         }
@@ -195,7 +195,7 @@ public class UI_Mercenary : MonoBehaviour
             return;
         }
 
-        msgbox_base f = UI_Msgbox.MsgBox_SoldierWork();
+        msgbox_base f = UI_Msgbox.MsgBox_SoldierWork(null);
         _f._data.TmpAttr.TmpStr = 0;
         _f._data.TmpAttr.TmpDex = 0;
         _f._data.TmpAttr.TmpTac = 0;
@@ -218,7 +218,7 @@ public class UI_Mercenary : MonoBehaviour
             return;
         }
 
-        msgbox_base f = UI_Msgbox.MsgBox_SoldierTrain();
+        msgbox_base f = UI_Msgbox.MsgBox_SoldierTrain(null);
         for (int i = 0; i < _f._data.TmpAttr.TmpAdd.Length; i++) _f._data.TmpAttr.TmpAdd[i] = 0;      
         f.GetComponent<msgbox_soldierTrain>().Attach(_f);
         f.__close__ = dlg_update;
@@ -232,7 +232,7 @@ public class UI_Mercenary : MonoBehaviour
             return;
         }
 
-        msgbox_base f = UI_Msgbox.MsgBox_Info();
+        msgbox_base f = UI_Msgbox.MsgBox_Info(null);
         f.GetComponent<msgbox_info>().Attach(_f);
     }
 
@@ -267,7 +267,7 @@ public class UI_Mercenary : MonoBehaviour
         Vector2 pos = new Vector2(0, -68f);
         Vector2 dp = new Vector2(200, 0);
 
-        GameObject obj = bundle_loader.LoadUI("obj_girl");
+        GameObject obj = (GameObject)bundle_loader.LoadUI("obj_girl");
         _girl = new itemGirl[6];
         GameObject g;
 
@@ -311,7 +311,7 @@ public class UI_Mercenary : MonoBehaviour
         _help = game_global._help.Get(this.gameObject.name);
         if (_help == null) bt.gameObject.SetActive(false);
 
-        obj = bundle_loader.LoadUI("obj_item");
+        obj = (GameObject)bundle_loader.LoadUI("obj_item");
         pos = new Vector2(-167f, -127f);
         dp = new Vector2(110f, 0f);
 
@@ -343,7 +343,7 @@ public class UI_Mercenary : MonoBehaviour
         _skill[3]._update = on_update_skill;
 
         UITexture tex = transform.FindChild("background").GetComponent<UITexture>();
-        tex.mainTexture = bundle_loader.LoadMap_Texture("Merce_BG");
+        tex.mainTexture = (Texture)bundle_loader.LoadMap_Texture("Merce_BG");
 
         on_update_girl(_girl[0]);
     }

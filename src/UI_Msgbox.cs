@@ -87,7 +87,7 @@ public class UI_Msgbox : UIBase
 		s = string.Format ("board_{0}_01", _rsa.ID);
 		msgbox_actlvup dlg = (msgbox_actlvup)b;
 		dlg.Initialize();
-		dlg._pic1.mainTexture = bundle_loader.LoadEtc (s);
+		dlg._pic1.mainTexture = (Texture)bundle_loader.LoadEtc (s);
 		dlg._btn1.gameObject.SetActive(true);
 		UIEventListener.Get(dlg._btn1.gameObject).onClick = _open_storeValue;
 		TAE_FullCash tae = (TAE_FullCash)_rsa.Event.Item;
@@ -133,7 +133,7 @@ public class UI_Msgbox : UIBase
 		s = string.Format ("board_{0}_01", _rsa.ID);
 		msgbox_actlvup dlg = (msgbox_actlvup)b;
 		dlg.Initialize();
-		dlg._pic1.mainTexture = bundle_loader.LoadEtc (s);
+		dlg._pic1.mainTexture = (Texture)bundle_loader.LoadEtc (s);
 		dlg._btn1.gameObject.SetActive(true);
 		UIEventListener.Get(dlg._btn1.gameObject).onClick = _open_storeValue;
 		TAE_FristBuyCash tae = (TAE_FristBuyCash)_rsa.Event.Item;

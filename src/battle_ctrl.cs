@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using game_protocol;
+using static game_protocol;
 using DataType;
 
 public class battle_ctrl : MonoBehaviour

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System.Security;
 
-using game_protocol;
+using static game_protocol;
 
 public class battle_side : MonoBehaviour
 {

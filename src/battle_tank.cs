@@ -5,7 +5,7 @@ using System.Collections;
 using System.Security;
 using Spine;
 
-using game_protocol;
+using static game_protocol;
 
 /// <summary>
 /// 战斗系统，坦克

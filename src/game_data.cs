@@ -1698,7 +1698,7 @@ public static class game_data
 			try
 			{			
 				c = Char_Grow.Data((ushort)i);
-				t_exp += c.Exp;
+				t_exp += (ulong)c.Exp;
 			}catch{}
 		}
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using game_protocol;
+using static game_protocol;
 
 public class GLog : MonoBehaviour {
 

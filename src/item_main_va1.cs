@@ -64,7 +64,7 @@ public class item_main_va1 : item_main_va {
 		UIEventListener.Get(tmpmb2._btn1.gameObject).onClick = _buy_collect;
 		
 		string tmps1 = "mainBanner_02_01";	// 文字區貼圖
-		tmpmb2._pic1.mainTexture = bundle_loader.LoadEtc(tmps1);
+		tmpmb2._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(tmps1);
 		tmps1 = "mainBanner_02_02";	// 選項卡貼圖
 		tmpmb2.AttachPic(tmps1);
 		

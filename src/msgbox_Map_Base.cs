@@ -307,7 +307,7 @@ public class msgbox_Map_Base : msgbox_base {
 		string tmp =  string.Format("{0:00}",MapArea);
 		szBgName = "1"+tmp+"00";
 		UITexture _tex = transform.FindChild("Map").GetComponent<UITexture>();
-		_tex.mainTexture = bundle_loader.LoadMap_Texture(szBgName);
+		_tex.mainTexture = (Texture)bundle_loader.LoadMap_Texture(szBgName);
 		
 		Map_Main.RData __Map_Main = Map_Main.Data(PlayerData.Location());
 		lblMapName.text =  __Map_Main.Name;

@@ -18,7 +18,7 @@ public class msgbox_actbuygod : msgbox_base {
 		string str = string.Format("board_{0}_01",_rsa.ID ) ;
 		UITexture img ;
 		img = transform.FindChild("top_info").FindChild("Texture").GetComponent<UITexture>() ;
-		img.mainTexture = bundle_loader.LoadEtc(str) ;
+		img.mainTexture = (Texture)bundle_loader.LoadEtc(str) ;
 
 		_btn = transform.FindChild("top_info").FindChild("info_2").FindChild("button_01").GetComponent<UIButton>();
 
@@ -128,7 +128,7 @@ public class msgbox_actbuygod : msgbox_base {
 		
 		UITexture tex;
 		tex = transform.FindChild("Info_List_10717").FindChild("List_right_3-5").FindChild("Texture").GetComponent<UITexture>();
-		tex.mainTexture = bundle_loader.LoadEtc( p.gift_image() ) ;
+		tex.mainTexture = (Texture)bundle_loader.LoadEtc( p.gift_image() ) ;
 
 		_f = p ;
 	}

@@ -33,7 +33,7 @@ public class msgbox_charInfo : msgbox_base
 		// load textures
 		UITexture picx;
 		picx = transform.FindChild ("scroll view_01").FindChild ("UI_Equip_1").FindChild ("UI_BG02").GetComponent<UITexture> ();
-		picx.mainTexture = bundle_loader.LoadMap_Texture ("FitOut_BG");
+		picx.mainTexture = (Texture)bundle_loader.LoadMap_Texture ("FitOut_BG");
 
 		// 已是好友則隱藏加好友按鈕
 		if (PlayerData.FriendInfo != null && PlayerData.FriendInfo.DataS != null) {

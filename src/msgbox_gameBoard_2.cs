@@ -145,7 +145,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 		public void AttachPic(string pic_path)
 		{
-			_pic2.mainTexture = bundle_loader.LoadEtc(pic_path);
+			_pic2.mainTexture = (Texture)bundle_loader.LoadEtc(pic_path);
 			_pic2.SetDimensions(_pic2.mainTexture.width, _pic2.mainTexture.height);
 			var bc = _pic2.GetComponent<BoxCollider2D>();
 			bc.size = new Vector2(_pic2.mainTexture.width, _pic2.mainTexture.height);
@@ -173,7 +173,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._pic1.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._btn1.gameObject.SetActive(true);
 			UIEventListener.Get(_pb._btn1.gameObject).onClick = this._open_storeValue;
@@ -321,7 +321,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
 			Transform tf = transform.FindChild("top_info");
-			tf.FindChild("Texture").GetComponent<UITexture>().mainTexture = bundle_loader.LoadEtc(s);
+			tf.FindChild("Texture").GetComponent<UITexture>().mainTexture = (Texture)bundle_loader.LoadEtc(s);
 			// 상점 이동 버튼
 			UIButton b = transform.FindChild("top_info").FindChild("info_2").FindChild("button_01").GetComponent<UIButton>();
 			UIEventListener.Get(b.gameObject).onClick = this._open_storeValue;
@@ -445,7 +445,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 			UITexture n;
 			// 사진
 			n = transform.FindChild("Info_List_10717").FindChild("List_right_3-5").FindChild("Texture").GetComponent<UITexture>();
-			n.mainTexture = bundle_loader.LoadEtc(p.gift_image());
+			n.mainTexture = (Texture)bundle_loader.LoadEtc(p.gift_image());
 
 			_f = p;
 		}
@@ -496,7 +496,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 		public void AttachPic(string pic_path)
 		{
-			_pic3.mainTexture = bundle_loader.LoadEtc(pic_path);
+			_pic3.mainTexture = (Texture)bundle_loader.LoadEtc(pic_path);
 			_pic3.SetDimensions(_pic3.mainTexture.width, _pic3.mainTexture.height);
 			var bc = _pic3.GetComponent<BoxCollider2D>();
 			bc.size = new Vector2(_pic3.mainTexture.width, _pic3.mainTexture.height);
@@ -526,10 +526,10 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._pic1.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			s = string.Format("board_{0}_02", _rsa.ID);
-			_pb._pic2.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic2.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			s = string.Format("board_{0}_03", _rsa.ID);
 			_pb.AttachPic(s);
@@ -632,7 +632,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._pic1.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._btn1.gameObject.SetActive(true);
 			UIEventListener.Get(_pb._btn1.gameObject).onClick = this._open_storeValue;
@@ -693,7 +693,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._pic1.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._btn1.gameObject.SetActive(true);
 			UIEventListener.Get(_pb._btn1.gameObject).onClick = this._open_storeValue;
@@ -746,7 +746,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._pic1.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._pic1.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._btn1.gameObject.SetActive(false);
 
@@ -814,7 +814,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._texture.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._texture.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._time.text = SpanTimeString();
 
@@ -864,7 +864,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 			
 			string s;
 			s = string.Format("board_{0}_01", _rsa.ID);
-			_pb._texture.mainTexture = bundle_loader.LoadEtc(s);
+			_pb._texture.mainTexture = (Texture)bundle_loader.LoadEtc(s);
 
 			_pb._time.text = SpanTimeString();
 

@@ -195,10 +195,10 @@ public class msgbox_itemInfo : msgbox_base
 	void _on_020_019(int res,object o)
 	{
 		if( res != 0 )return;
-		for( int k = 0 ; k < CS_GameData.PlayerData.Record_ItemBox.NewAddList.Count ; k++ )
+		for( int k = 0 ; k < PlayerData.Record_ItemBox.NewAddList.Count ; k++ )
 		{
 			string s;
-			DataType.RItem m = CS_GameData.PlayerData.Record_ItemBox.NewAddList[k];
+			DataType.RItem m = PlayerData.Record_ItemBox.NewAddList[k];
 			if( m.Capacity == 0 )continue;
 
 			s = string.Format(game_global._string.Flog("031"),game_data.object_name(m));

@@ -160,8 +160,8 @@ public class msgbox_multi_vs : msgbox_base
 
 	private void test()
 	{
-		PlayerData.MultiPvpInfo.SerialNo = 1u;
-		PlayerData.MultiPvpInfo.TeamInd = 1u;
+		PlayerData.MultiPvpInfo.SerialNo = 1;
+		PlayerData.MultiPvpInfo.TeamInd = 1;
 		update_update();
 	}
 

@@ -100,7 +100,7 @@ public class msgbox_soldierSkill : msgbox_base
 				itemSkillSet.Mode mode =
 					(view.Skill[loop].Lock == 1) ?
 					itemSkillSet.Mode.M_LOCK :
-					itemSkillSet.Mode.M_OPEN;
+					itemSkillSet.Mode.M_UNLOCK;
 				int id = view.Skill[loop].ID;
 				if (id == 0) id = 1000;
 				_ss[loop].Attach(

@@ -53,6 +53,6 @@ namespace DataType
     /// <summary>黑市交易種類 (SendMsg_100_001)</summary>
     public enum BUYING_SELLED_ITEM
     {
-        BUY_EXCHANGE_GAMEGOLD_ITEM,
+        BUY_EXCHANGE_GAMEGOLD_ITEM = 13,   // 與 PlayerData.UseCashBuyGameGold 同
     }
 }
