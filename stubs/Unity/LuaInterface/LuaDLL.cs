@@ -37,6 +37,8 @@ namespace LuaInterface
             Lua.FromIntPtr(luaState).PushCClosure(f, n);
         }
 
+        internal static bool HasPending() { return pending != null; }
+
         internal static void ThrowPending()
         {
             ExceptionDispatchInfo e = pending;

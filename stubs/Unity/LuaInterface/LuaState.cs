@@ -30,9 +30,9 @@ namespace LuaInterface
         internal object[] Run(int top, int nargs)
         {
             LuaStatus st = lua.PCall(nargs, -1, 0);
-            if (st != LuaStatus.OK) { LuaDLL.ThrowPending(); throw Fail(top); }
-            LuaDLL.ThrowPending();
+            if (st != LuaStatus.OK) { Exception e = Fail(top); LuaDLL.ThrowPending(); throw e; }
             int n = lua.GetTop() - top;
+            if (LuaDLL.HasPending()) { lua.SetTop(top); LuaDLL.ThrowPending(); }
             if (n == 0) { return null; }
             object[] r = new object[n];
             for (int i = 0; i < n; i++) { r[i] = Get(top + 1 + i); }
