@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly List<Behaviour> s_Live = new List<Behaviour>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<Pending> s_Destroy = new List<Pending>();
-        static int s_Pass;
+        static int s_Pass, s_Frame;
 
         /// <summary>The scene's root objects, in creation order.</summary>
         public static GameObject[] Roots { get { return s_Roots.ToArray(); } }
@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>One frame (1/30 s): Start, Update, FixedUpdate, LateUpdate, the coroutines, then what Destroy marked.</summary>
         public static void Step()
         {
-            Time.time += Time.deltaTime;
+            Time.time = ++s_Frame / 30f;
             Behaviour[] live = s_Live.ToArray();
             foreach (Behaviour b in live)
             {
@@ -56,6 +56,7 @@ namespace UnityEngine
             s_Roots.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_Destroy.Clear();
             Resources.Clear();
             Time.time = 0f;
+            s_Frame = 0;
             Application.quitRequested = false;
         }
 
@@ -161,7 +162,7 @@ namespace UnityEngine
             GameObject root = CopyNode(src, null, map);
             root.name = src.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> kv in map)
-                if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
+                if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map, 0);
             Refresh(root);
             return root;
         }
@@ -187,19 +188,20 @@ namespace UnityEngine
 
         static readonly object s_Skip = new object();
 
-        /// <summary>Copies what Unity serializes: public or [SerializeField] fields that are not [NonSerialized] or readonly.</summary>
-        static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
+        /// <summary>Copies what Unity serializes: public or [SerializeField] fields that are not [NonSerialized] or readonly
+        /// (Object references, values, arrays and lists of them, and [Serializable] classes of the game, 10 deep as Unity).</summary>
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
         {
             for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    object v = CopyValue(f.GetValue(src), map);
+                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    object v = CopyValue(f.GetValue(src), map, depth);
                     if (v != s_Skip) f.SetValue(dst, v);
                 }
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map)
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
             if (v == null) return null;
             Object o = v as Object;
@@ -211,18 +213,19 @@ namespace UnityEngine
             if (a != null)
             {
                 Array c = (Array)a.Clone();
-                for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map), i);
+                for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map, depth), i);
                 return c;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList l = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v) l.Add(CopyValue(e, map));
+                foreach (object e in (IList)v) l.Add(CopyValue(e, map, depth));
                 return l;
             }
-            if (!t.IsSerializable || t.Assembly == typeof(object).Assembly) return s_Skip;
+            if ((t.Attributes & TypeAttributes.Serializable) == 0 || t.Namespace != null && t.Namespace.StartsWith("System") || depth >= 10
+                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return s_Skip;
             object copy = Activator.CreateInstance(t, true);
-            CopyFields(v, copy, map);
+            CopyFields(v, copy, map, depth + 1);
             return copy;
         }
 

@@ -124,9 +124,10 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Calls the method of this name (any visibility, no or one parameter) on every MonoBehaviour here.</summary>
+        /// <summary>Calls the method of this name (any visibility, no or one parameter) on every MonoBehaviour of this active object.</summary>
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             foreach (Component c in m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour)) continue;
