@@ -42,8 +42,8 @@ namespace UnityEngine
             {
                 string line = raw.Trim();
                 Transform t = root.m_Transform;
-                int colon = line.IndexOf(':');
-                if (colon >= 0)
+                int colon = line.IndexOf(':'), value = line.IndexOfAny(new[] { '=', '"' });
+                if (colon >= 0 && (value < 0 || colon < value))
                 {
                     string path = line.Substring(0, colon).Trim();
                     if (path.Length > 0) t = t.Find(path);
