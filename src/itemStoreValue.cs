@@ -37,6 +37,7 @@ public class itemStoreValue : itemBase
 	
 	void ButtonBuy(GameObject button)
 	{
+		sdk_final._inst.buy_cash(_d.ProductId);
 	}
 	
 }

@@ -1,0 +1,5 @@
+// hvar 算出的值
+public class hval
+{
+	public float _f;
+}
