@@ -1,5 +1,6 @@
-// The game-server stand-in: HTTP serves the files under www/ by URL path, and the packed bundles by file name.
+// The game-server stand-in: TCP speaks the game protocol (Session, Handlers, PlayerStore); HTTP serves www/ and the packed bundles.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -10,18 +11,28 @@ namespace GameServer
     public class Server
     {
         public readonly string WwwDir;
+        public readonly PlayerStore Players;
         public int HttpPort { get; private set; }
+        public int TcpPort { get; private set; }
         HttpListener _http;
+        TcpListener _tcp;
+        readonly List<Session> _sessions = new List<Session>();
 
-        // wwwDir: the web files; null means www/ beside the program.
+        // wwwDir: the web files; null means www/ beside the program. The players start from player.txt beside the program.
         public Server(string wwwDir = null)
         {
             WwwDir = wwwDir ?? Path.Combine(AppContext.BaseDirectory, "www");
+            Players = new PlayerStore(Path.Combine(AppContext.BaseDirectory, "player.txt"));
         }
 
-        // httpPort 0 takes a free loopback port.
-        public void Start(int httpPort)
+        // A port 0 takes a free loopback port (HttpPort, TcpPort tell which).
+        public void Start(int httpPort, int tcpPort)
         {
+            _tcp = new TcpListener(IPAddress.Loopback, tcpPort);
+            _tcp.Start();
+            TcpPort = ((IPEndPoint)_tcp.LocalEndpoint).Port;
+            Task.Run(Accept);
+
             if (httpPort == 0)
             {
                 TcpListener free = new TcpListener(IPAddress.Loopback, 0);
@@ -39,6 +50,48 @@ namespace GameServer
         public void Stop()
         {
             _http.Close();
+            _tcp.Stop();
+            Session[] open;
+            lock (_sessions) open = _sessions.ToArray();
+            foreach (Session s in open) s.Close();
+        }
+
+        // Sends a message the client did not ask for (main 1: no token, no serial) to the account's connection.
+        // False when the account has no connection.
+        public bool Push(int guid, byte main, byte sub, byte[] payload)
+        {
+            Session s;
+            lock (Players)
+            {
+                Account a = Players.Find(guid);
+                s = a == null ? null : a.Session;
+            }
+            if (s == null) return false;
+            byte[] content = new byte[2 + payload.Length];
+            content[0] = main;
+            content[1] = sub;
+            Buffer.BlockCopy(payload, 0, content, 2, payload.Length);
+            try { s.Send(content); }
+            catch (Exception) { return false; }
+            return true;
+        }
+
+        async Task Accept()
+        {
+            while (true)
+            {
+                TcpClient c;
+                try { c = await _tcp.AcceptTcpClientAsync(); }
+                catch (Exception) { return; }
+                Session s = new Session(this, c);
+                lock (_sessions) _sessions.Add(s);
+                _ = Task.Run(s.Run);
+            }
+        }
+
+        internal void Forget(Session s)
+        {
+            lock (_sessions) _sessions.Remove(s);
         }
 
         async Task Serve()

@@ -1,0 +1,106 @@
+// The game-server stand-in: the handler table (main, sub) -> handler, and the handlers, each answering in the layout the client's RcvMsg_NNN_MMM reads.
+using System;
+using System.Collections.Generic;
+using CGEngine.Memory;
+
+namespace GameServer
+{
+    // req: the request's data (after token and serial); reply: already holds [main][sub] (and the serial for main != 1),
+    // the handler writes the rest. Nothing written: no reply.
+    public delegate void Handler(Session s, ByteArrayBuffer req, ByteArrayBuffer reply);
+
+    public static partial class Handlers
+    {
+        public const ushort DB_ID = 1;
+
+        public static readonly Dictionary<(byte, byte), Handler> Table = new Dictionary<(byte, byte), Handler>
+        {
+            [(1, 0)] = Connect_001_000,
+            [(1, 1)] = Login_001_001,
+            [(1, 2)] = Relogin_001_002,
+            [(2, 1)] = Player_002_001,
+            [(2, 6)] = CreateRole_002_006,
+            [(2, 7)] = CheckNick_002_007,
+            [(2, 21)] = SaveTeach_002_021,
+        };
+
+        // RNet_Connect -> ok, ushort DB_id
+        static void Connect_001_000(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            new RNet_Connect().Deserialize(req);
+            reply.WriteByte(0);
+            reply.WriteUShort(DB_ID);
+        }
+
+        // RNet_AccountLogin + RNet_CheckFileS -> ok, RNet_AccountLoginResult
+        static void Login_001_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_AccountLogin login = new RNet_AccountLogin();
+            login.Deserialize(req);
+            new RNet_CheckFileS().Deserialize(req);
+            Account a = s.Server.Players.Login(login.Account);
+            s.Attach(a);
+            reply.WriteByte(0);
+            new RNet_AccountLoginResult { GUID = a.GUID, Token = a.Token, Protoserial = 1, GameServerTime = DateTime.Now }.Serialize(reply);
+        }
+
+        // account, int GUID, token -> ok, int GUID, token, DateTime server time; 1 when the token is not the account's
+        static void Relogin_001_002(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            Account a = s.Server.Players.FindByName(req.ReadStringByByte());
+            int guid = req.ReadInt();
+            string token = req.ReadStringByByte();
+            if (a == null || a.GUID != guid || a.Token != token)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            s.Attach(a);
+            reply.WriteByte(0);
+            reply.WriteInt(a.GUID);
+            reply.WriteStringByByte(a.Token);
+            reply.WriteDateTime(DateTime.Now);
+        }
+
+        // -> ok, RNet_PlayerBaseInfo, int length, the tutorial blob
+        static void Player_002_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            s.Account.Player.Serialize(reply);
+            reply.WriteInt(s.Account.Teach.Length);
+            reply.WriteByteS(s.Account.Teach);
+        }
+
+        // nick, byte occupation -> ok, nick, occupation; 1 when another account has the nick
+        static void CreateRole_002_006(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            string nick = req.ReadStringByByte();
+            byte occupation = req.ReadByte();
+            if (s.Server.Players.NickTaken(nick, s.Account))
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            p.Nick = nick;
+            p.Occupation = occupation;
+            PlayerStore.SetFlag(p.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
+            reply.WriteByte(0);
+            reply.WriteStringByByte(nick);
+            reply.WriteByte(occupation);
+        }
+
+        // nick -> ok; 1 when another account has the nick
+        static void CheckNick_002_007(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte((byte)(s.Server.Players.NickTaken(req.ReadStringByByte(), s.Account) ? 1 : 0));
+        }
+
+        // the tutorial blob (the rest of the request) -> ok
+        static void SaveTeach_002_021(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            s.Account.Teach = req.ReadAllData();
+            reply.WriteByte(0);
+        }
+    }
+}
