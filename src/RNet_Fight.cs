@@ -122,13 +122,24 @@ public class RNet_FightNpc : IByteArraySerialize
     }
 }
 
-// PVP 戰鬥資料
+// PVP 戰鬥資料: 種類, 對手
 public class RNet_FightPlayer : IByteArraySerialize
 {
     public byte Kind;
+    public RNet_PlayerBaseInfo Enemy;
 
-    public void Serialize(ByteArrayBuffer iData) { iData.WriteByte(this.Kind); }
-    public void Deserialize(ByteArrayBuffer iData) { this.Kind = iData.ReadByte(); }
+    public void Serialize(ByteArrayBuffer iData)
+    {
+        iData.WriteByte(this.Kind);
+        this.Enemy.Serialize(iData);
+    }
+
+    public void Deserialize(ByteArrayBuffer iData)
+    {
+        this.Kind = iData.ReadByte();
+        this.Enemy = new RNet_PlayerBaseInfo();
+        this.Enemy.Deserialize(iData);
+    }
 }
 
 // 戰鬥屬性

@@ -18,6 +18,7 @@ public class UIManage : MonoBehaviour
         UIBase.DeliverComa();
     }
 
+    // 頁面保留 Unity 的複製名稱 (例如 UI_Msgbox(Clone)): UI_Msgbox 以此名稱找自己
     public static void Instantiate_(string name, Object prefab)
     {
         if (prefab == null)
@@ -26,9 +27,8 @@ public class UIManage : MonoBehaviour
             return;
         }
         GameObject go = (GameObject)Object.Instantiate(prefab);
-        go.name = name;
         go.transform.parent = _root;
-        go.transform.localScale = Vector3.one;
+        go.transform.localScale = new Vector3(1, 1, 1);
         _ui[name] = go;
     }
 

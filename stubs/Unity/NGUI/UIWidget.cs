@@ -96,6 +96,8 @@ public class UI2DSprite : UIBasicSprite
 
 public class UIAtlas : MonoBehaviour
 {
+    // blank art: a placeholder atlas holds every sprite asked of it, blank
+    public UISpriteData GetSprite(string name) { return new UISpriteData(); }
 }
 
 public class UIFont : MonoBehaviour

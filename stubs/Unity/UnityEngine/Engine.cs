@@ -58,6 +58,8 @@ namespace UnityEngine
             Time.time = 0f;
             s_Frame = 0;
             Application.quitRequested = false;
+            AndroidJavaObject.Reset();
+            PlayerPrefs.Reset();
         }
 
         static void Forget(GameObject g)
