@@ -57,7 +57,18 @@ public class UILabel : UIWidget
 
     [SerializeField] string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
-    [field: SerializeField] public UIFont bitmapFont { get; set; }
+    [SerializeField] UIFont mFont;
+    // a placeholder label had its font set by the missing prefab: blank art
+    public UIFont bitmapFont
+    {
+        get
+        {
+            if (mFont == null && gameObject.m_Grows)
+                mFont = new GameObject("font", false, null).AddComponent<UIFont>();
+            return mFont;
+        }
+        set { mFont = value; }
+    }
     [field: SerializeField] public Overflow overflowMethod { get; set; }
 }
 
@@ -102,5 +113,6 @@ public class UIAtlas : MonoBehaviour
 
 public class UIFont : MonoBehaviour
 {
-    [field: SerializeField] public Font dynamicFont { get; set; }
+    [SerializeField] Font mDynamicFont = new Font();   // blank art
+    public Font dynamicFont { get { return mDynamicFont; } set { mDynamicFont = value; } }
 }

@@ -174,6 +174,7 @@ namespace UnityEngine
             GameObject g = new GameObject(src.name, true, parent);
             g.m_ActiveSelf = src.m_ActiveSelf;
             g.m_Grows = src.m_Grows;
+            g.m_NoGrow = src.m_NoGrow;
             Transform t = g.m_Transform, s = src.m_Transform;
             t.m_LocalPosition = s.m_LocalPosition; t.m_LocalScale = s.m_LocalScale; t.m_Rotation = s.m_Rotation;
             map[src] = g; map[s] = t;

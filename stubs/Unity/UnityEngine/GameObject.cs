@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal readonly bool m_Scene;   // false: an asset (prefab template), no frames run on it
         internal bool m_Grows;            // a placeholder: grows the children and components asked of it
+        internal HashSet<string> m_NoGrow; // child names its prefab says it never had (the code adds them)
 
         public GameObject(string name) : this(name, true, null) { }
 

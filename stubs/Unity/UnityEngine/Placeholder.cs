@@ -11,7 +11,8 @@ namespace UnityEngine
     /// A prefab is the text "&lt;name&gt;.prefab": a line names classes on its root ("msgbox_mail"), or a child path,
     /// its classes and public field values ("list/sort_2: itemSort _M=M_LV", values may be "quoted text").
     /// A placeholder object and every child it grows make the children (Transform.Find/FindChild) and components
-    /// (GetComponent) the code asks of it.
+    /// (GetComponent) the code asks of it; a line "!name" says the prefab had no child of that name (the code adds it),
+    /// so no object of the prefab grows one.
     /// </summary>
     internal static class Placeholder
     {
@@ -21,9 +22,10 @@ namespace UnityEngine
         internal static Transform GrowChild(Transform parent, string name)
         {
             GameObject p = parent.m_GameObject;
-            if (!p.m_Grows) return null;
+            if (!p.m_Grows || p.m_NoGrow.Contains(name)) return null;
             GameObject g = new GameObject(name, p.m_Scene, parent);
             g.m_Grows = true;
+            g.m_NoGrow = p.m_NoGrow;
             return g.m_Transform;
         }
 
@@ -38,9 +40,15 @@ namespace UnityEngine
         {
             GameObject root = new GameObject(name, false, null);
             root.m_Grows = true;
+            root.m_NoGrow = new HashSet<string>();
             foreach (string raw in text.Split('\n'))
             {
                 string line = raw.Trim();
+                if (line.StartsWith("!"))
+                {
+                    root.m_NoGrow.Add(line.Substring(1));
+                    continue;
+                }
                 Transform t = root.m_Transform;
                 int colon = line.IndexOf(':'), value = line.IndexOfAny(new[] { '=', '"' });
                 if (colon >= 0 && (value < 0 || colon < value))
