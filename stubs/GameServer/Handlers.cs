@@ -13,16 +13,20 @@ namespace GameServer
     {
         public const ushort DB_ID = 1;
 
-        public static readonly Dictionary<(byte, byte), Handler> Table = new Dictionary<(byte, byte), Handler>
+        // every handler method named <What>_NNN_MMM answers message NNN_MMM; each area adds its own file (Handlers.<Area>.cs)
+        public static readonly Dictionary<(byte, byte), Handler> Table = Build();
+
+        static Dictionary<(byte, byte), Handler> Build()
         {
-            [(1, 0)] = Connect_001_000,
-            [(1, 1)] = Login_001_001,
-            [(1, 2)] = Relogin_001_002,
-            [(2, 1)] = Player_002_001,
-            [(2, 6)] = CreateRole_002_006,
-            [(2, 7)] = CheckNick_002_007,
-            [(2, 21)] = SaveTeach_002_021,
-        };
+            Dictionary<(byte, byte), Handler> t = new Dictionary<(byte, byte), Handler>();
+            foreach (System.Reflection.MethodInfo m in typeof(Handlers).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+            {
+                System.Text.RegularExpressions.Match n = System.Text.RegularExpressions.Regex.Match(m.Name, @"_(\d{3})_(\d{3})$");
+                if (n.Success)
+                    t[(byte.Parse(n.Groups[1].Value), byte.Parse(n.Groups[2].Value))] = (Handler)Delegate.CreateDelegate(typeof(Handler), m);
+            }
+            return t;
+        }
 
         // RNet_Connect -> ok, ushort DB_id
         static void Connect_001_000(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
