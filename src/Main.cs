@@ -36,7 +36,7 @@ public class Main : MonoBehaviour
         _inst.StartCoroutine(routine);
     }
 
-    // 第一次: 下載/讀取 bundle, 資料表, 字串, 登入畫面; 之後 (玩家資料來了): 遊戲頁面, 沒有角色時建立角色
+    // 第一次: 下載/讀取 bundle, 資料表, 字串, 戰鬥控制, 登入畫面; 之後 (玩家資料來了): 遊戲頁面, 沒有角色時建立角色
     public static IEnumerator StartLoadData()
     {
         if (_step == 0)
@@ -49,6 +49,7 @@ public class Main : MonoBehaviour
             game_global._string = new game_global.GameString();
             game_global._skill = new game_global.GameSkill();
             game_global._help = new game_global.GameHelp();
+            battle_ctrl.initialize_create();
             bundle_loader.attach_to_uiManager(0);
         }
         else if (_step == 1)
