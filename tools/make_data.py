@@ -41,11 +41,11 @@ What each file holds (made-up values):
   missionreward_main  rewards 1-4 (daily gifts), 5-9 (VIP 1-5), 20-25 (achievements)
   playerstitle_main   titles 1-3
   brigade_main        league levels 1-3
-  brigadeshop_main    league shop levels 0-3
+  brigadeshop_main    league shop levels 0-4 (discount 0-20%)
   vip_main            VIP levels 0-5
   teach_item          tutorial rewards 1-3
-  brigadeskill_main   league school levels 0-3
-  brigadeskill_buff   league skills 1-2, four levels each
+  brigadeskill_main   league school levels 0-4
+  brigadeskill_buff   league skills 1-2, levels 0-3 each (level 1 needs school level 1)
   cashflow_main       Google products cash_60, cash_300, month_card
   gift                gifts 1-4 (gold, diamonds, enchant stones, exp)
   weekactive_main     7-day event: 4 point sets (gifts 1-4), days 1-7 with 15 tasks each
@@ -369,11 +369,13 @@ def playerstitle_main():
 
 
 def brigade_main():
-    return table([u8(lv) + i32(1000 * lv) + u8(10 + 5 * lv) + u8(20 + 10 * lv) for lv in (1, 2, 3)])
+    # Lv, Exp to the next level, N1 most members, N2 most deputies
+    return table([u8(lv) + i32(1000 * lv) + u8(10 + 5 * lv) + u8(lv) for lv in (1, 2, 3)])
 
 
 def brigadeshop_main():
-    return table([u8(lv) + i32(5000 * lv) + u8(lv) + u8(100 - 5 * lv) for lv in range(0, 4)])
+    # Lv_Id, Need_Gold and Need_Lv (league gold and level) of the next level, N1 discount %
+    return table([u8(lv) + i32(5000 * (lv + 1)) + u8(lv + 1) + u8(5 * lv) for lv in range(0, 5)])
 
 
 def vip_main():
@@ -393,14 +395,17 @@ def teach_item():
 
 
 def brigadeskill_main():
-    return table([u8(lv) + i32(5000 * lv) + u8(lv) for lv in range(0, 4)])
+    # Lv_Id, Need_Gold and Need_Lv (league gold and level) of the next level
+    return table([u8(lv) + i32(5000 * (lv + 1)) + u8(lv + 1) for lv in range(0, 5)])
 
 
 def brigadeskill_buff():
     def skill(id, name, desc):
-        levels = b''.join(u8(lv) + ints(1000 * lv, 100 * lv) + u8s(lv, 5 * lv) for lv in range(1, 5))
+        # levels 0-3: Lv, Need_Gold, Need_Reputalion (contribution), Need_Lv (school level) to learn the next level
+        # (0: the last), N1 the effect at this level
+        levels = b''.join(u8(lv) + ints(1000 * (lv + 1), 100 * lv) + u8s(lv + 1 if lv < 3 else 0, 2 * lv) for lv in range(0, 4))
         return i32(id) + s(10, name) + i32(id) + s(30, desc) + levels
-    return table([skill(1, 'Firepower', 'Attack up'), skill(2, 'Plating', 'Armor up')])
+    return table([skill(1, 'Firepower', 'Attack +{0}%'), skill(2, 'Plating', 'Armor +{0}%')])
 
 
 def cashflow_main():
