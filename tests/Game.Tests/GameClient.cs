@@ -27,11 +27,12 @@ sealed class GameClient : IDisposable
     readonly Type _screen;
     readonly bool _serverUp;
 
-    public GameClient(string wwwDir = null, bool serverUp = true)
+    // server: another client's server stand-in (the same accounts), left running
+    public GameClient(string wwwDir = null, bool serverUp = true, GameServer.Server server = null)
     {
-        Server = new GameServer.Server(wwwDir);
-        _serverUp = serverUp;
-        if (serverUp) Server.Start(0, 0);
+        Server = server ?? new GameServer.Server(wwwDir);
+        _serverUp = serverUp && server == null;
+        if (_serverUp) Server.Start(0, 0);
         SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(SaveDir);
         Type(Unity, "UnityEngine.Application").GetProperty("persistentDataPath").SetValue(null, SaveDir);
