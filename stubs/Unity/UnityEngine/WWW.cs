@@ -37,6 +37,7 @@ namespace UnityEngine
             if (hostMap.TryGetValue(uri.Host, out to))
             {
                 UriBuilder b = new UriBuilder(uri);
+                b.Scheme = Uri.UriSchemeHttp;   // the stand-in servers on this machine speak plain HTTP
                 int colon = to.LastIndexOf(':');
                 b.Host = colon < 0 ? to : to.Substring(0, colon);
                 if (colon >= 0) b.Port = int.Parse(to.Substring(colon + 1));

@@ -1,0 +1,1 @@
+{"errorCode":0,"scode":""}
