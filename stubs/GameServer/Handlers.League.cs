@@ -101,6 +101,14 @@ namespace GameServer
             return l;
         }
 
+        // a league a player makes, led by the player
+        public static League MakeLeague(Server server, string name, Account leader)
+        {
+            League made = NewLeague(Leagues(server), name, 2);
+            AddMember(made, leader, 2);
+            return made;
+        }
+
         static RSchedule_Data Span(DateTime start, DateTime end)
         {
             return new RSchedule_Data { _Start = start, _End = end };
@@ -121,7 +129,7 @@ namespace GameServer
         }
 
         // a new member: a player (account) or one of the stand-in's own
-        static LeagueMember AddMember(League l, Account a, byte rank)
+        public static LeagueMember AddMember(League l, Account a, byte rank)
         {
             ushort ind = (ushort)(l.Members.Count == 0 ? 0 : l.Members.Max(m => m.Info.Ind) + 1);
             LeagueMember m = new LeagueMember { Account = a, Info = new RNet_BrigadeMember { Ind = ind, Rank = rank, Nick = "" } };
@@ -218,8 +226,7 @@ namespace GameServer
                 reply.WriteByte(51);
                 return;
             }
-            League made = NewLeague(st, name, 2);
-            AddMember(made, s.Account, 2);
+            League made = MakeLeague(s.Server, name, s.Account);
             reply.WriteByte(0);
             WriteLeague(s, made, reply);
         }
