@@ -1,0 +1,249 @@
+using System;
+using System.Linq;
+using CGEngine.Memory;
+using GameServer;
+using Xunit;
+
+// The league (brigade): jobs 33-36 through the league boxes against the server stand-in's leagues (its own: Wolves, 1001).
+public class LeagueTests
+{
+    // a player above level 12 with a role, gold for a donation and no fight due (the battle page stays idle)
+    static Account Player(Server server, string name = "guest")
+    {
+        Account a = server.Players.Login("92g_" + name);
+        a.Player.Nick = name;
+        PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
+        a.Player.Lv = 20;
+        a.Player.GameGold = 50000;
+        a.Player.NextFightTime = DateTime.Now.AddHours(1);
+        return a;
+    }
+
+    static GameClient LogIn(out Account a)
+    {
+        GameClient game = new GameClient();
+        a = Player(game.Server);
+        game.LogIn();
+        return game;
+    }
+
+    static League Wolves(Server server)
+    {
+        return Handlers.Leagues(server).All[0];
+    }
+
+    [Fact]
+    public void BrowseFindJoinLeaveMakeAndDisbandALeague()
+    {
+        using GameClient game = LogIn(out Account a);
+        PushCash(game, a, 500);
+
+        game.Click("Job_menu_01");
+        game.WaitFor("info_1 \"Wolves\"");
+        game.Click("mb_1051(Clone)/BT_S/button_01 (1)");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field 1001");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("info_3 \"1001\"");
+        game.Click("mb_1051(Clone)/BT_S/button_01 (5)");
+        game.WaitFor("成功加入軍團");
+        Assert.Equal(1001, a.Player.BrigadeID);
+
+        game.Click("Job_menu_01");
+        Assert.Contains("title_Label \"Wolves\"", game.WaitFor("info_1 \"guest\""));
+        game.Click("mb_1052(Clone)/button_02");
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.Wait(0.5f);
+        Assert.DoesNotContain("mb_1052", game.Show());
+        Assert.Equal(0, a.Player.BrigadeID);
+        Assert.DoesNotContain(Wolves(game.Server).Members, m => m.Account == a);
+
+        game.Click("Job_menu_01");
+        game.Click("mb_1051(Clone)/BT_S/button_01 (4)");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("軍團創立成功");
+        League tigers = Handlers.Leagues(game.Server).All.Single(l => l.Info.Name == "Tigers");
+        Assert.Equal(tigers.Info.ID, a.Player.BrigadeID);
+
+        game.Click("Job_menu_01");
+        game.WaitFor("title_Label \"Tigers\"");
+        game.Click("mb_1052(Clone)/BT_S/button_01 (5)");
+        game.Click("mb_10526(Clone)/button_02");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field 解散");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("軍團已解散");
+        Assert.DoesNotContain(tigers, Handlers.Leagues(game.Server).All);
+        Assert.Equal(0, a.Player.BrigadeID);
+    }
+
+    [Fact]
+    public void TheLeaderChecksInDonatesLearnsPostsPromotesAndKicks()
+    {
+        using GameClient game = new GameClient();
+        Account a = Player(game.Server);
+        League w = Wolves(game.Server);
+        w.Members[0].Info.Rank = 0;             // Wolf hands the lead to the player
+        Handlers.AddMember(w, a, 2);
+        game.LogIn();
+        // the client asks for its league after the player record (065_060): the league button waits for it
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+
+        game.Click("Job_menu_01");
+        game.WaitFor("info_1 \"guest\"");
+        // the league ranking (001_220 kind 7)
+        game.Click("mb_1052(Clone)/button_01");
+        Assert.Contains("item_info_2 \"團長 guest\"", game.WaitFor("item_info_1 \"Wolves\""));
+        game.Click("mb_008(Clone)/X_BT");
+
+        // check in once a day
+        game.Click("mb_1052(Clone)/BT_S/button_01");
+        for (int i = 0; i < 50 && !game.Log().Contains("ProtocolAnalyzer 65_50"); i++) game.Wait(0.1f);
+        Assert.Equal(1 << Handlers.FLAG_DAY_CHECKIN, a.Player.Flag.DayFlagS_Infinity[0] & (1 << Handlers.FLAG_DAY_CHECKIN));
+        game.Click("mb_1052(Clone)/BT_S/button_01");
+        game.WaitFor("今日已簽到");
+
+        // donate gold once a day
+        game.Click("mb_1052(Clone)/BT_S/button_01 (1)");
+        game.Click("mb_10523(Clone)/Sprite/BLACK_INFO_1/button_02");
+        game.WaitFor("捐獻成功");
+        game.Click("mb_10523(Clone)/Sprite/BLACK_INFO_1/button_02");
+        game.WaitFor("今日已經捐獻過了");
+        game.Click("mb_10523(Clone)/X_BT");
+
+        // learn a league skill
+        game.Click("mb_1052(Clone)/BT_S/button_01 (3)");
+        game.WaitFor("Firepower LV.0");
+        game.Click("mb_10524(Clone)/Scroll View/Sprite/BLACK_INFO_1/button_01");
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.WaitFor("Firepower LV.1");
+        Assert.Equal(1, w.Members.Single(m => m.Account == a).Skills.Single(k => k.ID == 1).Lv);
+        game.Click("mb_10524(Clone)/X_BT");
+
+        // the league shop
+        game.Click("mb_1052(Clone)/BT_S/button_01 (4)");
+        game.WaitFor("money_info_1 \"475\"");
+        game.Click("mb_007(Clone)/Scroll View/Sale_01/UI_INFO_01_button");
+        game.WaitFor("money_info_1 \"570\"");
+        Assert.Equal(15, a.Player.ItemData.ItemBox.Single(x => x.Item_ID == 2010001).Capacity);
+        game.Click("mb_007(Clone)/X_BT");
+
+        // post a bulletin
+        game.Click("mb_1052(Clone)/BT_S/button_01 (5)");
+        game.Click("mb_10526(Clone)/BLACK_INFO_2/button_01");
+        game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Tanks roll out at eight");
+        game.Click("mb_006(Clone)/Check_button");
+        Assert.Contains("Tanks roll out at eight", game.WaitFor("公告已更新"));
+        Assert.Equal("Tanks roll out at eight", w.Info.Bulletin);
+
+        // members: promote Paw, kick Tail
+        game.Click("mb_10526(Clone)/button_01");
+        string list = "mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/";
+        game.Click(list + "obj_lengue_d(Clone)[3]");
+        game.Click("mb_10527(Clone)/button_01");
+        game.WaitFor("已升為副團長");
+        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 1; i++) game.Wait(0.1f);
+        Assert.Equal(1, w.Members.Single(m => m.Info.Nick == "Paw").Info.Rank);
+        game.Click(list + "obj_lengue_d(Clone)[4]");
+        game.Click("mb_10527(Clone)/button_02");
+        Assert.Contains("確定將 Tail 踢出軍團?", game.WaitFor("mb_talk(Clone)"));
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        for (int i = 0; i < 50 && game.Show().Contains("\"Tail\""); i++) game.Wait(0.1f);
+        Assert.DoesNotContain("\"Tail\"", game.Show());
+        Assert.DoesNotContain(w.Members, m => m.Info.Nick == "Tail");
+    }
+
+    // the attack itself is the battle's (010_020 kind 6, issue 6's stand-in): here the test answers it as not done
+    // (the battle page asks again) and checks what the box sent
+    [Fact]
+    public void AMemberLooksAtTheFortressBossItsRankingAndAttacksIt()
+    {
+        using GameClient game = new GameClient();
+        Account a = Player(game.Server);
+        a.Player.NextFightTime = DateTime.Now;
+        Handlers.AddMember(Wolves(game.Server), a, 0);
+        System.Collections.Concurrent.ConcurrentQueue<string> fights = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        Handler battle;
+        Handlers.Table.TryGetValue((10, 20), out battle);
+        Handlers.Table[(10, 20)] = (s, req, reply) =>
+        {
+            byte kind = req.ReadByte();
+            fights.Enqueue(kind == 6 ? "6 " + req.ReadBool() : kind.ToString());
+            reply.WriteByte(1);
+        };
+        try
+        {
+            game.LogIn();
+            for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+            game.Click("Job_menu_01");
+            game.Click("mb_1052(Clone)/Down_info_1/button_03");
+            string box = game.WaitFor("Label_02 \"Iron Boss\"");
+            Assert.Contains("Label_01 \"要塞 第 1 關\"", box);
+            Assert.Contains("info_2 \"Wolves\"", box);
+            Assert.Contains("今日剩餘攻擊次數: 3", box);
+
+            game.Click("mb_10521(Clone)/UI_count_button 1");
+            string rank = game.WaitFor("item_info_1 \"Wolf\"");
+            Assert.Contains("我的排名: 5", rank);
+            Assert.True(rank.IndexOf("\"Wolf\"") < rank.IndexOf("\"Fang\""));
+            game.Click("mb_008(Clone)/X_BT");
+
+            game.Click("mb_10521(Clone)/View01/UI_count_button 3");
+            for (int i = 0; i < 50 && !fights.Contains("6 False"); i++) game.Wait(0.1f);
+            Assert.Contains("6 False", fights);
+            Assert.DoesNotContain("mb_1052", game.Show());
+        }
+        finally { if (battle != null) Handlers.Table[(10, 20)] = battle; else Handlers.Table.Remove((10, 20)); }
+    }
+
+    [Fact]
+    public void TheLeaderSignsUpForHegemonyInspiresAndReadsTheReports()
+    {
+        using GameClient game = new GameClient();
+        Account a = Player(game.Server);
+        League w = Wolves(game.Server);
+        w.Members[0].Info.Rank = 0;
+        Handlers.AddMember(w, a, 2);
+        w.Hegemony.IsOpen = true;               // a new season: sign-up open
+        game.LogIn();
+        PushCash(game, a, 500);
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+
+        game.Click("Job_menu_01");
+        game.Click("mb_1052(Clone)/Down_info_2/button_03");
+        Assert.Contains("目前階段: 報名中", game.WaitFor("軍團尚未報名"));
+        // the hour of the rounds (20:00-21:00, Tuesday to Saturday): no sign-up or inspiration
+        DateTime now = DateTime.Now;
+        if (now.Hour == 20 && (int)now.DayOfWeek > 1)
+        {
+            Assert.DoesNotContain("Join_button", game.Show());
+            return;
+        }
+        game.Click("mb_10522(Clone)/Join_button");
+        game.WaitFor("報名成功");
+        Assert.True(w.Hegemony.IsSignUp);
+        game.WaitFor("Join_Label \"鼓舞\"");
+        game.Click("mb_10522(Clone)/Join_button");
+        Assert.Contains("鼓舞: 生命 +1%", game.WaitFor("mb_talk(Clone)"));
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.WaitFor("鼓舞: 生命 +1% 傷害 +0%");
+        Assert.Equal(1, w.Hegemony.InspireMaxHP);
+        game.Click("mb_10522(Clone)/X_BT");
+
+        // the season over: the reports of its rounds
+        w.Hegemony.IsOpen = false;
+        game.Click("mb_1052(Clone)/Down_info_2/button_03");
+        game.Click("mb_10522(Clone)/Save_button_1");
+        string report = game.WaitFor("Team_Label_2 \"Bears\"");
+        Assert.Contains("Team_Label_1 \"Wolves (鼓舞 2 次)\"", report);
+        Assert.Contains("Info_title \"軍團爭霸\"", report);
+    }
+
+    // diamonds (001_100 kind 5)
+    static void PushCash(GameClient game, Account a, int cash)
+    {
+        ByteArrayBuffer b = new ByteArrayBuffer();
+        b.WriteByte(5); b.WriteInt(cash); b.WriteByte(a.Player.VIP); b.WriteInt(a.Player.TRealCash);
+        for (int i = 0; i < 3; i++) b.WriteDateTime(DateTime.Now);
+        game.Server.Push(a.GUID, 1, 100, b.ReadAllData());
+    }
+}
