@@ -195,6 +195,34 @@ public class LeagueTests
         finally { if (battle != null) Handlers.Table[(10, 20)] = battle; else Handlers.Table.Remove((10, 20)); }
     }
 
+    // the day's three attacks used: one more is bought (100_001 kind 28) with diamonds, none without
+    [Fact]
+    public void WithoutAttacksLeftOneIsBoughtWithDiamonds()
+    {
+        using GameClient game = new GameClient();
+        Account a = Player(game.Server);
+        a.Player.Flag.DayFlagS_Temporary = new[] { new DataType.RFlagTmpType { EvntID = 30020, EvntStatus = 3 } };
+        Handlers.AddMember(Wolves(game.Server), a, 0);
+        game.LogIn();
+        PushCash(game, a, 0);
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        game.Click("Job_menu_01");
+        game.Click("mb_1052(Clone)/Down_info_1/button_03");
+        game.WaitFor("今日剩餘攻擊次數: 0");
+        game.Click("mb_10521(Clone)/View01/UI_count_button 3");
+        Assert.Contains("第 1 次購買攻擊次數需 30 鑽石", game.WaitFor("mb_talk(Clone)"));
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.WaitFor("鑽石不足");
+        Assert.DoesNotContain("SendMessage 100_1", game.Log());
+
+        PushCash(game, a, 100);
+        game.Wait(0.5f);
+        game.Click("mb_10521(Clone)/View01/UI_count_button 3");
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.WaitFor("今日剩餘攻擊次數: 1");
+        Assert.Equal(1, a.Player.Flag.FlagS_Temporary.Single(f => f.EvntID == Handlers.FLAG_BOSS_BOUGHT).EvntStatus);
+    }
+
     [Fact]
     public void TheLeaderSignsUpForHegemonyInspiresAndReadsTheReports()
     {
@@ -236,6 +264,134 @@ public class LeagueTests
         string report = game.WaitFor("Team_Label_2 \"Bears\"");
         Assert.Contains("Team_Label_1 \"Wolves (鼓舞 2 次)\"", report);
         Assert.Contains("Info_title \"軍團爭霸\"", report);
+    }
+
+    [Fact]
+    public void BelowLevelTwelveTheLeagueButtonAsksNothing()
+    {
+        using GameClient game = new GameClient();
+        Player(game.Server).Player.Lv = 11;
+        game.LogIn();
+        game.Click("Job_menu_01");
+        game.WaitFor("等級 12 以上才能加入軍團");
+        Assert.DoesNotContain("SendMessage 65_60", game.Log());
+    }
+
+    [Fact]
+    public void MakingALeagueNeedsDiamondsAShortNameAndAFreeOne()
+    {
+        using GameClient game = LogIn(out Account a);
+        PushCash(game, a, 0);
+        game.Click("Job_menu_01");
+        game.Click("mb_1051(Clone)/BT_S/button_01 (4)");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("鑽石不足");
+        game.Click("mb_message(Clone)/INFO_button_Y");
+        PushCash(game, a, 500);
+        game.Wait(0.5f);
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers Two");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("名稱最多 6 個字");
+        Assert.DoesNotContain("SendMessage 65_10", game.Log());
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Wolves");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("軍團名稱已被使用");
+        Assert.Single(Handlers.Leagues(game.Server).All);
+        Assert.Equal(0, a.Player.BrigadeID);
+    }
+
+    [Fact]
+    public void ALeagueAskingMorePowerIsNotJoinedAndAnUnknownIdIsNotFound()
+    {
+        using GameClient game = LogIn(out Account a);
+        Wolves(game.Server).Info.LimitPower = 500;
+        game.Click("Job_menu_01");
+        game.Click("mb_1051(Clone)/BT_S/button_01 (5)");
+        game.WaitFor("戰力不足, 無法加入此軍團");
+        game.Click("mb_message(Clone)/INFO_button_Y");
+        Assert.DoesNotContain("SendMessage 65_20", game.Log());
+        game.Click("mb_1051(Clone)/BT_S/button_01 (1)");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field 999");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("查無此軍團");
+        Assert.Equal(0, a.Player.BrigadeID);
+    }
+
+    // a member has no admin button and may not sign up; the leader may not leave nor make a deputy of a member who
+    // gave too little
+    [Fact]
+    public void MembersDoNotManageAndTheLeaderKeepsItsRules()
+    {
+        using GameClient game = new GameClient();
+        Account a = Player(game.Server);
+        League w = Wolves(game.Server);
+        Handlers.AddMember(w, a, 0);
+        w.Hegemony.IsOpen = true;
+        game.LogIn();
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        game.Click("Job_menu_01");
+        game.WaitFor("info_1 \"guest\"");
+        Assert.DoesNotContain("button_01 (5)", game.Show());
+        game.Click("mb_1052(Clone)/Down_info_2/button_03");
+        game.WaitFor("軍團尚未報名");
+        DateTime now = DateTime.Now;
+        if (!(now.Hour == 20 && (int)now.DayOfWeek > 1))
+        {
+            game.Click("mb_10522(Clone)/Join_button");
+            game.WaitFor("只有團長或副團長可以報名");
+            Assert.False(w.Hegemony.IsSignUp);
+        }
+        game.Click("mb_10522(Clone)/X_BT");
+        game.Click("mb_1052(Clone)/X_BT");
+
+        // made leader (Wolf stepped down)
+        w.Members[0].Info.Rank = 0;
+        w.Members.Single(m => m.Account == a).Info.Rank = 2;
+        game.Click("Job_menu_01");
+        game.Click("mb_1052(Clone)/button_02");
+        game.WaitFor("團長不能退出軍團");
+        game.Click("mb_message(Clone)/INFO_button_Y");
+        game.Click("mb_1052(Clone)/BT_S/button_01 (5)");
+        game.Click("mb_10526(Clone)/button_01");
+        game.Click("mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/obj_lengue_d(Clone)[4]");
+        game.Click("mb_10527(Clone)/button_01");
+        game.WaitFor("Tail 的貢獻 10 不足, 無法升為副團長");
+        Assert.DoesNotContain("SendMessage 65_90", game.Log());
+        Assert.Equal(1001, a.Player.BrigadeID);
+    }
+
+    // a kicked player is told at once (001_205): its league button shows the list again
+    [Fact]
+    public void AKickedPlayerIsToldAtOnce()
+    {
+        using GameClient leader = new GameClient();
+        Account a = Player(leader.Server);
+        Account b = Player(leader.Server, "friend");
+        League tigers = Handlers.MakeLeague(leader.Server, "Tigers", a);
+        Handlers.AddMember(tigers, b, 0);
+        leader.LogIn();
+        using GameClient kicked = new GameClient(server: leader.Server);
+        Environment.SetEnvironmentVariable("GAME_ACCOUNT", "friend");
+        try { kicked.LogIn(); }
+        finally { Environment.SetEnvironmentVariable("GAME_ACCOUNT", null); }
+        for (int i = 0; i < 100 && kicked.Get("PlayerData", "BrigadeInfo") == null; i++) kicked.Wait(0.1f);
+        Assert.Equal(tigers.Info.ID, kicked.Get("PlayerData", "BrigadeID"));
+
+        leader.Click("Job_menu_01");
+        leader.Click("mb_1052(Clone)/BT_S/button_01 (5)");
+        leader.Click("mb_10526(Clone)/button_01");
+        leader.Click("mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/obj_lengue_d(Clone)[2]");
+        leader.Click("mb_10527(Clone)/button_02");
+        Assert.Contains("friend", leader.WaitFor("mb_talk(Clone)"));
+        leader.Click("mb_talk(Clone)/INFO_button_Y");
+        for (int i = 0; i < 50 && b.Player.BrigadeID != 0; i++) leader.Wait(0.1f);
+
+        kicked.Wait(0.5f);
+        Assert.Equal(0, kicked.Get("PlayerData", "BrigadeID"));
+        kicked.Click("Job_menu_01");
+        kicked.WaitFor("info_1 \"Wolves\"");
+        Assert.Contains("info_1 \"Tigers\"", kicked.Show());
     }
 
     // diamonds (001_100 kind 5)
