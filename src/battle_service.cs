@@ -29,6 +29,7 @@ public static class battle_service
             gb._map._fightKind = player.Kind;
             side._p = new vs_player();
             side._p.u = player.Enemy;
+            side._p.skillType = 2;
         }
         gb.init_npcs();
         gb.init_enemy(side);

@@ -810,7 +810,7 @@ public class bundle_loader {
         if (o != null)
             return o;
 
-        o = _update_pkg.Get(assetbundle, id);
+        o = _update_pkg == null ? null : _update_pkg.Get(assetbundle, id);
         if (o != null)
             return o;
 

@@ -1,0 +1,330 @@
+// The game-server stand-in, battle: fights computed by the game's own GameBattle (its Lua skill scripts and data bundle), their results, offline and quick fights, fight options, map area, world chat, boss ticket and boss attacks.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using CGEngine.Memory;
+using UnityEngine;
+using static game_protocol;
+
+namespace GameServer
+{
+    // the object that runs the game's loading of its data bundle in this process
+    public sealed class DataLoader : MonoBehaviour { }
+
+    // the last fight an account was sent (010_020), that 010_021 settles
+    public sealed class Fight
+    {
+        public byte Kind;
+        public bool Win;
+        public int Round;
+        public int[] Mobs;
+    }
+
+    // an account's settled fights (the statistics 001_100 kind 4 and the quick fight come from them), and the
+    // answer of its client to the fight it was asked to compute (001_025)
+    public sealed class FightRecord
+    {
+        public int Fights, Wins, Exp, GameGold;
+        public DateTime First = DateTime.Now;
+        public bool Asked;
+        public bool? ComputedWin;
+        public int ComputedRound;
+        public string ComputedRecord;
+    }
+
+    public static partial class Handlers
+    {
+        static readonly object s_Battle = new object();
+        static bool s_DataLoaded;
+        static readonly Dictionary<Account, Fight> s_Fights = new Dictionary<Account, Fight>();
+        static readonly Dictionary<Account, FightRecord> s_Records = new Dictionary<Account, FightRecord>();
+        static readonly List<RNet_Talk> s_Talk = new List<RNet_Talk>();
+
+        /// <summary>The account's settled fights and its client's compute answer.</summary>
+        public static FightRecord RecordOf(Account a)
+        {
+            lock (s_Records)
+            {
+                FightRecord r;
+                if (!s_Records.TryGetValue(a, out r)) s_Records[a] = r = new FightRecord();
+                return r;
+            }
+        }
+
+        // the game's data bundle as its local start loads it (bundle_loader.initialize2: tables, skill.xml, Lua scripts)
+        static void LoadGameData()
+        {
+            if (s_DataLoaded) return;
+            DataLoader d = new GameObject("server data").AddComponent<DataLoader>();
+            bool done = false;
+            d.StartCoroutine(Load(d, () => done = true));
+            while (!done) { Engine.Step(); System.Threading.Thread.Sleep(1); }
+            s_DataLoaded = true;
+        }
+
+        static IEnumerator Load(MonoBehaviour m, Action done)
+        {
+            yield return m.StartCoroutine(bundle_loader.initialize2(m));
+            done();
+        }
+
+        /// <summary>The game's fight of a player against mobs on a map point (GameBattle.Play): its record, winner and rounds.</summary>
+        public static GameBattle RunFight(RNet_PlayerBaseInfo p, ushort map, int kind, int[] mobs)
+        {
+            lock (s_Battle)
+            {
+                LoadGameData();
+                GameBattle gb = new GameBattle();
+                gb._map = new GameMap();
+                gb._map.apply_map(map);
+                gb._map._fightKind = kind;
+                gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
+                gb.init_enemy(new vs_side { _mid = new vs_mobid { us = mobs } });
+                gb.Play();
+                return gb;
+            }
+        }
+
+        // the map point of an area's mission and its mobs (Map_Mission, Map_Mob)
+        static ushort MapOf(byte area, byte mission)
+        {
+            lock (s_Battle)
+            {
+                LoadGameData();
+                Map_Mission.RData a = Map_Mission.Data(area);
+                return mission < a.Misssion.Length ? a.Misssion[mission].ID : (ushort)0;
+            }
+        }
+
+        static int[] MobsOf(ushort map)
+        {
+            var rows = (Dictionary<ushort, Map_Mob.RData>)typeof(Map_Mob).GetField("_Datas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Map_Mob.RData r;
+            return rows.TryGetValue(map, out r) ? Array.ConvertAll(Array.FindAll(r.Mob, m => m != 0), m => (int)m) : new int[0];
+        }
+
+        // byte kind (1 idle fight; 2 boss: byte area, byte mission) -> ok, kind, compressed, int length, the fight
+        // record XML compressed as the client decompresses it; 1 for the kinds of other screens, or no such map
+        static void Fight_010_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            byte kind = req.ReadByte();
+            byte area = p.Area, mission = p.Mission;
+            if (kind == 2)
+            {
+                area = req.ReadByte();
+                mission = req.ReadByte();
+            }
+            ushort map = kind == 1 || kind == 2 ? MapOf(area, mission) : (ushort)0;
+            int[] mobs = MobsOf(map);
+            if (mobs.Length == 0)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            GameBattle gb = RunFight(p, map, kind - 1, mobs);
+            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = mobs };
+            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            AskCompute(s, mobs);
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            reply.WriteBool(true);
+            reply.WriteInt(record.Length);
+            reply.WriteByteS(record);
+        }
+
+        // -> ok, kind, DateTime next fight, RNet_OverFight of the last fight sent: a win gives its mobs' Exp (Mob_Main),
+        // as exp and as gold; 1 when no fight was sent
+        static void FightResult_010_021(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            Fight f;
+            lock (s_Fights)
+                if (s_Fights.TryGetValue(s.Account, out f)) s_Fights.Remove(s.Account);
+            if (f == null)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            int exp = 0;
+            if (f.Win)
+                foreach (int m in f.Mobs) exp += Mob_Main.Data((ushort)m).EXP;
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            p.Exp += exp;
+            p.GameGold += exp;
+            p.NextFightTime = DateTime.Now;
+            FightRecord r = RecordOf(s.Account);
+            r.Fights++;
+            r.Wins += f.Win ? 1 : 0;
+            r.Exp += exp;
+            r.GameGold += exp;
+            PushStatistics(s, r);
+            reply.WriteByte(0);
+            reply.WriteByte(f.Kind);
+            reply.WriteDateTime(p.NextFightTime);
+            new RNet_OverFight
+            {
+                Win = f.Win, Exp = exp, GameGold = exp, DropItem = new RNet_DropItem[0], OpenFail_Box = new byte[0],
+                NextTime = p.NextFightTime, ConfidentialTime = p.ConfidentialTime,
+            }.Serialize(reply);
+        }
+    
+        // 001_100 kind 4: the averages of the account's settled fights (seconds a fight, win %, exp and gold a win)
+        static void PushStatistics(Session s, FightRecord r)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            p.AvgFtTime = (byte)Math.Min(255, Math.Max(1, (DateTime.Now - r.First).TotalSeconds / r.Fights));
+            p.VictoryRatio = (byte)(r.Wins * 100 / r.Fights);
+            p.AvgExp = r.Wins == 0 ? 0 : r.Exp / r.Wins;
+            p.AvgGameGold = r.Wins == 0 ? 0 : r.GameGold / r.Wins;
+            ByteArrayBuffer m = new ByteArrayBuffer();
+            m.WriteByte(4);
+            new RNet_FightStatistics { AvgFtTime = p.AvgFtTime, VictoryRatio = p.VictoryRatio, AvgExp = p.AvgExp, AvgGameGold = p.AvgGameGold }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+        }
+
+        // once an account: 001_025 asks its client to compute a fight against these mobs (RNet_FightNpc kind 0)
+        static void AskCompute(Session s, int[] mobs)
+        {
+            FightRecord r = RecordOf(s.Account);
+            if (r.Asked) return;
+            r.Asked = true;
+            ByteArrayBuffer m = new ByteArrayBuffer();
+            new RNet_SockAuth().Serialize(m);
+            m.WriteInt(1);
+            m.WriteByte(0);
+            new RNet_FightNpc { Kind = 0, Enemy = Array.ConvertAll(mobs, x => (ushort)x), BrigadePve_BossHP = 0 }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 25, m.CopyBuff());
+        }
+
+        // the client's answer: RNet_SockAuth, int id, byte kind, bool winner, int rounds, int length, the compressed
+        // fight record (boss damage for kind 6) -> kept with the account's record; no reply
+        static void Compute_001_025(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            new RNet_SockAuth().Deserialize(req);
+            req.ReadInt();
+            req.ReadByte();
+            FightRecord r = RecordOf(s.Account);
+            bool win = req.ReadBool();
+            r.ComputedRound = req.ReadInt();
+            r.ComputedRecord = System.Text.Encoding.UTF8.GetString(EngineTools.DeCompressBytes(req.ReadByteS(req.ReadInt())));
+            r.ComputedWin = win;
+        }
+
+        // -> ok, RNet_OfflineFt: no time offline here (Time 0: the client shows no box)
+        static void OfflineFight_010_004(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            OfflineFt(0, 0, 0, 0, 0).Serialize(reply);
+        }
+
+        static RNet_OfflineFt OfflineFt(int minutes, int fights, int wins, int exp, int gold)
+        {
+            RNet_OpenBox[] boxes = new RNet_OpenBox[3];
+            for (int i = 0; i < boxes.Length; i++) boxes[i] = new RNet_OpenBox { Item = new RNet_BoxItem[0] };
+            return new RNet_OfflineFt
+            {
+                Time = (ushort)minutes, FightCount = (ushort)fights, WinCount = (ushort)wins, Exp = exp, GameGold = gold,
+                ItemGetCount = new ushort[5], ItemSellCount = new ushort[5], OpenBox = boxes,
+            };
+        }
+
+        // quick fight -> ok, RNet_OfflineFt: the hours of Base_Main 301 fought at the account's statistics (seconds a
+        // fight, win %, exp and gold a win), added to the player
+        static void QuickFight_010_005(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            int hours;
+            lock (s_Battle)
+            {
+                LoadGameData();
+                hours = Base_Main.Data(301).N1;
+            }
+            int fights = p.AvgFtTime == 0 ? 0 : hours * 3600 / p.AvgFtTime;
+            int wins = fights * p.VictoryRatio / 100;
+            p.Exp += wins * p.AvgExp;
+            p.GameGold += wins * p.AvgGameGold;
+            reply.WriteByte(0);
+            OfflineFt(hours * 60, fights, wins, wins * p.AvgExp, wins * p.AvgGameGold).Serialize(reply);
+        }
+
+        // RNet_FightOption (auto-sell) -> ok, the options, kept as the player's
+        static void FightOption_010_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_FightOption o = new RNet_FightOption();
+            o.Deserialize(req);
+            s.Account.Player.AutoSellEQ = o.AutoSellEQ;
+            reply.WriteByte(0);
+            o.Serialize(reply);
+        }
+
+        // byte area, byte mission -> ok, RNet_Map (the player's place and furthest place); 1 for no such map point
+        static void ChangeMap_021_005(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            byte area = req.ReadByte(), mission = req.ReadByte();
+            if (MapOf(area, mission) == 0)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            p.Area = area;
+            p.Mission = mission;
+            reply.WriteByte(0);
+            new RNet_Map { Area = p.Area, Mission = p.Mission, NextArea = p.NextArea, NextMission = p.NextMission }.Serialize(reply);
+        }
+
+        // world chat -> ok, RNet_TalkS: the lines said so far (the last 20)
+        static void Talk_001_200(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            lock (s_Talk) new RNet_TalkS { Data = s_Talk.ToArray() }.Serialize(reply);
+        }
+
+        // a line -> RNet_TalkS with the line as said by the player (kept for 001_200)
+        static void Say_001_201(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            RNet_Talk t = new RNet_Talk { PID = s.Account.GUID, Nick = p.Nick, Lv = p.Lv, Time = DateTime.Now, Msg = req.ReadStringByByte() };
+            lock (s_Talk)
+            {
+                s_Talk.Add(t);
+                if (s_Talk.Count > 20) s_Talk.RemoveAt(0);
+            }
+            new RNet_TalkS { Data = new[] { t } }.Serialize(reply);
+        }
+
+        // ushort item index -> ok, int item id, one used from the box (001_100 kind 1 sends the box); 1 when none there
+        static void UseItem_020_021(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            ushort ind = req.ReadUShort();
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            DataType.RItem it = Array.Find(p.ItemData.ItemBox, i => i.Ind == ind && i.Item_ID != 0 && i.Capacity != 0);
+            if (it == null)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            int id = it.Item_ID;
+            p.ItemData.UseItem(id);
+            reply.WriteByte(0);
+            reply.WriteInt(id);
+            ByteArrayBuffer m = new ByteArrayBuffer();
+            m.WriteByte(1);
+            new RNet_Backpack { ItemData = p.ItemData }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+        }
+
+        // ushort kind (2: one more boss attack) -> ok, kind; 1 for the kinds of other screens
+        static void Buy_100_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            ushort kind = req.ReadUShort();
+            if (kind != 2)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            reply.WriteByte(0);
+            reply.WriteUShort(kind);
+        }
+    }
+}
