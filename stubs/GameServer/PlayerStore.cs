@@ -104,11 +104,17 @@ namespace GameServer
                         p.EqSkillS[int.Parse(w[1])].Ind[int.Parse(w[2])] = byte.Parse(w[3]);
                         break;
                     case "wear":
-                        p.EquipS.EQ[int.Parse(w[1])] = Equip(ushort.Parse(w[1]), w[2], w[3]);
+                        p.EquipS.EQ[int.Parse(w[1])] = Equip(ushort.Parse(w[1]), w, 2);
                         break;
                     case "equip":
                         ushort e = Free(p.ItemData.EquipBox, x => x.Item_ID);
-                        p.ItemData.EquipBox[e] = Equip(e, w[1], w[2]);
+                        p.ItemData.EquipBox[e] = Equip(e, w, 1);
+                        break;
+                    case "custom":
+                        p.CustomItemS[int.Parse(w[1])] = new RItemOrEQ { Kind = 2, EQ = Equip(0, w, 2) };
+                        break;
+                    case "market":
+                        p.BlackMarketItemS[int.Parse(w[1])] = int.Parse(w[2]);
                         break;
                     case "item":
                         ushort i = Free(p.ItemData.ItemBox, x => x.Item_ID);
@@ -122,9 +128,14 @@ namespace GameServer
             return p;
         }
 
-        REquip Equip(ushort ind, string id, string color)
+        // w[at..]: id, colour, then optionally the main attribute values and the elite kind and star
+        REquip Equip(ushort ind, string[] w, int at)
         {
-            return new REquip { Ind = ind, SearialNum = ++_lastSerial, Item_ID = int.Parse(id), Color = byte.Parse(color) };
+            REquip e = new REquip { Ind = ind, SearialNum = ++_lastSerial, Item_ID = int.Parse(w[at]), Color = byte.Parse(w[at + 1]) };
+            if (w.Length > at + 2) e.Main_p1 = ushort.Parse(w[at + 2]);
+            if (w.Length > at + 3) e.Main_p2 = ushort.Parse(w[at + 3]);
+            if (w.Length > at + 5) { e.Elit_Kind = byte.Parse(w[at + 4]); e.Elit_Star = byte.Parse(w[at + 5]); }
+            return e;
         }
 
         static ushort Free<T>(T[] box, Func<T, int> id)
