@@ -9,11 +9,12 @@ Run: python3 tools/make_data.py   (from anywhere; writes beside the other bundle
 
 What each file holds (made-up values):
   equip_main          items: bodies 1010001-1010003 (occupation 1-3, tank 1001-1003), guns 1020001-1020003 and
-                      1020011 (better, Lv5, occ 1), parts 1030001..1100001 (kinds 3-10, any occupation),
-                      enchant stone 2010001, boss ticket 2010002, supply box 2020001, skill scroll 2024000,
-                      gems 2050101-2050104 / 2050201-2050204, skill book 2101001 (skill 1001), currency icons
+                      1020011 (better, Lv5, occ 1), parts 1030001..1100001 (kinds 3-10, any occupation) and
+                      1060011 (Lv 12), enchant stone 2010001, boss ticket 2010002, supply box 2020001, skill
+                      scroll 2024000, drill items 2010003-2010005, elite shard 2011013, gems 2050101-2050104 /
+                      2050201-2050204 (items, kind 11), skill book 2101001 (skill 1001), currency icons
                       2031001 gold, 2031003 reputation, 2031006 fashion stone, 2031007 honor, 3000001 diamonds
-  equip_para          Lv and main attributes of every equipment above (Lv 1, 1020011 Lv 5)
+  equip_para          Lv and main attributes of every equipment above (Lv 1, 1020011 Lv 5, 1060011 Lv 12)
   buff_main           buffs 1-3
   skill_main          skills 1000 (basic shot, all), 1001/1002 (occ 1, Lv 1/5), 2001/2002 (occ 2), 3001/3002 (occ 3)
   map_main            map points 101-104 (area 1) and 201-202 (area 2): name, enemy Lv, ground, BGM, reward ratio
@@ -31,7 +32,8 @@ What each file holds (made-up values):
   modify_main         reform effects of equipment kinds 1-10 (fixed 10 rows), then effects 1-6 by level 1-5
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
   uihelp_main         help of UI_Equip, UI_Mercenary
-  item_function       item buttons of 2010001, 2010002, 2020001 (open x1/x10), 2024000, 2101001 (learn)
+  item_function       item buttons of 2010001, 2010002 (use), 2020001 (open x1/x10), 2024000, 2101001 (learn),
+                      2011013 (make elite, break down), the gems (upgrade)
   spirit_main         spirit ranks 1-5, star bonuses at ranks 2 and 4
   confidential_main   special stages 1-3 (grade 1), 4 (grade 2), 5 (grade 3)
   nick_text           nick parts: 4 first parts (Kind 1), 4 second parts (Kind 2)
@@ -103,12 +105,13 @@ PARTS = [(1030001, 'Shield', 3), (1040001, 'Side Skirts', 4), (1050001, 'Add-on 
 GEMS = [(2050101, 'Ruby I'), (2050102, 'Topaz I'), (2050103, 'Jade I'), (2050104, 'Opal I'),
         (2050201, 'Ruby II'), (2050202, 'Topaz II'), (2050203, 'Jade II'), (2050204, 'Opal II')]
 BETTER_GUN = 1020011
+HEAVY_SMOKE = 1060011
 
 
 def equipment():
     """(id, kind, occupation, lv) of every equipment."""
     eq = [(i, 1, o, 1) for i, _, o, _ in BODIES] + [(i, 2, o, 1) for i, _, o in GUNS]
-    eq += [(i, k, 0, 1) for i, _, k in PARTS] + [(BETTER_GUN, 2, 1, 5)]
+    eq += [(i, k, 0, 1) for i, _, k in PARTS] + [(BETTER_GUN, 2, 1, 5), (HEAVY_SMOKE, 6, 0, 12)]
     return eq
 
 
@@ -119,13 +122,18 @@ def equip_main():
     rows = [row(i, n, 1, o, mob, desc='Tank body') for i, n, o, mob in BODIES]
     rows += [row(i, n, 2, o, desc='Main gun') for i, n, o in GUNS]
     rows += [row(i, n, k, desc='Tank part') for i, n, k in PARTS]
-    rows += [row(BETTER_GUN, '120mm Gun', 2, 1, sell=50, desc='Main gun')]
+    rows += [row(BETTER_GUN, '120mm Gun', 2, 1, sell=50, desc='Main gun'),
+             row(HEAVY_SMOKE, 'Heavy Smoke', 6, sell=80, desc='Tank part')]
     rows += [row(2010001, 'Enchant Stone', 11, stack=1, sell=1, desc='Used to enchant equipment'),
              row(2010002, 'Boss Ticket', 11, stack=1, sell=1, desc='One more boss attack'),
              row(2020001, 'Supply Box', 11, stack=1, sell=1, desc='Open it for a random reward'),
              row(2024000, 'Skill Scroll', 11, stack=1, sell=1, desc='Makes skill books'),
-             row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1')]
-    rows += [row(i, n, 13, stack=1, sell=5, desc='Gem') for i, n in GEMS]
+             row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1'),
+             row(2011013, 'Shining Shard', 11, stack=1, sell=1, desc='Ten make an elite equipment'),
+             row(2010003, 'Drill I', 11, stack=1, sell=1, desc='Opens a second gem socket'),
+             row(2010004, 'Drill II', 11, stack=1, sell=1, desc='Opens a third gem socket'),
+             row(2010005, 'Drill III', 11, stack=1, sell=1, desc='Opens a fourth gem socket')]
+    rows += [row(i, n, 11, stack=1, sell=5, desc='Gem') for i, n in GEMS]
     rows += [row(2031001, 'Gold', 11), row(2031003, 'Reputation', 11), row(2031006, 'Fashion Stone', 11),
              row(2031007, 'Honor', 11), row(3000001, 'Diamond', 11)]
     return table(rows)
@@ -300,9 +308,11 @@ def item_function():
     def row(id, *buttons):  # buttons: (label, colour, function); function 0 hides the button
         b = list(buttons) + [('', 0, 0)] * (3 - len(buttons))
         return i32(id) + b''.join(s(10, t) + i32(c) + i32(f) for t, c, f in b)
-    return table([row(2010001, ('', 0, 0), ('OK', 0, 1)), row(2010002, ('Close', 0, 1)),
+    return table([row(2010001, ('', 0, 0), ('OK', 0, 1)), row(2010002, ('Use', 1, 6), ('Close', 0, 1)),
                   row(2020001, ('Open', 1, 4), ('Open x10', 1, 5), ('Close', 0, 1)),
-                  row(2024000, ('Close', 0, 1)), row(2101001, ('Learn', 1, 3), ('Close', 0, 1))])
+                  row(2024000, ('Close', 0, 1)), row(2101001, ('Learn', 1, 3), ('Close', 0, 1)),
+                  row(2011013, ('Make elite', 3, 7), ('Break down', 2, 8), ('Close', 0, 1))]
+                 + [row(i, ('Upgrade', 1, 2), ('Close', 0, 1)) for i, _ in GEMS])
 
 
 def spirit_main():
