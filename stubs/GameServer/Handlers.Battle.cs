@@ -293,36 +293,10 @@ namespace GameServer
             new RNet_TalkS { Data = new[] { t } }.Serialize(reply);
         }
 
-        // ushort item index -> ok, int item id, one used from the box (001_100 kind 1 sends the box); 1 when none there
-        static void UseItem_020_021(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
-        {
-            ushort ind = req.ReadUShort();
-            RNet_PlayerBaseInfo p = s.Account.Player;
-            DataType.RItem it = Array.Find(p.ItemData.ItemBox, i => i.Ind == ind && i.Item_ID != 0 && i.Capacity != 0);
-            if (it == null)
-            {
-                reply.WriteByte(1);
-                return;
-            }
-            int id = it.Item_ID;
-            p.ItemData.UseItem(id);
-            reply.WriteByte(0);
-            reply.WriteInt(id);
-            ByteArrayBuffer m = new ByteArrayBuffer();
-            m.WriteByte(1);
-            new RNet_Backpack { ItemData = p.ItemData }.Serialize(m);
-            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
-        }
-
-        // ushort kind (2: one more boss attack) -> ok, kind; 1 for the kinds of other screens
-        static void Buy_100_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        // ushort kind 2: one more boss attack -> ok, kind (the item use 020_021 is in Handlers.Equip.cs)
+        static void Buy_100_001_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             ushort kind = req.ReadUShort();
-            if (kind != 2)
-            {
-                reply.WriteByte(1);
-                return;
-            }
             reply.WriteByte(0);
             reply.WriteUShort(kind);
         }
