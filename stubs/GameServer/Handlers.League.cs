@@ -1,7 +1,8 @@
 // The game-server stand-in: the league (brigade): 065_010..150 (browse, make, join, leave, hall, admin, members, shop),
-// 066_010/020 (fortress boss), 067_010..050 (hegemony), 001_220 kind 7 (league ranking), 100_001 kind 28 (a boss attack
-// bought), the 001_205 push to a kicked member. It keeps one league of its own (Wolves, four members) and those its
-// players make. No costs or rewards: check-in and donation only mark the day's flag, buildings and skills go up a level.
+// 066_010/020 and 010_020 kind 6 (fortress boss), 067_010..050 (hegemony), 001_220 kind 7 (league ranking), 100_001
+// kind 28 (a boss attack bought), the 001_205 push to a kicked member. It keeps one league of its own (Wolves, four
+// members) and those its players make. No costs or rewards: check-in and donation only mark the day's flag, buildings
+// and skills go up a level.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +39,9 @@ namespace GameServer
     public static partial class Handlers
     {
         public const int FLAG_DAY_CHECKIN = 6, FLAG_DAY_DONATE = 7;                       // DayFlagS_Infinity
-        public const ushort FLAG_BOSS_BOUGHT = 10009, FLAG_DAY_BOSS_BOUGHT = 30019;       // FlagS_Temporary, DayFlagS_Temporary
+        // boss attacks (PlayerData.CanBrigadePveTime...): bought and left (FlagS_Temporary), bought, free used and double
+        // attacks today (DayFlagS_Temporary)
+        public const ushort FLAG_BOSS_BOUGHT = 10009, FLAG_DAY_BOSS_BOUGHT = 30019, FLAG_DAY_BOSS_FREE = 30020, FLAG_DAY_BOSS_TWICE = 30021;
         static readonly DateTime Online = new DateTime(1899, 12, 30);                       // a member's LogoutTime while online
         static readonly ConditionalWeakTable<Server, LeagueStore> s_leagues = new ConditionalWeakTable<Server, LeagueStore>();
 
@@ -483,6 +486,61 @@ namespace GameServer
             PushLeagueRecord(s, 6);
             reply.WriteByte(0);
             reply.WriteUShort(kind);
+        }
+
+        // byte kind 6 (the league's fortress boss, the battle page's type 5), bool double attack -> the fight as kind 1
+        // answers it (010_021 settles it), fought by the game's GameBattle against the boss at its HP left (fight kind 6,
+        // as battle_service computes it); the boss and the member keep the damage (twice for a double attack); a beaten
+        // boss gives way to the next level's; one attack used (the day's free ones first)
+        static void LeagueBossFight_010_020_k6(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            byte kind = req.ReadByte();
+            bool twice = req.ReadBool();
+            League l = MyLeague(s);
+            if (l == null || l.Boss.PveBossHp == 0)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            int[] mobs = { l.Boss.PveMapID };
+            game_protocol.GameBattle gb;
+            lock (s_Battle)
+            {
+                LoadGameData();
+                gb = new game_protocol.GameBattle();
+                gb._map = new game_protocol.GameMap();
+                gb._map.apply_map(MapOf(p.Area, p.Mission));
+                gb._map._fightKind = kind;
+                gb.init_npcs(new game_protocol.vs_side { _p = new game_protocol.vs_player { u = p } });
+                game_protocol.vs_side boss = new game_protocol.vs_side { _mid = new game_protocol.vs_mobid { us = mobs } };
+                boss._mid.set_hp(l.Boss.PveBossHp);
+                gb.init_enemy(boss);
+                gb.Play();
+            }
+            int damage = Math.Min(l.Boss.PveBossHp, (l.Boss.PveBossHp - gb.GetRightHp()) * (twice ? 2 : 1));
+            Me(l, s).BossDamage += damage;
+            l.Boss.PveBossHp -= damage;
+            if (l.Boss.PveBossHp == 0 && l.Boss.PveMap_Lv < l.Boss.MaxPveMap_Lv)
+            {
+                l.Boss.PveMap_Lv++;
+                l.Boss.PveBossHp = 3000;
+            }
+            RFlag f = p.Flag;
+            if (Array.Exists(f.FlagS_Temporary, x => x.EvntID == FLAG_BOSS_BOUGHT && x.EvntStatus > 0)
+                && Array.Exists(f.DayFlagS_Temporary, x => x.EvntID == FLAG_DAY_BOSS_FREE && x.EvntStatus >= 3))
+                Array.Find(f.FlagS_Temporary, x => x.EvntID == FLAG_BOSS_BOUGHT).EvntStatus--;
+            else
+                AddTemporaryFlag(f.DayFlagS_Temporary, x => f.DayFlagS_Temporary = x, FLAG_DAY_BOSS_FREE);
+            if (twice) AddTemporaryFlag(f.DayFlagS_Temporary, x => f.DayFlagS_Temporary = x, FLAG_DAY_BOSS_TWICE);
+            PushLeagueRecord(s, 6);
+            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = mobs };
+            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            reply.WriteBool(true);
+            reply.WriteInt(record.Length);
+            reply.WriteByteS(record);
         }
 
         // byte kind 7 -> ok, kind, RNet_BrigadeRankS (the leagues by level, then exp)

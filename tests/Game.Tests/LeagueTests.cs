@@ -152,23 +152,25 @@ public class LeagueTests
         Assert.DoesNotContain(w.Members, m => m.Info.Nick == "Tail");
     }
 
-    // the attack itself is the battle's (010_020 kind 6, issue 6's stand-in): here the test answers it as not done
-    // (the battle page asks again) and checks what the box sent
+    // the attack is the battle page's next fight (010_020 kind 6): a player who hits for more than the boss has left
+    // beats it in one round; the boss's next level comes up and the player tops the ranking
     [Fact]
-    public void AMemberLooksAtTheFortressBossItsRankingAndAttacksIt()
+    public void AMemberLooksAtTheFortressBossItsRankingAndBeatsIt()
     {
         using GameClient game = new GameClient();
         Account a = Player(game.Server);
         a.Player.NextFightTime = DateTime.Now;
-        Handlers.AddMember(Wolves(game.Server), a, 0);
+        a.Player.Fight.Hitablity = 100;
+        a.Player.Fight.Max_DMG = a.Player.Fight.Mini_DMG = 5000;
+        League w = Wolves(game.Server);
+        Handlers.AddMember(w, a, 0);
         System.Collections.Concurrent.ConcurrentQueue<string> fights = new System.Collections.Concurrent.ConcurrentQueue<string>();
-        Handler battle;
-        Handlers.Table.TryGetValue((10, 20), out battle);
+        Handler battle = Handlers.Table[(10, 20)];
         Handlers.Table[(10, 20)] = (s, req, reply) =>
         {
-            byte kind = req.ReadByte();
-            fights.Enqueue(kind == 6 ? "6 " + req.ReadBool() : kind.ToString());
-            reply.WriteByte(1);
+            byte[] r = req.CopyBuff();
+            fights.Enqueue(r[0] == 6 ? "6 " + (r[1] != 0) : r[0].ToString());
+            battle(s, req, reply);
         };
         try
         {
@@ -188,11 +190,21 @@ public class LeagueTests
             game.Click("mb_008(Clone)/X_BT");
 
             game.Click("mb_10521(Clone)/View01/UI_count_button 3");
-            for (int i = 0; i < 50 && !fights.Contains("6 False"); i++) game.Wait(0.1f);
+            for (int i = 0; i < 200 && !fights.Contains("6 False"); i++) game.Wait(0.1f);
             Assert.Contains("6 False", fights);
             Assert.DoesNotContain("mb_1052", game.Show());
+            Assert.Equal(2, w.Boss.PveMap_Lv);
+            Assert.Equal(2000, w.Members.Single(m => m.Account == a).BossDamage);
+            game.WaitFor("戰鬥勝利", 30);
+
+            game.Click("menu_home");
+            game.Click("Job_menu_01");
+            game.Click("mb_1052(Clone)/Down_info_1/button_03");
+            Assert.Contains("今日剩餘攻擊次數: 2", game.WaitFor("要塞 第 2 關"));
+            game.Click("mb_10521(Clone)/UI_count_button 1");
+            Assert.Contains("我的排名: 1", game.WaitFor("傷害: 2000"));
         }
-        finally { if (battle != null) Handlers.Table[(10, 20)] = battle; else Handlers.Table.Remove((10, 20)); }
+        finally { Handlers.Table[(10, 20)] = battle; }
     }
 
     // the day's three attacks used: one more is bought (100_001 kind 28) with diamonds, none without
