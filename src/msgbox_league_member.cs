@@ -155,8 +155,8 @@ public class msgbox_league_member : msgbox_base
     {
         public int Compare(object x, object y)
         {
-            System.DateTime t1 = ((itemLenmem)x)._d.LogoutTime;
-            System.DateTime t2 = ((itemLenmem)y)._d.LogoutTime;
+            System.DateTime t1 = ((itemLenSet)x)._d.LogoutTime;
+            System.DateTime t2 = ((itemLenSet)y)._d.LogoutTime;
             System.DateTime tempt = new System.DateTime(1899, 12, 30);
             if (t1 == tempt)
                 t1 = System.DateTime.UtcNow;
