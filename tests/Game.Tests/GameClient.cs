@@ -129,7 +129,7 @@ sealed class GameClient : IDisposable
     {
         Start();
         Click("UI_INFO_01_button");
-        if (!WaitFor("UI_Main").Contains("mb_0131")) return;
+        if (!WaitFor("UI_Menu").Contains("mb_0131")) return;
         Click("mb_0131(Clone)/button_01");
         for (int i = 0; i < occupation; i++) Click("mb_0132(Clone)/LR/R_button");
         Click("mb_0132(Clone)/button_01");

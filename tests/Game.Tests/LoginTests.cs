@@ -11,14 +11,14 @@ public class LoginTests
     {
         using var game = new GameClient();
         game.LogIn("tester", 1);
-        Assert.DoesNotContain("UI_Login(Clone)", game.WaitFor("UI_Main(Clone)"));
+        Assert.DoesNotContain("UI_Login(Clone)", game.WaitFor("UI_Menu(Clone)"));
         Assert.Equal("tester", game.Get("PlayerData", "Nick"));
         Assert.Equal((byte)2, game.Get("PlayerData", "Occupation"));
 
         using var again = new GameClient(server: game.Server);
         again.Start();
         again.Click("UI_INFO_01_button");
-        string shown = again.WaitFor("UI_Main(Clone)");
+        string shown = again.WaitFor("UI_Menu(Clone)");
         again.Wait(0.5f);
         Assert.DoesNotContain("mb_0131", again.Show());
         Assert.Equal("tester", again.Get("PlayerData", "Nick"));
