@@ -27,6 +27,13 @@ public class LeagueTests
         return game;
     }
 
+    // the main page's league button (the battle page is the first one shown)
+    static void OpenLeague(GameClient game)
+    {
+        game.Click("menu_home");
+        game.Click("Job_menu_01");
+    }
+
     static League Wolves(Server server)
     {
         return Handlers.Leagues(server).All[0];
@@ -38,7 +45,7 @@ public class LeagueTests
         using GameClient game = LogIn(out Account a);
         PushCash(game, a, 500);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.WaitFor("info_1 \"Wolves\"");
         game.Click("mb_1051(Clone)/BT_S/button_01 (1)");
         game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field 1001");
@@ -48,7 +55,7 @@ public class LeagueTests
         game.WaitFor("成功加入軍團");
         Assert.Equal(1001, a.Player.BrigadeID);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         Assert.Contains("title_Label \"Wolves\"", game.WaitFor("info_1 \"guest\""));
         game.Click("mb_1052(Clone)/button_02");
         game.Click("mb_talk(Clone)/INFO_button_Y");
@@ -57,7 +64,7 @@ public class LeagueTests
         Assert.Equal(0, a.Player.BrigadeID);
         Assert.DoesNotContain(Wolves(game.Server).Members, m => m.Account == a);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1051(Clone)/BT_S/button_01 (4)");
         game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers");
         game.Click("mb_005(Clone)/Check_button");
@@ -65,7 +72,7 @@ public class LeagueTests
         League tigers = Handlers.Leagues(game.Server).All.Single(l => l.Info.Name == "Tigers");
         Assert.Equal(tigers.Info.ID, a.Player.BrigadeID);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.WaitFor("title_Label \"Tigers\"");
         game.Click("mb_1052(Clone)/BT_S/button_01 (5)");
         game.Click("mb_10526(Clone)/button_02");
@@ -88,7 +95,7 @@ public class LeagueTests
         // the client asks for its league after the player record (065_060): the league button waits for it
         for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.WaitFor("info_1 \"guest\"");
         // the league ranking (001_220 kind 7)
         game.Click("mb_1052(Clone)/button_01");
@@ -176,7 +183,7 @@ public class LeagueTests
         {
             game.LogIn();
             for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
-            game.Click("Job_menu_01");
+            OpenLeague(game);
             game.Click("mb_1052(Clone)/Down_info_1/button_03");
             string box = game.WaitFor("Label_02 \"Iron Boss\"");
             Assert.Contains("Label_01 \"要塞 第 1 關\"", box);
@@ -197,8 +204,7 @@ public class LeagueTests
             Assert.Equal(2000, w.Members.Single(m => m.Account == a).BossDamage);
             game.WaitFor("戰鬥勝利", 30);
 
-            game.Click("menu_home");
-            game.Click("Job_menu_01");
+            OpenLeague(game);
             game.Click("mb_1052(Clone)/Down_info_1/button_03");
             Assert.Contains("今日剩餘攻擊次數: 2", game.WaitFor("要塞 第 2 關"));
             game.Click("mb_10521(Clone)/UI_count_button 1");
@@ -218,7 +224,7 @@ public class LeagueTests
         game.LogIn();
         PushCash(game, a, 0);
         for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1052(Clone)/Down_info_1/button_03");
         game.WaitFor("今日剩餘攻擊次數: 0");
         game.Click("mb_10521(Clone)/View01/UI_count_button 3");
@@ -248,7 +254,7 @@ public class LeagueTests
         PushCash(game, a, 500);
         for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
 
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1052(Clone)/Down_info_2/button_03");
         Assert.Contains("目前階段: 報名中", game.WaitFor("軍團尚未報名"));
         // the hour of the rounds (20:00-21:00, Tuesday to Saturday): no sign-up or inspiration
@@ -284,7 +290,7 @@ public class LeagueTests
         using GameClient game = new GameClient();
         Player(game.Server).Player.Lv = 11;
         game.LogIn();
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.WaitFor("等級 12 以上才能加入軍團");
         Assert.DoesNotContain("SendMessage 65_60", game.Log());
     }
@@ -294,7 +300,7 @@ public class LeagueTests
     {
         using GameClient game = LogIn(out Account a);
         PushCash(game, a, 0);
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1051(Clone)/BT_S/button_01 (4)");
         game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers");
         game.Click("mb_005(Clone)/Check_button");
@@ -318,7 +324,7 @@ public class LeagueTests
     {
         using GameClient game = LogIn(out Account a);
         Wolves(game.Server).Info.LimitPower = 500;
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1051(Clone)/BT_S/button_01 (5)");
         game.WaitFor("戰力不足, 無法加入此軍團");
         game.Click("mb_message(Clone)/INFO_button_Y");
@@ -342,7 +348,7 @@ public class LeagueTests
         w.Hegemony.IsOpen = true;
         game.LogIn();
         for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.WaitFor("info_1 \"guest\"");
         Assert.DoesNotContain("button_01 (5)", game.Show());
         game.Click("mb_1052(Clone)/Down_info_2/button_03");
@@ -360,7 +366,7 @@ public class LeagueTests
         // made leader (Wolf stepped down)
         w.Members[0].Info.Rank = 0;
         w.Members.Single(m => m.Account == a).Info.Rank = 2;
-        game.Click("Job_menu_01");
+        OpenLeague(game);
         game.Click("mb_1052(Clone)/button_02");
         game.WaitFor("團長不能退出軍團");
         game.Click("mb_message(Clone)/INFO_button_Y");
@@ -390,7 +396,7 @@ public class LeagueTests
         for (int i = 0; i < 100 && kicked.Get("PlayerData", "BrigadeInfo") == null; i++) kicked.Wait(0.1f);
         Assert.Equal(tigers.Info.ID, kicked.Get("PlayerData", "BrigadeID"));
 
-        leader.Click("Job_menu_01");
+        OpenLeague(leader);
         leader.Click("mb_1052(Clone)/BT_S/button_01 (5)");
         leader.Click("mb_10526(Clone)/button_01");
         leader.Click("mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/obj_lengue_d(Clone)[2]");
@@ -401,7 +407,7 @@ public class LeagueTests
 
         kicked.Wait(0.5f);
         Assert.Equal(0, kicked.Get("PlayerData", "BrigadeID"));
-        kicked.Click("Job_menu_01");
+        OpenLeague(kicked);
         kicked.WaitFor("info_1 \"Wolves\"");
         Assert.Contains("info_1 \"Tigers\"", kicked.Show());
     }
