@@ -282,6 +282,10 @@ public class LeagueTests
         string report = game.WaitFor("Team_Label_2 \"Bears\"");
         Assert.Contains("Team_Label_1 \"Wolves (鼓舞 2 次)\"", report);
         Assert.Contains("Info_title \"軍團爭霸\"", report);
+        game.Click("mb_010(Clone)/Scroll_View/list/obj_vs(Clone)/UI_INFO_01_button");
+        string members = game.WaitFor("Name_Label \"Bears Chief\"");
+        Assert.Contains("Name_Label \"Wolf\"", members);
+        Assert.Contains("N_Label_1 \"擊殺 3\"", members);
     }
 
     [Fact]
