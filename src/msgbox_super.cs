@@ -82,6 +82,17 @@ public class msgbox_super : msgbox_base
 
 	private void ButtonEnter(GameObject button)
 	{
+		// 強化材料或金幣不足
+		if (PlayerData.Enchent_M < PlayerData.Enchent_NeedEnchent_M(_src))
+		{
+			game_global.fast_log(game_global._string.Flog("070"), 1, 0, 0);
+			return;
+		}
+		if (PlayerData.GameGold < PlayerData.Enchent_NeedGameGold(_src))
+		{
+			game_global.fast_log(game_global._string.Flog("069"), 1, 0, 0);
+			return;
+		}
 		NetManage.Init().SendMsg_020_004(_on_020_004, (byte)game_data.object_place(_src), _src.Ind);
 	}
 }
