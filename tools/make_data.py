@@ -28,7 +28,7 @@ What each file holds (made-up values):
   enchent_cost        enchant stones per colour for every equipment
   elit_main           elite buffs of equipment kinds 1-10
   inherit_cost        rows 1-3 (ids only; the table is loaded, never queried)
-  eqslot_main         gem levels 1-2 (gems of 4 kinds each)
+  eqslot_main         gem levels 1-2 (gems of 4 kinds each; level 1 upgrades for 1000 gold and one more gem)
   modify_main         reform effects of equipment kinds 1-10 (fixed 10 rows), then effects 1-6 by level 1-5
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
   uihelp_main         help of UI_Equip, UI_Mercenary
@@ -282,8 +282,9 @@ def inherit_cost():
 
 def eqslot_main():
     # LV, ItemIdS[4], Attr, NeedGold, NeedLv, NeedNum, Luck, Luck_Exp
-    return table([u8(1) + ints(2050101, 2050102, 2050103, 2050104) + u16(10) + i32(0) + u8s(0, 0, 0) + i32(0),
-                  u8(2) + ints(2050201, 2050202, 2050203, 2050204) + u16(25) + i32(1000) + u8s(1, 3, 10) + i32(100)])
+    # a row's costs are those of upgrading its gems to the next level (the last level has none)
+    return table([u8(1) + ints(2050101, 2050102, 2050103, 2050104) + u16(10) + i32(1000) + u8s(1, 1, 10) + i32(100),
+                  u8(2) + ints(2050201, 2050202, 2050203, 2050204) + u16(25) + i32(0) + u8s(0, 0, 0) + i32(0)])
 
 
 def modify_main():
