@@ -56,7 +56,7 @@ public class Main : MonoBehaviour
         {
             _step = 2;
             bundle_loader.attach_to_uiManager(1);
-            UIBase.addComa("player start", 1f);
+            UIBase.addComa("player start", 0.01f);   // 下一個畫面: 頁面都已 Start
             if (!PlayerData.CompCraeteRole)
                 UI_Msgbox.MsgBox_CreateRole(null);
             sdk_final._inst.enter_server();
