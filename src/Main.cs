@@ -36,7 +36,7 @@ public class Main : MonoBehaviour
         _inst.StartCoroutine(routine);
     }
 
-    // 第一次: 下載/讀取 bundle, 資料表, 字串, 戰鬥控制, 登入畫面; 之後 (玩家資料來了): 遊戲頁面, 沒有角色時建立角色, 通知 SDK 進入伺服器
+    // 第一次: 下載/讀取 bundle, 資料表, 字串, 戰鬥控制, 登入畫面; 之後 (玩家資料來了): 伺服器的檔案 (ServerEtc), 遊戲頁面, 沒有角色時建立角色, 通知 SDK 進入伺服器
     public static IEnumerator StartLoadData()
     {
         if (_step == 0)
