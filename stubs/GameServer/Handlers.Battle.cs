@@ -158,6 +158,7 @@ namespace GameServer
             r.Exp += exp;
             r.GameGold += exp;
             PushStatistics(s, r);
+            PushEarnings(s);
             reply.WriteByte(0);
             reply.WriteByte(f.Kind);
             reply.WriteDateTime(p.NextFightTime);
@@ -179,6 +180,26 @@ namespace GameServer
             ByteArrayBuffer m = new ByteArrayBuffer();
             m.WriteByte(4);
             new RNet_FightStatistics { AvgFtTime = p.AvgFtTime, VictoryRatio = p.VictoryRatio, AvgExp = p.AvgExp, AvgGameGold = p.AvgGameGold }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+        }
+
+        // 001_100 kinds 2 (gold and the other resources) and 3 (level, exp, skill slots) as the player now has them
+        static void PushEarnings(Session s)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            ByteArrayBuffer m = new ByteArrayBuffer();
+            m.WriteByte(2);
+            new RNet_Resources
+            {
+                GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky,
+                Contribution = p.Contribution, FashionChip = p.FashionChip,
+            }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+            m = new ByteArrayBuffer();
+            m.WriteByte(3);
+            m.WriteUShort(p.Lv);
+            m.WriteInt(p.Exp);
+            m.WriteByte(p.SkillNum);
             s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
         }
 
@@ -243,6 +264,7 @@ namespace GameServer
             int wins = fights * p.VictoryRatio / 100;
             p.Exp += wins * p.AvgExp;
             p.GameGold += wins * p.AvgGameGold;
+            PushEarnings(s);
             reply.WriteByte(0);
             OfflineFt(hours * 60, fights, wins, wins * p.AvgExp, wins * p.AvgGameGold).Serialize(reply);
         }

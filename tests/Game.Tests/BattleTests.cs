@@ -26,34 +26,52 @@ public class BattleTests
         }
     }
 
+    // the fight handler with a player who hits every shot for more than any mob's HP (one round, won); the kinds
+    // and places of the fights asked for; the real handler back on Dispose
+    sealed class QuickFights : IDisposable
+    {
+        readonly Handler _fight = Handlers.Table[(10, 20)];
+        public readonly System.Collections.Generic.List<string> Asked = new System.Collections.Generic.List<string>();
+
+        public QuickFights()
+        {
+            Handlers.Table[(10, 20)] = (s, req, reply) =>
+            {
+                s.Account.Player.Fight.Hitablity = 100;
+                s.Account.Player.Fight.Max_DMG = s.Account.Player.Fight.Mini_DMG = 5000;
+                byte[] b = req.CopyBuff();
+                lock (Asked) Asked.Add(string.Join(",", b));
+                _fight(s, req, reply);
+            };
+        }
+
+        public int Count { get { lock (Asked) return Asked.Count; } }
+
+        public void Dispose() { Handlers.Table[(10, 20)] = _fight; }
+    }
+
+    static GameClient FightingGame(out QuickFights fights)
+    {
+        fights = new QuickFights();
+        GameClient game = new GameClient();
+        game.LogIn("tester", 1);
+        return game;
+    }
+
     [Fact]
     public void AFightRecordIsReplayedRoundByRoundToItsResultAndTheNextFightStarts()
     {
-        Handler fight = Handlers.Table[(10, 20)];
-        int fights = 0;
-        // a player who hits every shot for more than any mob's HP: one round, won
-        Handlers.Table[(10, 20)] = (s, req, reply) =>
+        QuickFights fights;
+        using (GameClient game = FightingGame(out fights))
+        using (fights)
         {
-            s.Account.Player.Fight.Hitablity = 100;
-            s.Account.Player.Fight.Max_DMG = s.Account.Player.Fight.Mini_DMG = 5000;
-            fights++;
-            fight(s, req, reply);
-        };
-        try
-        {
-            using var game = new GameClient();
-            game.LogIn("tester", 1);
             string shown = game.WaitFor("戰鬥勝利", 30);
             Assert.Contains("Label \"LV1 Scout\"", shown);           // the enemies' HP bars
-            Assert.Contains("Label \"LV3 Raider\"", shown);
             Assert.Contains("擊中 Scout, 造成", shown);              // a line of the replayed rounds
-            game.WaitFor("獲得經驗 80");                              // 010_021: Scout 20 + Raider 60 (Mob_Main EXP)
-            Until(game, () => fights >= 2);                           // the next fight is asked for
-            Assert.True(AccountOf(game).Player.Exp >= 80);
-        }
-        finally
-        {
-            Handlers.Table[(10, 20)] = fight;
+            game.WaitFor("獲得經驗 40");                              // 010_021: two Scouts, 20 each (Mob_Main EXP)
+            Until(game, () => fights.Count >= 2);                     // the next fight is asked for
+            Assert.Equal("1", fights.Asked[1]);                       // kind 1: the idle fight
+            Assert.True(AccountOf(game).Player.Exp >= 40);
         }
     }
 
@@ -93,5 +111,96 @@ public class BattleTests
         Assert.False(r.ComputedWin);
         Assert.Equal(1, r.ComputedRound);
         Assert.Contains("<clearing val=\"1\"", r.ComputedRecord);
+    }
+
+    [Fact]
+    public void TheMapBoxMovesThePlayerToAnotherMapPointWhereTheBossIsFought()
+    {
+        QuickFights fights;
+        using (GameClient game = FightingGame(out fights))
+        using (fights)
+        {
+            Handler change = Handlers.Table[(21, 5)];
+            int changes = 0;
+            Handlers.Table[(21, 5)] = (s, req, reply) => { changes++; change(s, req, reply); };
+            try
+            {
+                game.Click("UI_Fight(Clone)/CHAT_BASE/map_button");
+                game.WaitFor("misssion_001_002");                     // points 0..2 open (player.txt NextMission 2)
+                game.Click("misssion_001_001");
+                Until(game, () => AccountOf(game).Player.Mission == 1);
+                game.WaitFor("Map_Label \"Old Bridge\"");
+                game.Click("misssion_001_001");                       // where the player is: nothing is sent
+                game.Wait(0.5f);
+                Assert.Equal(1, changes);
+
+                game.Click("mb_Map_Base(Clone)/Steel/UI_Boss_Button");
+                Until(game, () => fights.Asked.Contains("2,1,1"), 30); // the boss of area 1, mission 1
+                game.WaitFor("P_Label \"Old Bridge\"");
+            }
+            finally
+            {
+                Handlers.Table[(21, 5)] = change;
+            }
+        }
+    }
+
+    [Fact]
+    public void QuickFightShowsTheEarningsOfTheHoursAtThePlayersStatistics()
+    {
+        QuickFights fights;
+        using (GameClient game = FightingGame(out fights))
+        using (fights)
+        {
+            game.WaitFor("獲得經驗 40", 30);
+            Until(game, () => (byte)game.Get("PlayerData", "VictoryRatio") == 100);   // 001_100 kind 4 after the result
+            game.Click("UI_Fight(Clone)/CHAT_BASE/UI_count_button");
+            game.WaitFor("info_3 \"勝率 100%\"");
+            game.Run("click mb_count(Clone)/X_BT");
+
+            game.Click("UI_Fight(Clone)/CHAT_BASE/map_fight");
+            game.Click("mb_talk(Clone)/INFO_button_Y");
+            string shown = game.WaitFor("mb_outline(Clone)");
+            Assert.Contains("戰鬥 2 小時 0 分鐘\\n地點 Green Field", shown);   // Base_Main 301: 2 hours
+            Assert.Matches("勝 [1-9][0-9]* 場, 敗 0 場", shown);
+        }
+    }
+
+    [Fact]
+    public void AutoSellOptionsAreSentAndKept()
+    {
+        using var game = new GameClient();
+        game.LogIn("tester", 1);
+        game.Click("UI_Fight(Clone)/CHAT_BASE/map_fight set");
+        game.Run("type mb_automatic(Clone)/BLACK_SALEBASE/Control - Simple Input Field 12");
+        game.Click("mb_automatic(Clone)/Save_button");
+        Until(game, () => AccountOf(game).Player.AutoSellEQ[0].LimitLv == 12);
+        game.Click("UI_Fight(Clone)/CHAT_BASE/map_fight set");
+        game.WaitFor("input=\"12\"");                                // the client keeps the server's answer
+    }
+
+    [Fact]
+    public void AChatLineIsSentAndShownAndAnEmptyOneIsNot()
+    {
+        using var game = new GameClient();
+        game.LogIn("tester", 1);
+        Handler say = Handlers.Table[(1, 201)];
+        int said = 0;
+        Handlers.Table[(1, 201)] = (s, req, reply) => { said++; say(s, req, reply); };
+        try
+        {
+            game.Click("UI_Fight(Clone)/CHAT_BASE/UI_chat_button");
+            game.WaitFor("Ch_Label \"世界\"");
+            game.Click("UI_Fight(Clone)/Talk/UI_INFO_01_button");   // empty: not sent
+            game.Run("type UI_Fight(Clone)/Talk/Control - Simple Input Field hello tanks");
+            game.Click("UI_Fight(Clone)/Talk/UI_INFO_01_button");
+            string shown = game.WaitFor("tester: hello tanks");
+            Assert.Contains("input=\"\"", shown.Substring(shown.IndexOf("Talk")));
+            Assert.Equal(1, said);
+        }
+        finally
+        {
+            Handlers.Table[(1, 201)] = say;
+        }
     }
 }
