@@ -103,20 +103,28 @@ namespace GameServer
             return rows.TryGetValue(map, out r) ? Array.ConvertAll(Array.FindAll(r.Mob, m => m != 0), m => (int)m) : new int[0];
         }
 
-        // byte kind (1 idle fight; 2 boss: byte area, byte mission) -> ok, kind, compressed, int length, the fight
-        // record XML compressed as the client decompresses it; 1 for the kinds of other screens, or no such map
-        static void Fight_010_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        // byte kind 1 -> the idle fight at the player's map point (FightAt)
+        static void Fight_010_020_k1(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
+            FightAt(s, req.ReadByte(), p.Area, p.Mission, reply);
+        }
+
+        // byte kind 2, byte area, byte mission -> the boss fight at that map point (FightAt)
+        static void BossFight_010_020_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
             byte kind = req.ReadByte();
-            byte area = p.Area, mission = p.Mission;
-            if (kind == 2)
-            {
-                area = req.ReadByte();
-                mission = req.ReadByte();
-            }
-            ushort map = kind == 1 || kind == 2 ? MapOf(area, mission) : (ushort)0;
-            int[] mobs = MobsOf(map);
+            byte area = req.ReadByte();
+            FightAt(s, kind, area, req.ReadByte(), reply);
+        }
+
+        // -> ok, kind, compressed, int length, the fight record XML compressed as the client decompresses it: the player
+        // against the map point's mobs (Map_Mob); 1 for no such map point
+        static void FightAt(Session s, byte kind, byte area, byte mission, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            int[] mobs = MobsOf(MapOf(area, mission));
+            ushort map = MapOf(area, mission);
             if (mobs.Length == 0)
             {
                 reply.WriteByte(1);
@@ -315,36 +323,10 @@ namespace GameServer
             new RNet_TalkS { Data = new[] { t } }.Serialize(reply);
         }
 
-        // ushort item index -> ok, int item id, one used from the box (001_100 kind 1 sends the box); 1 when none there
-        static void UseItem_020_021(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
-        {
-            ushort ind = req.ReadUShort();
-            RNet_PlayerBaseInfo p = s.Account.Player;
-            DataType.RItem it = Array.Find(p.ItemData.ItemBox, i => i.Ind == ind && i.Item_ID != 0 && i.Capacity != 0);
-            if (it == null)
-            {
-                reply.WriteByte(1);
-                return;
-            }
-            int id = it.Item_ID;
-            p.ItemData.UseItem(id);
-            reply.WriteByte(0);
-            reply.WriteInt(id);
-            ByteArrayBuffer m = new ByteArrayBuffer();
-            m.WriteByte(1);
-            new RNet_Backpack { ItemData = p.ItemData }.Serialize(m);
-            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
-        }
-
-        // ushort kind (2: one more boss attack) -> ok, kind; 1 for the kinds of other screens
-        static void Buy_100_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        // ushort kind 2 (one more boss attack) -> ok, kind
+        static void BossAttack_100_001_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             ushort kind = req.ReadUShort();
-            if (kind != 2)
-            {
-                reply.WriteByte(1);
-                return;
-            }
             reply.WriteByte(0);
             reply.WriteUShort(kind);
         }
