@@ -92,6 +92,7 @@ namespace Host
                     if (c is UILabel l) sb.Append(" \"").Append(Flat(l.text)).Append('"');
                     else if (c is UIInput i) sb.Append(" input=\"").Append(Flat(i.value)).Append('"');
                     else if (c is UIToggle t) sb.Append(t.value ? " [x]" : " [ ]");
+                    else if (c is UIProgressBar p) sb.Append(" bar=").Append((int)System.Math.Round(p.value * 100)).Append('%');
                     else if (c is UISprite s && s.spriteName != null) sb.Append(" sprite=").Append(s.spriteName);
                     else if (c is UITexture x && x.mainTexture != null) sb.Append(" texture=").Append(x.mainTexture.name);
                     else if (c is UI2DSprite d && d.sprite2D != null) sb.Append(" sprite=").Append(d.sprite2D.name);
