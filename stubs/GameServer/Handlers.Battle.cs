@@ -123,8 +123,8 @@ namespace GameServer
         static void FightAt(Session s, byte kind, byte area, byte mission, ByteArrayBuffer reply)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
-            int[] mobs = MobsOf(MapOf(area, mission));
             ushort map = MapOf(area, mission);
+            int[] mobs = MobsOf(map);
             if (mobs.Length == 0)
             {
                 reply.WriteByte(1);
@@ -323,8 +323,8 @@ namespace GameServer
             new RNet_TalkS { Data = new[] { t } }.Serialize(reply);
         }
 
-        // ushort kind 2 (one more boss attack) -> ok, kind
-        static void BossAttack_100_001_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        // ushort kind 2: one more boss attack -> ok, kind (the item use 020_021 is in Handlers.Equip.cs)
+        static void Buy_100_001_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             ushort kind = req.ReadUShort();
             reply.WriteByte(0);
