@@ -203,4 +203,67 @@ public class BattleTests
             Handlers.Table[(1, 201)] = say;
         }
     }
+
+    [Fact]
+    public void ARefusedFightIsAskedForAgainAndARefusedResultLeavesNoEarnings()
+    {
+        using QuickFights fights = new QuickFights();
+        Handler fight = Handlers.Table[(10, 20)], result = Handlers.Table[(10, 21)];
+        int refusedFights = 0, refusedResults = 0;
+        Handlers.Table[(10, 20)] = (s, req, reply) =>
+        {
+            if (refusedFights++ == 0) reply.WriteByte(1);            // the first fight asked for is refused
+            else fight(s, req, reply);
+        };
+        Handlers.Table[(10, 21)] = (s, req, reply) =>
+        {
+            refusedResults++;
+            reply.WriteByte(1);                                      // no result
+        };
+        try
+        {
+            using var game = new GameClient();
+            game.LogIn("tester", 1);
+            Until(game, () => refusedResults >= 1, 30);              // asked again, replayed, result refused
+            Assert.True(refusedFights >= 2);
+            Until(game, () => refusedFights >= 3, 30);               // and the next fight still comes
+            Assert.DoesNotContain("獲得經驗", game.Show());
+            Assert.Equal(0, AccountOf(game).Player.Exp);
+        }
+        finally
+        {
+            Handlers.Table[(10, 20)] = fight;
+            Handlers.Table[(10, 21)] = result;
+        }
+    }
+
+    [Fact]
+    public void TheClientComputesAFightAgainstAnotherPlayer()
+    {
+        using var game = new GameClient();
+        game.LogIn("tester", 1);
+        Account a = AccountOf(game);
+        FightRecord r = Handlers.RecordOf(a);
+        Until(game, () => r.ComputedWin != null);
+        r.ComputedWin = null;
+
+        // 001_025 kind 1: RNet_FightPlayer, the enemy a copy of this player with the Sand Boss's punch
+        RNet_PlayerBaseInfo enemy = a.Player;
+        ByteArrayBuffer copy = new ByteArrayBuffer();
+        enemy.Serialize(copy);
+        enemy = new RNet_PlayerBaseInfo();
+        enemy.Deserialize(copy);
+        enemy.Nick = "rival";
+        enemy.Fight.Hitablity = 100;
+        enemy.Fight.Max_DMG = enemy.Fight.Mini_DMG = 5000;
+        ByteArrayBuffer m = new ByteArrayBuffer();
+        m.WriteInt(8);
+        m.WriteByte(1);
+        new RNet_FightPlayer { Kind = 4, Enemy = enemy }.Serialize(m);
+        Assert.True(game.Server.Push(a.GUID, 1, 25, m.CopyBuff()));
+        Until(game, () => r.ComputedWin != null);
+        Assert.False(r.ComputedWin);
+        Assert.Contains("<map id=\"101\"\nkind=\"4\"", r.ComputedRecord.Replace("\r", ""));
+        Assert.Contains("cml2YWw=", r.ComputedRecord);              // "rival", base64 in the right side's record
+    }
 }
