@@ -36,7 +36,7 @@ public class Main : MonoBehaviour
         _inst.StartCoroutine(routine);
     }
 
-    // 第一次: 下載/讀取 bundle, 資料表, 字串, 戰鬥控制, 登入畫面; 之後 (玩家資料來了): 遊戲頁面, 沒有角色時建立角色, 通知 SDK 進入伺服器
+    // 第一次: 下載/讀取 bundle, 資料表, 字串, 戰鬥控制, 登入畫面; 之後 (玩家資料來了): 伺服器的檔案 (ServerEtc), 遊戲頁面, 沒有角色時建立角色, 通知 SDK 進入伺服器
     public static IEnumerator StartLoadData()
     {
         if (_step == 0)
@@ -55,6 +55,8 @@ public class Main : MonoBehaviour
         else if (_step == 1)
         {
             _step = 2;
+            bundle_loader._server_etc = new bundle_loader.ServerEtc();
+            yield return _inst.StartCoroutine(bundle_loader._server_etc.Start(_inst, UI_Login._serverName));
             bundle_loader.attach_to_uiManager(1);
             UIBase.addComa("player start", 1f);
             if (!PlayerData.CompCraeteRole)
