@@ -129,9 +129,10 @@ public class LeagueTests
         // the league shop
         game.Click("mb_1052(Clone)/BT_S/button_01 (4)");
         game.WaitFor("money_info_1 \"475\"");
+        int stones = a.Player.ItemData.ItemBox.Where(x => x.Item_ID == 2010001).Sum(x => x.Capacity);
         game.Click("mb_007(Clone)/Scroll View/Sale_01/UI_INFO_01_button");
         game.WaitFor("money_info_1 \"570\"");
-        Assert.Equal(15, a.Player.ItemData.ItemBox.Single(x => x.Item_ID == 2010001).Capacity);
+        Assert.Equal(stones + 5, a.Player.ItemData.ItemBox.Where(x => x.Item_ID == 2010001).Sum(x => x.Capacity));
         game.Click("mb_007(Clone)/X_BT");
 
         // post a bulletin
