@@ -1,8 +1,8 @@
 // The game-server stand-in: the league (brigade): 065_010..150 (browse, make, join, leave, hall, admin, members, shop),
 // 066_010/020 and 010_020 kind 6 (fortress boss), 067_010..050 (hegemony), 001_220 kind 7 (league ranking), 100_001
 // kind 28 (a boss attack bought), the 001_205 push to a kicked member. It keeps one league of its own (Wolves, four
-// members) and those its players make. No costs or rewards: check-in and donation only mark the day's flag, buildings
-// and skills go up a level.
+// members) and those its players make (at level 2). No costs or rewards: check-in and donation only mark the day's flag,
+// buildings and skills go up a level, the shop hands its goods over.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,7 +51,7 @@ namespace GameServer
             return s_leagues.GetValue(server, x =>
             {
                 LeagueStore st = new LeagueStore();
-                League w = NewLeague(st, "Wolves", 2);
+                League w = NewLeague(st, "Wolves");
                 w.Info.Bulletin = "Welcome, tankers!";
                 w.Info.Exp = 800;
                 w.Info.Gold = 30000;
@@ -80,16 +80,17 @@ namespace GameServer
             });
         }
 
-        static League NewLeague(LeagueStore st, string name, ushort lv)
+        // a league at level 2: the stand-in has no league exp to raise one, and hegemony opens at 2
+        static League NewLeague(LeagueStore st, string name)
         {
             League l = new League();
-            l.Info = new RNet_BrigadeInfoB { ID = ++st.LastId, Name = name, Bulletin = "", Lv = lv, Shop = new RNetBrigadeShop(),
+            l.Info = new RNet_BrigadeInfoB { ID = ++st.LastId, Name = name, Bulletin = "", Lv = 2, Shop = new RNetBrigadeShop(),
                 BuildS = new[] { new RNetBrigadeBuild(), new RNetBrigadeBuild() } };
             int[,] shop = { { 2010001, 5 }, { 2010002, 1 }, { 2020001, 1 }, { 2050101, 1 }, { 2050201, 1 }, { 2024000, 1 } };
             for (int i = 0; i < l.Info.Shop.ItemS.Length; i++)
                 l.Info.Shop.ItemS[i] = new RNetBrigadeShopItem { ItemID = shop[i, 0], Capacity = (ushort)shop[i, 1] };
             l.Boss = new RNet_BrigadePVE { MaxPveMap_Lv = 3, PveMap_Lv = 1, PveMapID = 10101, PveBossHp = 3000, BrigadeName = name };
-            // sign-up is open for a day, then the rounds of one evening
+            // the season: sign-up from yesterday for three days, then the rounds at 20:00 of the day it ends
             DateTime t = DateTime.Now.Date;
             RSchedule sc = new RSchedule { SignUp = Span(t.AddDays(-1), t.AddDays(2)) };
             sc._Wait = Span(sc.SignUp._End, sc.SignUp._End.AddHours(20));
@@ -107,7 +108,7 @@ namespace GameServer
         // a league a player makes, led by the player
         public static League MakeLeague(Server server, string name, Account leader)
         {
-            League made = NewLeague(Leagues(server), name, 2);
+            League made = NewLeague(Leagues(server), name);
             AddMember(made, leader, 2);
             return made;
         }

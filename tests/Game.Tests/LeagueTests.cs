@@ -34,6 +34,12 @@ public class LeagueTests
         game.Click("Job_menu_01");
     }
 
+    // a player in a league: the client asks for it after the player record (065_060); the league button waits for it
+    static void LeagueLoaded(GameClient game)
+    {
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+    }
+
     static League Wolves(Server server)
     {
         return Handlers.Leagues(server).All[0];
@@ -92,8 +98,7 @@ public class LeagueTests
         w.Members[0].Info.Rank = 0;             // Wolf hands the lead to the player
         Handlers.AddMember(w, a, 2);
         game.LogIn();
-        // the client asks for its league after the player record (065_060): the league button waits for it
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        LeagueLoaded(game);
 
         OpenLeague(game);
         game.WaitFor("info_1 \"guest\"");
@@ -183,7 +188,7 @@ public class LeagueTests
         try
         {
             game.LogIn();
-            for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+            LeagueLoaded(game);
             OpenLeague(game);
             game.Click("mb_1052(Clone)/Down_info_1/button_03");
             string box = game.WaitFor("Label_02 \"Iron Boss\"");
@@ -224,7 +229,7 @@ public class LeagueTests
         Handlers.AddMember(Wolves(game.Server), a, 0);
         game.LogIn();
         PushCash(game, a, 0);
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        LeagueLoaded(game);
         OpenLeague(game);
         game.Click("mb_1052(Clone)/Down_info_1/button_03");
         game.WaitFor("今日剩餘攻擊次數: 0");
@@ -253,7 +258,7 @@ public class LeagueTests
         w.Hegemony.IsOpen = true;               // a new season: sign-up open
         game.LogIn();
         PushCash(game, a, 500);
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        LeagueLoaded(game);
 
         OpenLeague(game);
         game.Click("mb_1052(Clone)/Down_info_2/button_03");
@@ -352,7 +357,7 @@ public class LeagueTests
         Handlers.AddMember(w, a, 0);
         w.Hegemony.IsOpen = true;
         game.LogIn();
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        LeagueLoaded(game);
         OpenLeague(game);
         game.WaitFor("info_1 \"guest\"");
         Assert.DoesNotContain("button_01 (5)", game.Show());
@@ -398,7 +403,7 @@ public class LeagueTests
         Environment.SetEnvironmentVariable("GAME_ACCOUNT", "friend");
         try { kicked.LogIn(); }
         finally { Environment.SetEnvironmentVariable("GAME_ACCOUNT", null); }
-        for (int i = 0; i < 100 && kicked.Get("PlayerData", "BrigadeInfo") == null; i++) kicked.Wait(0.1f);
+        LeagueLoaded(kicked);
         Assert.Equal(tigers.Info.ID, kicked.Get("PlayerData", "BrigadeID"));
 
         OpenLeague(leader);
