@@ -147,8 +147,11 @@ public class LeagueTests
         game.Click("mb_006(Clone)/Check_button");
         Assert.Contains("Tanks roll out at eight", game.WaitFor("公告已更新"));
         Assert.Equal("Tanks roll out at eight", w.Info.Bulletin);
+        // the school a level up
+        game.Click("mb_10526(Clone)/Down_info_1/button_03");
+        Assert.Contains("info_1 \"LV2 學院\"", game.WaitFor("升級成功"));
 
-        // members: promote Paw, kick Tail
+        // members: promote Paw, kick Tail, Paw back to member, Wolf in the hegemony line-up
         game.Click("mb_10526(Clone)/button_01");
         string list = "mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/";
         game.Click(list + "obj_lengue_d(Clone)[3]");
@@ -163,6 +166,17 @@ public class LeagueTests
         for (int i = 0; i < 50 && game.Show().Contains("\"Tail\""); i++) game.Wait(0.1f);
         Assert.DoesNotContain("\"Tail\"", game.Show());
         Assert.DoesNotContain(w.Members, m => m.Info.Nick == "Tail");
+        game.Click(list + "obj_lengue_d(Clone)[3]");
+        game.Click("mb_10527(Clone)/button_02");
+        Assert.Contains("確定將 Paw 降為成員?", game.WaitFor("mb_talk(Clone)"));
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.WaitFor("已降為成員");
+        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 0; i++) game.Wait(0.1f);
+        Assert.Equal(0, w.Members[2].Info.Rank);
+        game.Click(list + "obj_lengue_d(Clone)[1]");
+        game.Click("mb_10527(Clone)/button_03");
+        game.WaitFor("info_7 \"出戰\"");
+        Assert.Equal(1, w.Members[0].Info.Order);
     }
 
     // the attack is the battle page's next fight (010_020 kind 6): a player who hits for more than the boss has left
