@@ -85,8 +85,8 @@ public class UISprite : UIBasicSprite
     [field: SerializeField] public UIAtlas atlas { get; set; }
     [field: SerializeField] public string spriteName { get; set; }
 
-    // the atlas is blank art: its sprites hold no pixels
-    public UISpriteData GetAtlasSprite() { return atlas == null ? null : new UISpriteData(); }
+    // the atlas is blank art: its sprites hold no pixels; a placeholder sprite had its atlas set by the missing prefab
+    public UISpriteData GetAtlasSprite() { return atlas == null && !gameObject.m_Grows ? null : new UISpriteData(); }
 }
 
 public class UISpriteData
