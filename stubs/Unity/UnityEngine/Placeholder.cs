@@ -66,13 +66,14 @@ namespace UnityEngine
                         if (type == null) Debug.LogError("prefab " + name + ": no class " + m.Groups[3].Value);
                         else last = t.m_GameObject.GetComponent(type);
                     }
-                    else if (last != null) Set(last, m.Groups[1].Value, m.Groups[2].Value.Trim('"'));
+                    else if (last != null) Set(last, m.Groups[1].Value, m.Groups[2].Value.Trim('"'), root.m_Transform);
                 }
             }
             return root;
         }
 
-        static void Set(Component c, string member, string value)
+        /// <summary>A field of an Object type takes the object at the value's path from the prefab's root.</summary>
+        static void Set(Component c, string member, string value, Transform root)
         {
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
@@ -83,13 +84,19 @@ namespace UnityEngine
                 Type type = f != null ? f.FieldType : p.PropertyType;
                 try
                 {
-                    object v = type.IsEnum ? Enum.Parse(type, value, true) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                    object v = typeof(Object).IsAssignableFrom(type) ? Reference(root.Find(value), type)
+                        : type.IsEnum ? Enum.Parse(type, value, true) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
                     if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                 }
                 catch (Exception e) { Debug.LogError("prefab value " + member + "=" + value + ": " + e.Message); }
                 return;
             }
             Debug.LogError("prefab: no field " + member + " in " + c.GetType().Name);
+        }
+
+        static object Reference(Transform t, Type type)
+        {
+            return type == typeof(GameObject) ? (object)t.m_GameObject : t.m_GameObject.GetComponent(type);
         }
 
         /// <summary>A component class by name (or full name), from any loaded assembly; the game's are in "Game".</summary>
