@@ -132,12 +132,20 @@ namespace GameServer
             return (ushort)Array.FindIndex(box, x => id(x) == 0);
         }
 
-        // A field or property of the record by name; a dotted path reaches into a nested record (Fight.Str).
+        // A field or property of the record by name; a dotted path reaches into a nested record (Fight.Str) or an
+        // array's element by its index (FashionChip.0).
         static void Set(object o, string path, string value)
         {
             string[] names = path.Split('.');
             for (int i = 0; ; i++)
             {
+                int at;
+                if (o is Array arr && int.TryParse(names[i], out at))
+                {
+                    if (i < names.Length - 1) { o = arr.GetValue(at); continue; }
+                    arr.SetValue(Convert.ChangeType(value, arr.GetType().GetElementType(), CultureInfo.InvariantCulture), at);
+                    return;
+                }
                 FieldInfo f = o.GetType().GetField(names[i]);
                 PropertyInfo pr = f == null ? o.GetType().GetProperty(names[i]) : null;
                 if (f == null && pr == null) throw new InvalidDataException("player.txt: no field " + path);
