@@ -11,7 +11,8 @@ What each file holds (made-up values):
   equip_main          items: bodies 1010001-1010003 (occupation 1-3, tank 1001-1003), guns 1020001-1020003 and
                       1020011 (better, Lv5, occ 1), parts 1030001..1100001 (kinds 3-10, any occupation),
                       enchant stone 2010001, boss ticket 2010002, supply box 2020001, skill scroll 2024000,
-                      gems 2050101-2050104 / 2050201-2050204, skill book 2101001 (skill 1001), currency icons
+                      gems 2050101-2050104 / 2050201-2050204, skill books 2101001/2101002 (skill 1001 Lv1/2),
+                      2102001/2102002 (skill 1002 Lv1/2), currency icons
                       2031001 gold, 2031003 reputation, 2031006 fashion stone, 2031007 honor, 3000001 diamonds
   equip_para          Lv and main attributes of every equipment above (Lv 1, 1020011 Lv 5)
   buff_main           buffs 1-3
@@ -21,7 +22,7 @@ What each file holds (made-up values):
   mob_main            mobs 10001-10004 (area 1), 10005-10006 (area 2), bosses 10101, 10201
   map_mob             mobs of each map point 101-104, 201-202
   reward_main         drop tables 1-2
-  char_grow           levels 1-30: exp to next level (100*Lv*Lv), one skill at Lv 1 and Lv 5 per occupation
+  char_grow           levels 1-30: exp to next level (100*Lv*Lv), a skill slot at Lv 1, 5, 10, 15, 20, 25 per occupation
   base_main           every id the code reads by constant (100-126, 201-242, 300-308, 400-412, 500-521)
   enchent_grow        enchant levels 0-10 (level 0 = none)
   enchent_cost        enchant stones per colour for every equipment
@@ -124,7 +125,10 @@ def equip_main():
              row(2010002, 'Boss Ticket', 11, stack=1, sell=1, desc='One more boss attack'),
              row(2020001, 'Supply Box', 11, stack=1, sell=1, desc='Open it for a random reward'),
              row(2024000, 'Skill Scroll', 11, stack=1, sell=1, desc='Makes skill books'),
-             row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1')]
+             row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1'),
+             row(2101002, 'Book: Blast II', 12, 1, stack=1, sell=1, skill=1001, skill_lv=2, desc='Learn Blast Lv2'),
+             row(2102001, 'Book: Rush', 12, 1, stack=1, sell=1, skill=1002, skill_lv=1, desc='Learn Rush Lv1'),
+             row(2102002, 'Book: Rush II', 12, 1, stack=1, sell=1, skill=1002, skill_lv=2, desc='Learn Rush Lv2')]
     rows += [row(i, n, 13, stack=1, sell=5, desc='Gem') for i, n in GEMS]
     rows += [row(2031001, 'Gold', 11), row(2031003, 'Reputation', 11), row(2031006, 'Fashion Stone', 11),
              row(2031007, 'Honor', 11), row(3000001, 'Diamond', 11)]
@@ -214,7 +218,7 @@ def reward_main():
 def char_grow():
     rows = []
     for lv in range(1, 31):
-        sk = 1 if lv in (1, 5) else 0
+        sk = 1 if lv in (1, 5, 10, 15, 20, 25) else 0
         # Lv, Exp, Sk_Num[3], Hp[3], Sp[3], Str[3], Dex[3], Tac[3], Def[3], TarAtk, TarTou
         rows.append(u8(lv) + i32(100 * lv * lv) + u8s(sk, sk, sk) + u8s(12, 10, 8) + u8s(3, 4, 5) + u8s(3, 1, 1)
                     + u8s(1, 3, 1) + u8s(1, 1, 3) + u8s(2, 1, 1) + i32(50 * lv) + i32(40 * lv))
