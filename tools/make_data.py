@@ -33,7 +33,7 @@ What each file holds (made-up values):
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
   uihelp_main         help of UI_Equip, UI_Mercenary
   item_function       item buttons of 2010001, 2010002, 2020001 (open x1/x10), 2024000, 2101001 (learn)
-  spirit_main         spirit ranks 1-5, star bonuses at ranks 2 and 4
+  spirit_main         spirit ranks 1-8 (from Lv 20), star bonuses at ranks 2, 4, 6, 8
   confidential_main   special stages 1-3 (grade 1), 4 (grade 2), 5 (grade 3)
   nick_text           nick parts: 4 first parts (Kind 1), 4 second parts (Kind 2)
   shop_honor          honor shop 2010001, 2010002
@@ -310,10 +310,12 @@ def item_function():
 
 
 def spirit_main():
-    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2])
-    def bufs(v): return b''.join(u16(200 + e * 2 + j) + u16(v) for e in range(4) for j in range(2))
-    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 6)]
-    stars = [u16(r) + bufs(r * 2) for r in (2, 4)]
+    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2]);
+    # buffs are attributes (elit ids): fire attack/pierce, earth defence/durability, wind critical/hit, water dodge/toughness
+    ids = ((201, 209), (202, 203), (204, 205), (206, 207))
+    def bufs(v): return b''.join(u16(ids[e][j]) + u16(v) for e in range(4) for j in range(2))
+    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 9)]
+    stars = [u16(r) + bufs(r * 2) for r in (2, 4, 6, 8)]
     return u8(len(ranks)) + u8(len(stars)) + b''.join(ranks) + b''.join(stars)
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using DataType;
 using GameServer;
 using Xunit;
@@ -7,13 +8,23 @@ using Xunit;
 // server stand-in.
 public class SkillsTests
 {
-    // the test account's player on the server before it logs in (the client signs in as 92g_guest)
+    // the test account's player on the server, its role made, before it logs in (the client signs in as 92g_guest)
     static RNet_PlayerBaseInfo Player(GameClient game, int lv)
     {
         RNet_PlayerBaseInfo p = game.Server.Players.Login("92g_guest").Player;
+        p.Nick = "tester";
+        p.Occupation = 1;
+        PlayerStore.SetFlag(p.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
         p.Lv = (ushort)lv;
         p.SkillNum = 3;
         return p;
+    }
+
+    static void LogIn(GameClient game)
+    {
+        game.Start();
+        game.Click("UI_INFO_01_button");
+        game.WaitFor("soldier_home");
     }
 
     static string Between(string shown, string from, string to)
@@ -22,12 +33,28 @@ public class SkillsTests
         return shown.Substring(a, shown.IndexOf(to, a) - a);
     }
 
+    // what the box (or page) shows once it shows the text: its part of the screen, up to the next page
+    static string In(GameClient game, string box, string text)
+    {
+        string part = "";
+        for (int i = 0; i < 200 && !part.Contains(text); i++)
+        {
+            game.Wait(0.1f);
+            string shown = game.Show();
+            int a = shown.IndexOf(box);
+            Match next = a < 0 ? null : Regex.Match(shown.Substring(a), "\n  \\S");
+            part = a < 0 ? "" : next.Success ? shown.Substring(a, next.Index) : shown.Substring(a);
+        }
+        Assert.Contains(text, part);
+        return part;
+    }
+
     [Fact]
     public void TheSkillPageEquipsASkillDrawsABookAndMakesOne()
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, 30);
-        game.LogIn("tester");
+        LogIn(game);
         game.Click("skill_home");
         string page = game.WaitFor("Skill View");
         Assert.Contains("Blast Lv1", page);
@@ -46,5 +73,83 @@ public class SkillsTests
         game.Click("Merge View/Grid/obj_merge/Action_button");
         Assert.Contains("Book: Blast II\\n", Between(game.WaitFor("icon_INFO 2"), "mb_5011(Clone)", "UI_Skill"));
         Assert.Contains(p.ItemData.ItemBox, i => i.Item_ID == 2101002);
+    }
+
+    // mercenary 1 (Anna, open at Lv 15) joins the fights, locks a skill and refreshes, rerolls ("work") and trains,
+    // keeping each result; the server's record stands for what a draw gives
+    [Fact]
+    public void AMercenaryJoinsLocksASkillAndKeepsARerollAndATraining()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, 30);
+        p.GameGold = 50000;
+        RMercenary anna = p.MercenaryS.Mercenary[0];
+        LogIn(game);
+        game.Click("soldier_home");
+        game.WaitFor("Anna");
+
+        game.Click("obj_girl(Clone)[1]/job_1");
+        game.WaitFor("出戰傭兵\\n1/4");
+        Assert.True(anna.Participat);
+
+        game.Click("G_base02/skill 1/pic_1");
+        game.Click("mb_602(Clone)/Skill_INFO/Scroll View/Sprite02/obj_skillset(Clone)[1]/Button_01");
+        In(game, "mb_602(Clone)", "Button_01 sprite=lock_BT");
+        game.Click("mb_602(Clone)/Button_Y");
+        game.Wait(0.5f);
+        Assert.Equal(1, anna.SkillS.Skill[0].Lock);
+        Assert.Equal(0, anna.SkillS.Skill[1].Lock);
+        game.Click("mb_602(Clone)/X_BT");
+
+        game.Click("UI_Mercenary(Clone)/Button_01");
+        Assert.Contains("Number01 \"12\"", In(game, "mb_603(Clone)", "UI_button_1"));
+        anna._Str = 15;
+        game.Click("mb_603(Clone)/UI_button_1");
+        Assert.Contains("12 / [00FF00]15[-]", In(game, "mb_603(Clone)", "UI_button_3"));
+        game.Click("mb_603(Clone)/UI_button_3");
+        Assert.Contains("Number01 \"15\"", In(game, "mb_603(Clone)", "UI_button_1"));
+        Assert.Equal(0, anna.TmpAttr.TmpStr);
+        game.Click("mb_603(Clone)/X_BT");
+
+        game.Click("UI_Mercenary(Clone)/Button_02");
+        Assert.Contains("0.20/0.70", In(game, "mb_604(Clone)", "UI_button_1"));
+        anna.AddStr = 35;
+        game.Click("mb_604(Clone)/UI_button_1");
+        Assert.Contains("0.20 / [00FF00]0.35[-]", In(game, "mb_604(Clone)", "UI_button_2"));
+        game.Click("mb_604(Clone)/UI_button_2");
+        Assert.Contains("0.35/0.70", In(game, "mb_604(Clone)", "UI_button_1"));
+        Assert.Equal(0, anna.TmpAttr.TmpAdd[0]);
+    }
+
+    // the equipment page's power button (Lv 20): the fire spirit goes up a level as the server's answer says; the
+    // free trainings of the day (2 at VIP 1) are counted by the server, and the third is refused before it is sent
+    [Fact]
+    public void SpiritTrainingRaisesALevelAndCountsTheFreeTrainings()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, 20);
+        LogIn(game);
+        game.Click("goods_home");
+        game.Click("morepowerBT");
+        Assert.Contains("需要火靈氣 100", In(game, "mb_303(Clone)", "目前 0 級"));
+
+        game.Click("mb_303(Clone)/MindView01/WarView01/UI_button_Y");
+        Assert.Contains("需要火靈氣 200", In(game, "mb_303(Clone)", "目前 1 級"));
+        Assert.Equal(1, p.Fire_Spi);
+
+        int sent = 0;
+        Handler train = Handlers.Table[(50, 2)];
+        Handlers.Table[(50, 2)] = (s, req, reply) => { sent++; train(s, req, reply); };
+        try
+        {
+            game.Click("mb_303(Clone)/MindView02/UI_button_G");
+            In(game, "mb_303(Clone)", "今日免費修練 1/2");
+            game.Click("mb_303(Clone)/MindView02/UI_button_G");
+            In(game, "mb_303(Clone)", "今日免費修練 0/2");
+            game.Click("mb_303(Clone)/MindView02/UI_button_G");
+            game.WaitFor("今日免費修練次數已用完");
+            Assert.Equal(2, sent);
+        }
+        finally { Handlers.Table[(50, 2)] = train; }
     }
 }
