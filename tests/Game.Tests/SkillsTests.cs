@@ -75,10 +75,10 @@ public class SkillsTests
         Assert.Contains(p.ItemData.ItemBox, i => i.Item_ID == 2101002);
     }
 
-    // mercenary 1 (Anna, open at Lv 15) joins the fights, locks a skill and refreshes, rerolls ("work") and trains,
-    // keeping each result; the server's record stands for what a draw gives
+    // mercenary 1 (Anna, open at Lv 15) joins the fights, is equipped, locks a skill and refreshes, rerolls ("work")
+    // and trains, keeping each result; the server's record stands for what a draw gives
     [Fact]
-    public void AMercenaryJoinsLocksASkillAndKeepsARerollAndATraining()
+    public void AMercenaryJoinsIsEquippedLocksASkillAndKeepsARerollAndATraining()
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, 30);
@@ -91,6 +91,18 @@ public class SkillsTests
         game.Click("obj_girl(Clone)[1]/job_1");
         game.WaitFor("出戰傭兵\\n1/4");
         Assert.True(anna.Participat);
+
+        // her body place: the backpack's bodies she can drive, one is put on, then taken off again
+        game.Click("UI_Mercenary(Clone)/obj_item(Clone)[1]/button");
+        game.Click("Scroll View/Sprite/obj_info(Clone)/INFO_button_G");
+        In(game, "UI_Mercenary(Clone)", "icon sprite=1010001");
+        Assert.Equal(1010001, anna.EquipS.EQ[0].Item_ID);
+        Assert.DoesNotContain(p.ItemData.EquipBox, e => e.Item_ID == 1010001);
+        game.Click("UI_Mercenary(Clone)/obj_item(Clone)[1]/button");
+        game.Click("mb_icon(Clone)/INFO_button_R");
+        game.Wait(0.5f);
+        Assert.Equal(0, anna.EquipS.EQ[0].Item_ID);
+        Assert.DoesNotContain("icon sprite=1010001", In(game, "UI_Mercenary(Clone)", "Anna"));
 
         game.Click("G_base02/skill 1/pic_1");
         game.Click("mb_602(Clone)/Skill_INFO/Scroll View/Sprite02/obj_skillset(Clone)[1]/Button_01");
@@ -151,5 +163,64 @@ public class SkillsTests
             Assert.Equal(2, sent);
         }
         finally { Handlers.Table[(50, 2)] = train; }
+    }
+
+    // below Lv 15 the mercenary page is refused; the skill page's places open at the levels of the growth table
+    // (places 4-6 at Lv 15, 20, 25) and can't be used before
+    [Fact]
+    public void BelowLv15TheMercenaryPageIsRefusedAndSkillPlacesWaitForTheirLevel()
+    {
+        using var game = new GameClient();
+        Player(game, 12);
+        LogIn(game);
+        game.Click("fight_home");
+        game.Click("soldier_home");
+        game.WaitFor("傭兵 Lv15 開放");
+        Assert.DoesNotContain("obj_girl", game.Show());
+        game.Click("mb_message(Clone)/INFO_button_Y");
+
+        game.Click("skill_home");
+        string set = Between(In(game, "UI_Skill(Clone)", "Lv25 開放"), "Equip View", "Skill View");
+        Assert.Contains("Lv15 開放", set);
+        Assert.Contains("Lv20 開放", set);
+        Assert.Equal(3, Regex.Matches(set, "未裝備技能|Shot").Count);
+        Assert.DoesNotContain("Button_01", set.Substring(set.IndexOf("Lv15")));
+    }
+
+    // at Lv 30 mercenaries 5-6 (Lv 35, 40) stay chained and can't be chosen; a mercenary's skill places 3-4 (Lv 35,
+    // 45) can't be opened, and a refresh that would lock every open place is refused before it is sent
+    [Fact]
+    public void LockedMercenariesAndSkillPlacesAreRefused()
+    {
+        using var game = new GameClient();
+        Player(game, 30);
+        LogIn(game);
+        game.Click("soldier_home");
+        string page = In(game, "UI_Mercenary(Clone)", "Lv40 開放");
+        Assert.Contains("Lv35 開放", page);
+        Assert.Equal(2, Regex.Matches(page, "Chain").Count);
+
+        game.Click("obj_girl(Clone)[5]/G01");
+        game.Click("G_base02/skill 3/pic_1");
+        game.Wait(0.3f);
+        Assert.Contains("LV:30 Anna", game.Show());
+        Assert.DoesNotContain("mb_602", game.Show());
+
+        int sent = 0;
+        Handler refresh = Handlers.Table[(40, 2)];
+        Handlers.Table[(40, 2)] = (s, req, reply) => { sent++; refresh(s, req, reply); };
+        try
+        {
+            game.Click("G_base02/skill 1/pic_1");
+            string box = In(game, "mb_602(Clone)", "Lv45 開放");
+            Assert.Contains("Lv35 開放", box);
+            Assert.Equal(2, Regex.Matches(box, "Button_01").Count);
+            game.Click("mb_602(Clone)/Skill_INFO/Scroll View/Sprite02/obj_skillset(Clone)[1]/Button_01");
+            game.Click("mb_602(Clone)/Skill_INFO/Scroll View/Sprite02/obj_skillset(Clone)[2]/Button_01");
+            game.Click("mb_602(Clone)/Button_Y");
+            game.WaitFor("至少要留一個技能不鎖定");
+            Assert.Equal(0, sent);
+        }
+        finally { Handlers.Table[(40, 2)] = refresh; }
     }
 }
