@@ -13,7 +13,8 @@ namespace GameServer
         // the book every draw of the skill page yields (the data bundle's skill book of skill 1001)
         const int SkBook = 2101001;
 
-        // 001_100: a part of the player that changed (6 flags, 10 equipment box, 11 item box, 12 a mercenary, 15 spirit, 21 fashion stars)
+        // 001_100: a part of the player that changed (2 resources, 6 flags, 10 equipment box, 11 item box, 12 a mercenary, 15 spirit,
+        // 21 fashion stars)
         static void SkPush(Session s, byte kind, Action<ByteArrayBuffer> write)
         {
             ByteArrayBuffer b = new ByteArrayBuffer();
@@ -290,12 +291,24 @@ namespace GameServer
             reply.WriteInt(to == 0 ? p.Fire_Exp : to == 1 ? p.Earth_Exp : to == 2 ? p.Wind_Exp : p.Water_Exp);
         }
 
+        // 001_100 kind 2: gold and the other resources with the fashion chips (the client compares the chips it had)
+        static void FashionResources(Session s)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            SkPush(s, 2, new RNet_Resources
+            {
+                GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky,
+                Contribution = p.Contribution, FashionChip = p.FashionChip
+            }.Serialize);
+        }
+
         // byte fashion -> ok: the fashion is unlocked, or gains a star
         static void FashionUp_075_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             byte[] star = s.Account.Player.FashionStar;
             star[req.ReadByte() - 1]++;
             SkPush(s, 21, b => b.WriteByteS(star));
+            FashionResources(s);
             reply.WriteByte(0);
         }
 
@@ -320,12 +333,14 @@ namespace GameServer
         // byte 0 one / 1 ten -> ok: the chip draw draws no chips
         static void FashionDraw_075_030(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
+            FashionResources(s);
             reply.WriteByte(0);
         }
 
         // byte 0 gold / 1 diamonds, byte colour -> ok: the chip exchange draws no chips
         static void FashionExchange_075_040(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
+            FashionResources(s);
             reply.WriteByte(0);
         }
     }

@@ -223,4 +223,42 @@ public class SkillsTests
         }
         finally { Handlers.Table[(40, 2)] = refresh; }
     }
+
+    // the main page's fashion entry: two fashions are unlocked with chips; one is worn by the player, the other by
+    // mercenary 1, and each list row names its wearer
+    [Fact]
+    public void FashionsAreUnlockedAndWornByThePlayerAndAMercenary()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, 30);
+        p.FashionChip[0] = 30;
+        p.FashionChip[1] = 20;
+        LogIn(game);
+        game.Click("menu_home");
+        game.Click("aa View/obj(Clone)[1]");
+        const string list = "mb_1161(Clone)/View_1/Source_1/Sprite01/";
+        const string who = "mb_11612(Clone)/View/Source_2/Sprite01/";
+        In(game, "mb_1161(Clone)", "Snow Skin");
+
+        game.Click(list + "list_INFO_1/check_button_2");
+        Assert.Contains("花費 10 碎片, 1000 金幣", game.WaitFor("mb_talk(Clone)"));
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        In(game, "mb_1161(Clone)", "穿上");
+        Assert.Equal(1, p.FashionStar[0]);
+        game.Click(list + "list_INFO_1/check_button_1");
+        In(game, "mb_11612(Clone)", "Anna");
+        game.Click(who + "list_INFO_1/check_button_1");
+        In(game, "mb_1161(Clone)", "脫下");
+        Assert.Equal(1, p.FashionEQ);
+
+        game.Click(list + "list_INFO_1(Clone)/check_button_2");
+        game.Click("mb_talk(Clone)/INFO_button_Y");
+        game.Click(list + "list_INFO_1(Clone)/check_button_1");
+        game.Click(who + "list_INFO_1(Clone)[1]/check_button_1");
+        string box = In(game, "mb_1161(Clone)", "label \"Anna\"");
+        Assert.Contains("label \"tester\"", box);
+        Assert.Equal(2, Regex.Matches(box, "脫下").Count);
+        Assert.Equal(2, p.MercenaryS.Mercenary[0].FashionEQ);
+        Assert.Equal(1, p.FashionEQ);
+    }
 }
