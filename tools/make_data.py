@@ -32,7 +32,7 @@ What each file holds (made-up values):
   eqslot_main         gem levels 1-2 (gems of 4 kinds each)
   modify_main         reform effects of equipment kinds 1-10 (fixed 10 rows), then effects 1-6 by level 1-5
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
-  uihelp_main         help of UI_Equip, UI_Mercenary
+  uihelp_main         help of UI_Equip, UI_Mercenary(Clone) (the page's object name)
   item_function       item buttons of 2010001, 2010002 (use), 2020001 (open x1/x10), 2024000, 2101001 (learn),
                       2011013 (make elite, break down), the gems (upgrade)
   spirit_main         spirit ranks 1-8 (from Lv 20), star bonuses at ranks 2, 4, 6, 8
@@ -305,7 +305,7 @@ def mercenary_main():
 
 def uihelp_main():
     return table([s(20, 'UI_Equip') + s(10, 'Equipment') + s(255, 'Tap a part to change it.'),
-                  s(20, 'UI_Mercenary') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
+                  s(20, 'UI_Mercenary(Clone)') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
 
 
 def item_function():
