@@ -103,19 +103,27 @@ namespace GameServer
             return rows.TryGetValue(map, out r) ? Array.ConvertAll(Array.FindAll(r.Mob, m => m != 0), m => (int)m) : new int[0];
         }
 
-        // byte kind (1 idle fight; 2 boss: byte area, byte mission) -> ok, kind, compressed, int length, the fight
-        // record XML compressed as the client decompresses it; 1 for the kinds of other screens, or no such map
-        static void Fight_010_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        // byte kind 1 -> the idle fight at the player's map point (FightAt)
+        static void Fight_010_020_k1(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
+            FightAt(s, req.ReadByte(), p.Area, p.Mission, reply);
+        }
+
+        // byte kind 2, byte area, byte mission -> the boss fight at that map point (FightAt)
+        static void BossFight_010_020_k2(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
             byte kind = req.ReadByte();
-            byte area = p.Area, mission = p.Mission;
-            if (kind == 2)
-            {
-                area = req.ReadByte();
-                mission = req.ReadByte();
-            }
-            ushort map = kind == 1 || kind == 2 ? MapOf(area, mission) : (ushort)0;
+            byte area = req.ReadByte();
+            FightAt(s, kind, area, req.ReadByte(), reply);
+        }
+
+        // -> ok, kind, compressed, int length, the fight record XML compressed as the client decompresses it: the player
+        // against the map point's mobs (Map_Mob); 1 for no such map point
+        static void FightAt(Session s, byte kind, byte area, byte mission, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            ushort map = MapOf(area, mission);
             int[] mobs = MobsOf(map);
             if (mobs.Length == 0)
             {
@@ -158,6 +166,7 @@ namespace GameServer
             r.Exp += exp;
             r.GameGold += exp;
             PushStatistics(s, r);
+            PushEarnings(s);
             reply.WriteByte(0);
             reply.WriteByte(f.Kind);
             reply.WriteDateTime(p.NextFightTime);
@@ -179,6 +188,26 @@ namespace GameServer
             ByteArrayBuffer m = new ByteArrayBuffer();
             m.WriteByte(4);
             new RNet_FightStatistics { AvgFtTime = p.AvgFtTime, VictoryRatio = p.VictoryRatio, AvgExp = p.AvgExp, AvgGameGold = p.AvgGameGold }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+        }
+
+        // 001_100 kinds 2 (gold and the other resources) and 3 (level, exp, skill slots) as the player now has them
+        static void PushEarnings(Session s)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            ByteArrayBuffer m = new ByteArrayBuffer();
+            m.WriteByte(2);
+            new RNet_Resources
+            {
+                GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky,
+                Contribution = p.Contribution, FashionChip = p.FashionChip,
+            }.Serialize(m);
+            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+            m = new ByteArrayBuffer();
+            m.WriteByte(3);
+            m.WriteUShort(p.Lv);
+            m.WriteInt(p.Exp);
+            m.WriteByte(p.SkillNum);
             s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
         }
 
@@ -243,6 +272,7 @@ namespace GameServer
             int wins = fights * p.VictoryRatio / 100;
             p.Exp += wins * p.AvgExp;
             p.GameGold += wins * p.AvgGameGold;
+            PushEarnings(s);
             reply.WriteByte(0);
             OfflineFt(hours * 60, fights, wins, wins * p.AvgExp, wins * p.AvgGameGold).Serialize(reply);
         }
