@@ -12,7 +12,8 @@ What each file holds (made-up values):
                       1020011 (better, Lv5, occ 1), parts 1030001..1100001 (kinds 3-10, any occupation) and
                       1060011 (Lv 12), enchant stone 2010001, boss ticket 2010002, supply box 2020001, skill
                       scroll 2024000, drill items 2010003-2010005, elite shard 2011013, gems 2050101-2050104 /
-                      2050201-2050204 (items, kind 11), skill book 2101001 (skill 1001), currency icons
+                      2050201-2050204 (items, kind 11), skill books 2101001/2101002 (skill 1001 Lv1/2),
+                      2102001/2102002 (skill 1002 Lv1/2), currency icons
                       2031001 gold, 2031003 reputation, 2031006 fashion stone, 2031007 honor, 3000001 diamonds
   equip_para          Lv and main attributes of every equipment above (Lv 1, 1020011 Lv 5, 1060011 Lv 12)
   buff_main           buffs 1-3
@@ -22,7 +23,7 @@ What each file holds (made-up values):
   mob_main            mobs 10001-10004 (area 1), 10005-10006 (area 2), bosses 10101, 10201
   map_mob             mobs of each map point 101-104, 201-202
   reward_main         drop tables 1-2
-  char_grow           levels 1-30: exp to next level (100*Lv*Lv), one skill at Lv 1 and Lv 5 per occupation
+  char_grow           levels 1-30: exp to next level (100*Lv*Lv), a skill slot at Lv 1, 5, 10, 15, 20, 25 per occupation
   base_main           every id the code reads by constant (100-126, 201-242, 300-308, 400-412, 500-521)
   enchent_grow        enchant levels 0-10 (level 0 = none)
   enchent_cost        enchant stones per colour for every equipment
@@ -31,10 +32,10 @@ What each file holds (made-up values):
   eqslot_main         gem levels 1-2 (gems of 4 kinds each; level 1 upgrades for 1000 gold and one more gem)
   modify_main         reform effects of equipment kinds 1-10 (fixed 10 rows), then effects 1-6 by level 1-5
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
-  uihelp_main         help of UI_Equip, UI_Mercenary
+  uihelp_main         help of UI_Equip, UI_Mercenary(Clone) (the page's object name)
   item_function       item buttons of 2010001, 2010002 (use), 2020001 (open x1/x10), 2024000, 2101001 (learn),
                       2011013 (make elite, break down), the gems (upgrade)
-  spirit_main         spirit ranks 1-5, star bonuses at ranks 2 and 4
+  spirit_main         spirit ranks 1-8 (from Lv 20), star bonuses at ranks 2, 4, 6, 8
   confidential_main   special stages 1-3 (grade 1), 4 (grade 2), 5 (grade 3)
   nick_text           nick parts: 4 first parts (Kind 1), 4 second parts (Kind 2)
   shop_honor          honor shop 2010001, 2010002
@@ -129,6 +130,9 @@ def equip_main():
              row(2020001, 'Supply Box', 11, stack=1, sell=1, desc='Open it for a random reward'),
              row(2024000, 'Skill Scroll', 11, stack=1, sell=1, desc='Makes skill books'),
              row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1'),
+             row(2101002, 'Book: Blast II', 12, 1, stack=1, sell=1, skill=1001, skill_lv=2, desc='Learn Blast Lv2'),
+             row(2102001, 'Book: Rush', 12, 1, stack=1, sell=1, skill=1002, skill_lv=1, desc='Learn Rush Lv1'),
+             row(2102002, 'Book: Rush II', 12, 1, stack=1, sell=1, skill=1002, skill_lv=2, desc='Learn Rush Lv2'),
              row(2011013, 'Shining Shard', 11, stack=1, sell=1, desc='Ten make an elite equipment'),
              row(2010003, 'Drill I', 11, stack=1, sell=1, desc='Opens a second gem socket'),
              row(2010004, 'Drill II', 11, stack=1, sell=1, desc='Opens a third gem socket'),
@@ -222,7 +226,7 @@ def reward_main():
 def char_grow():
     rows = []
     for lv in range(1, 31):
-        sk = 1 if lv in (1, 5) else 0
+        sk = 1 if lv in (1, 5, 10, 15, 20, 25) else 0
         # Lv, Exp, Sk_Num[3], Hp[3], Sp[3], Str[3], Dex[3], Tac[3], Def[3], TarAtk, TarTou
         rows.append(u8(lv) + i32(100 * lv * lv) + u8s(sk, sk, sk) + u8s(12, 10, 8) + u8s(3, 4, 5) + u8s(3, 1, 1)
                     + u8s(1, 3, 1) + u8s(1, 1, 3) + u8s(2, 1, 1) + i32(50 * lv) + i32(40 * lv))
@@ -302,7 +306,7 @@ def mercenary_main():
 
 def uihelp_main():
     return table([s(20, 'UI_Equip') + s(10, 'Equipment') + s(255, 'Tap a part to change it.'),
-                  s(20, 'UI_Mercenary') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
+                  s(20, 'UI_Mercenary(Clone)') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
 
 
 def item_function():
@@ -317,10 +321,12 @@ def item_function():
 
 
 def spirit_main():
-    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2])
-    def bufs(v): return b''.join(u16(200 + e * 2 + j) + u16(v) for e in range(4) for j in range(2))
-    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 6)]
-    stars = [u16(r) + bufs(r * 2) for r in (2, 4)]
+    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2]);
+    # buffs are attributes (elit ids): fire attack/pierce, earth defence/durability, wind critical/hit, water dodge/toughness
+    ids = ((201, 209), (202, 203), (204, 205), (206, 207))
+    def bufs(v): return b''.join(u16(ids[e][j]) + u16(v) for e in range(4) for j in range(2))
+    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 9)]
+    stars = [u16(r) + bufs(r * 2) for r in (2, 4, 6, 8)]
     return u8(len(ranks)) + u8(len(stars)) + b''.join(ranks) + b''.join(stars)
 
 
