@@ -1,5 +1,6 @@
 // Stand-in for Unity's Android Java bridge and, behind it, the sign-in and billing SDKs (taldeRio/Game92, Niceplay):
-// one local account signs in (GAME_ACCOUNT, default guest); a purchase is never paid; checksums are empty.
+// one local account signs in (GAME_ACCOUNT, default guest); a purchase is never paid (only a test's own call, PayNextPurchaseForTest,
+// makes the next one paid); checksums are empty.
 using System;
 using System.Collections.Generic;
 
@@ -9,6 +10,7 @@ namespace UnityEngine
     {
         static readonly Queue<string> s_Events = new Queue<string>();   // the taldeRio SDK's result queue (d_size/d_pop)
         static bool s_SignedIn;
+        static string s_PaidReceipt;   // set only by PayNextPurchaseForTest
         readonly string m_Class;
 
         public AndroidJavaObject(string className, params object[] args)
@@ -50,7 +52,13 @@ namespace UnityEngine
                     return s_SignedIn ? 1 : 0;
                 case "google_buy":
                 case "GoogleIAP":
-                    s_Events.Enqueue("PurchaseCancelled");
+                    if (s_PaidReceipt == null)
+                    {
+                        s_Events.Enqueue("PurchaseCancelled");
+                        return null;
+                    }
+                    foreach (string e in new[] { "PurchaseFinished", string.Empty, string.Empty, s_PaidReceipt }) s_Events.Enqueue(e);
+                    s_PaidReceipt = null;
                     return null;
                 case "d_size":
                     return s_Events.Count;
@@ -66,6 +74,15 @@ namespace UnityEngine
         {
             s_SignedIn = false;
             s_Events.Clear();
+            s_PaidReceipt = null;
+        }
+
+        /// <summary>For tests only, called by a test through reflection (no setting, key or run reaches it): the next
+        /// purchase is reported paid, "PurchaseFinished" then three strings, the last the receipt code (scode), as
+        /// sdk_android_talderio.listen_update reads them.</summary>
+        internal static void PayNextPurchaseForTest(string receipt)
+        {
+            s_PaidReceipt = receipt;
         }
     }
 
