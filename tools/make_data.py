@@ -42,7 +42,7 @@ What each file holds (made-up values):
   playerstitle_main   titles 1-3
   brigade_main        league levels 1-3
   brigadeshop_main    league shop levels 0-3
-  vip_main            VIP levels 0-5
+  vip_main            VIP levels 0-5 (packs of levels 1-5 for 50 diamonds a level)
   teach_item          tutorial rewards 1-3
   brigadeskill_main   league school levels 0-3
   brigadeskill_buff   league skills 1-2, four levels each
@@ -58,13 +58,15 @@ What each file holds (made-up values):
   weekreward          7-day login rewards 1-4
   shop_week           week shop days 1-7
   shop_daily          daily shop 1-6
-  goodactive_main     half-day activities 1-2
+  goodactive_main     half-day activities 1 (exchange gold once: counter 30009) and 2
 
 Flag ids the rows use (the server's flag arrays must reach them): FlagS_Infinity 101-106 (achievements done),
 201-203 (titles), 301-305 (VIP), 401-403 (tutorial), 501-504 (7-day login), 601-603 (treasure bowl),
 701-707 (week shop); FlagS_Temporary 10101-10103 (achievement counters); DayFlagS_Infinity 1-4 (daily gifts),
-11-12 (activities), 21-23 (PVP rewards), 31-34 (week point gifts), 35-49 (week tasks); DayFlagS_Temporary
-30020-30023 (daily missions), 30030-30031 (activities), 30220-30234 (week tasks).
+11 (today's VIP reward, msgbox_vip_reward), 13-14 (activities), 21-23 (PVP rewards), 31-34 (week point gifts), 35-49 (week tasks); DayFlagS_Temporary
+30020-30023 (daily missions), 30009, 30031 (activities; 30009 counts the diamonds-to-gold exchanges), 30220-30234
+(week tasks); DayFlagS_Infinity 50-55 (daily shop slots).
+The server stand-in's events use FlagS_Infinity 611-651 and FlagS_Temporary 10201-10222.
 """
 import os
 import struct
@@ -381,8 +383,8 @@ def vip_main():
     for lv in range(0, 6):
         # Lv, Exp, FastFight, AtkBoss, BuyGameGold, Spirit, Confidential, ShopStore, then 14 bonus bytes
         rows.append(u8(lv) + i32(100 * lv * lv) + u8s(2 + lv, 3 + lv, 1 + lv, 1 + lv, 2 + lv, lv)
-                    + u8s(*([1 if lv else 0] * 14)) + s(30, 'VIP %d' % lv) + i32(300 + lv if lv else 0)
-                    + i32(0) + s(80, 'VIP %d privileges' % lv) + s(80, ''))
+                    + u8s(*([1 if lv else 0] * 14)) + s(30, 'VIP %d' % lv if lv else '') + i32(300 + lv if lv else 0)
+                    + i32(50 * lv) + s(80, 'VIP %d privileges' % lv) + s(80, 'Gold and enchant stones'))
     return table(rows)
 
 
@@ -420,10 +422,10 @@ def gift():
         b = t.encode('utf-8')
         return u16(len(b)) + b
 
-    def g(no, desc, kind, *payload):
-        return i32(no) + text('') + text(desc) + u8(1) + u8(kind) + ints(*payload)
-    rows = [g(1, 'Gold x1000', 2, 1000), g(2, 'Diamonds x10', 1, 10), g(3, 'Enchant Stone x5', 4, 2010001, 5),
-            g(4, 'Exp x500', 3, 500)]
+    def g(no, note, desc, kind, *payload):
+        return i32(no) + text(note) + text(desc) + u8(1) + u8(kind) + ints(*payload)
+    rows = [g(1, 'Gold pack', 'Gold x1000', 2, 1000), g(2, 'Diamond pack', 'Diamonds x10', 1, 10),
+            g(3, 'Stone pack', 'Enchant Stone x5', 4, 2010001, 5), g(4, 'Exp pack', 'Exp x500', 3, 500)]
     return u16(len(rows)) + b''.join(rows)
 
 
@@ -484,7 +486,7 @@ def weekreward():
 
 def shop_week():
     # ID, Day, Cash, Falg_I, Gold, Item (ID, Num), FashionChip (Color, Num), EquipName(30), Name(20), ICON
-    return table([u8s(d, d) + ints(10 * d, 700 + d, 0, 2010001, d) + u8(0) + i32(0) + s(30, '') + s(20, 'Day %d pack' % d)
+    return table([u8s(d, d) + ints(10 * d, 700 + d, 0, 2010001, d) + u8(0) + i32(0) + s(30, 'Day %d pack' % d) + s(20, 'Day %d pack' % d)
                   + i32(2010001) for d in range(1, 8)])
 
 
@@ -495,8 +497,9 @@ def shop_daily():
 
 def goodactive_main():
     # ActiveNo, Name(30), D_Flag_T, Param1, D_Flag_I, Cash, Discription(50) ({0} = Param1)
-    return table([u8(1) + s(30, 'Fighter') + u16(30030) + i32(20) + u16(11) + i32(10) + s(50, 'Win {0} battles.'),
-                  u8(2) + s(30, 'Spender') + u16(30031) + i32(100) + u16(12) + i32(20) + s(50, 'Spend {0} diamonds.')])
+    # activity 1 counts today's diamonds-to-gold exchanges (PlayerData.DAY_FLAG.CASH_2_GOLD)
+    return table([u8(1) + s(30, 'Gold digger') + u16(30009) + i32(1) + u16(13) + i32(10) + s(50, 'Exchange diamonds for gold {0} time.'),
+                  u8(2) + s(30, 'Spender') + u16(30031) + i32(100) + u16(14) + i32(20) + s(50, 'Spend {0} diamonds.')])
 
 
 TABLES = [equip_main, buff_main, skill_main, map_main, mob_main, map_mob, reward_main, char_grow, equip_para,

@@ -69,6 +69,7 @@ namespace GameServer
         // -> ok, RNet_PlayerBaseInfo, int length, the tutorial blob
         static void Player_002_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
+            EventsAtLogin(s);
             reply.WriteByte(0);
             s.Account.Player.Serialize(reply);
             reply.WriteInt(s.Account.Teach.Length);

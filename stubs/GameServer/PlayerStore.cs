@@ -17,6 +17,7 @@ namespace GameServer
         public RNet_PlayerBaseInfo Player;
         public byte[] Teach = new byte[0];   // the tutorial blob (002_021 saves it, 002_001 returns it)
         public Session Session;              // the connection logged in to it, or null
+        public int Cash;                     // diamonds (PlayerData.Cash): not in the player record, 001_100 kind 5 sends them
     }
 
     public class PlayerStore
@@ -28,6 +29,7 @@ namespace GameServer
         readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
         int _lastGuid = 10000;
         int _lastSerial;
+        int _cash;
 
         public PlayerStore(string file)
         {
@@ -40,7 +42,7 @@ namespace GameServer
             Account a;
             if (!_accounts.TryGetValue(name, out a))
             {
-                a = new Account { Name = name, GUID = ++_lastGuid, Player = NewPlayer() };
+                a = new Account { Name = name, GUID = ++_lastGuid, Player = NewPlayer(), Cash = _cash };
                 _accounts[name] = a;
             }
             a.Token = Guid.NewGuid().ToString("N");
@@ -97,6 +99,9 @@ namespace GameServer
                         p.Flag.FlagS_Infinity = new byte[int.Parse(w[1])];
                         p.Flag.DayFlagS_Infinity = new byte[int.Parse(w[2])];
                         break;
+                    case "cash":
+                        _cash = int.Parse(w[1]);
+                        break;
                     case "skill":
                         p.SkillS.Skill[int.Parse(w[1])] = new RSkill { ID = ushort.Parse(w[2]), Lv = byte.Parse(w[3]) };
                         break;
@@ -146,7 +151,8 @@ namespace GameServer
                     o = f != null ? f.GetValue(o) : pr.GetValue(o);
                     continue;
                 }
-                object v = Convert.ChangeType(value, f != null ? f.FieldType : pr.PropertyType, CultureInfo.InvariantCulture);
+                Type type = f != null ? f.FieldType : pr.PropertyType;
+                object v = type == typeof(DateTime) && value == "now" ? DateTime.Now : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
                 if (f != null) f.SetValue(o, v); else pr.SetValue(o, v);
                 return;
             }
