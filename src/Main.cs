@@ -55,6 +55,8 @@ public class Main : MonoBehaviour
         else if (_step == 1)
         {
             _step = 2;
+            bundle_loader._server_etc = new bundle_loader.ServerEtc();
+            yield return _inst.StartCoroutine(bundle_loader._server_etc.Start(_inst, UI_Login._serverName));
             bundle_loader.attach_to_uiManager(1);
             if (!PlayerData.CompCraeteRole)
                 UI_Msgbox.MsgBox_CreateRole(null);
