@@ -218,7 +218,7 @@ namespace GameServer
             PlayerStore.SetFlag(p.Flag.DayFlagS_Infinity, (ushort)(50 + ind));
             s.Account.Cash -= d.Price_Diamond;
             AddItem(p, d.Equip_ID, d.Quantity);
-            PushRecords(s, 5, 6, 11);
+            PushRecords(s, 2, 5, 6, 11);
             reply.WriteByte(0);
         }
 
