@@ -172,7 +172,7 @@ public class EventsTests
         Assert.Equal(6000, game.Get("PlayerData", "GameGold"));
     }
 
-    // a second claim the same day is refused by the box: nothing is sent
+    // a second claim the same day is refused by the box: nothing is sent; the box's other button opens the top-up box
     [Fact]
     public void TodaysVipRewardIsClaimedOnce()
     {
@@ -189,6 +189,9 @@ public class EventsTests
             game.Wait(0.5f);
             Assert.Equal(1, claims);
             Assert.Equal(6000, game.Get("PlayerData", "GameGold"));
+            // its other button goes to the top-up box
+            game.Click("mb_118(Clone)/Button_01");
+            Assert.DoesNotContain("mb_118", game.WaitFor("mb_0077(Clone)"));
         }
         finally { Handlers.Table[(25, 30)] = old; }
     }
