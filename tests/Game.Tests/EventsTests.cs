@@ -14,7 +14,6 @@ public class EventsTests
     static GameClient MainScreen()
     {
         GameClient game = new GameClient();
-        Handlers.Table.TryAdd((10, 20), (s, req, reply) => reply.WriteByte(1));   // TEMP until the battle's handler lands
         Account a = game.Server.Players.Login("92g_guest");
         a.Player.Nick = "tester";
         PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
