@@ -58,6 +58,7 @@ public class Main : MonoBehaviour
             bundle_loader._server_etc = new bundle_loader.ServerEtc();
             yield return _inst.StartCoroutine(bundle_loader._server_etc.Start(_inst, UI_Login._serverName));
             bundle_loader.attach_to_uiManager(1);
+            UIBase.addComa("player start", 1f);
             if (!PlayerData.CompCraeteRole)
                 UI_Msgbox.MsgBox_CreateRole(null);
             sdk_final._inst.enter_server();

@@ -76,12 +76,17 @@ namespace GameServer
             s.Server.Push(s.Account.GUID, 1, 103, b.ReadAllData());
         }
 
-        // 001_100 of each kind named: 2 resources, 5 diamonds/VIP/cards, 6 flags, 11 item box
+        // 001_100 of each kind named: 2 resources, 5 diamonds/VIP/cards, 6 flags and 11 item box (EqPush)
         static void PushRecords(Session s, params byte[] kinds)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
             foreach (byte kind in kinds)
             {
+                if (kind == 6 || kind == 11)
+                {
+                    EqPush(s, kind);
+                    continue;
+                }
                 ByteArrayBuffer b = new ByteArrayBuffer();
                 b.WriteByte(kind);
                 if (kind == 2)
@@ -96,15 +101,8 @@ namespace GameServer
                     b.WriteDateTime(p.WeekCardTime);
                     b.WriteDateTime(p.TreasureBowlTime);
                 }
-                if (kind == 6) p.Flag.Serialize(b);
-                if (kind == 11) new RItemBox { Item = p.ItemData.ItemBox }.Serialize(b);
                 s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
             }
-        }
-
-        static bool Flag(byte[] flags, int id)
-        {
-            return (flags[id / 8] & (1 << (id % 8))) != 0;
         }
 
         // a counter flag: ids from 30000 are the day's (DayFlagS_Temporary), the others FlagS_Temporary
@@ -128,20 +126,15 @@ namespace GameServer
             if (i < 0)
             {
                 i = Array.FindIndex(box, x => x.Item_ID == 0);
-                box[i] = new RItem { Ind = (ushort)i, SearialNum = 900000 + i, Item_ID = id };
+                box[i] = new RItem { Ind = (ushort)i, SearialNum = EqNewSerial(p), Item_ID = id };
             }
             box[i].Capacity += (ushort)n;
         }
 
         // ushort kind 13 (diamonds to gold) -> ok, kind, int gold got; the price of msgbox_markToGold by today's count
-        static void Exchange_100_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        static void Exchange_100_001_k13(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             ushort kind = req.ReadUShort();
-            if (kind != (ushort)BUYING_SELLED_ITEM.BUY_EXCHANGE_GAMEGOLD_ITEM)
-            {
-                reply.WriteByte(1);
-                return;
-            }
             RNet_PlayerBaseInfo p = s.Account.Player;
             RFlagTmpType count = Counter(p, (ushort)PlayerData.DAY_FLAG.CASH_2_GOLD);
             int step = count.EvntStatus <= 2 ? 0 : count.EvntStatus <= 9 ? 1 : count.EvntStatus <= 29 ? 2 : count.EvntStatus <= 59 ? 3 : 4;
