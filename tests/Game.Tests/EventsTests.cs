@@ -211,7 +211,7 @@ public class EventsTests
         game.Click("mb_10721(Clone)/ToggleBT_3");
         game.Click("mb_10721(Clone)/View_3/Source_1/Sprite01/list_INFO_1/check_button_1");
         game.WaitFor("已購買");
-        Assert.Contains("擁有鑽石 490", Part(game, "View_3"));
+        Assert.Contains("擁有鑽石: 490", Part(game, "View_3"));
         Assert.Contains("尚未開放", Part(game, "list_INFO_1(Clone)[1]"));
     }
 
