@@ -9,7 +9,7 @@ using Xunit;
 // server stand-in (starting player: VIP 1, 500 diamonds, 5000 gold, Lv 1; the events of Handlers.Events.cs).
 public class EventsTests
 {
-    // a player with a role, on the main screen; the carousel (aa View) then holds obj = 7 days, obj(Clone)[1] treasure
+    // a player with a role, on the main page (the menu's home button); the carousel (aa View) then holds obj = 7 days, obj(Clone)[1] treasure
     // bowl, [3] limited packs, [6] VIP reward, [7] daily deals
     static GameClient MainScreen()
     {
@@ -19,6 +19,7 @@ public class EventsTests
         PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
         game.Start();
         game.Click("UI_INFO_01_button");
+        game.Click("UI_Menu(Clone)/menu_home");
         game.WaitFor("obj(Clone)[7]");
         return game;
     }
