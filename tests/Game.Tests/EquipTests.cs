@@ -11,7 +11,7 @@ using Xunit;
 public class EquipTests
 {
     // a player with a role, no fight due (the battle page stays idle), at this level
-    static GameClient LogIn(out Account a, ushort lv = 1, Action<RNet_PlayerBaseInfo> with = null)
+    static GameClient LogIn(out Account a, ushort lv = 1, Action<RNet_PlayerBaseInfo> with = null, int? diamonds = null)
     {
         GameClient game = new GameClient();
         a = game.Server.Players.Login("92g_guest");
@@ -20,6 +20,7 @@ public class EquipTests
         a.Player.NextFightTime = DateTime.Now.AddHours(1);
         PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
         if (with != null) with(a.Player);
+        if (diamonds != null) a.Cash = diamonds.Value;
         game.LogIn();
         return game;
     }
@@ -326,7 +327,7 @@ public class EquipTests
     [Fact]
     public void AnExpansionWithoutDiamondsIsNotSent()
     {
-        using GameClient game = LogIn(out Account a);
+        using GameClient game = LogIn(out Account a, diamonds: 0);
         game.Click("backpack_home");
         Assert.Equal(0, Sent(100, 1, () =>
         {
