@@ -235,7 +235,7 @@ public class SkillsTests
         p.FashionChip[1] = 20;
         LogIn(game);
         game.Click("menu_home");
-        game.Click("aa View/obj(Clone)[1]");
+        game.Click("aa View/obj(Clone)[5]");   // after the treasure bowl and the events of 001_103
         const string list = "mb_1161(Clone)/View_1/Source_1/Sprite01/";
         const string who = "mb_11612(Clone)/View/Source_2/Sprite01/";
         In(game, "mb_1161(Clone)", "Snow Skin");
