@@ -30,15 +30,17 @@ public class UIEventListener : MonoBehaviour
 
     public VoidDelegate onClick;
 
-    // the project's own addition: one handler told of every tap on a listener
+    // the project's own addition: one handler told of every tap on a listener (those added while the tap is handled
+    // hear the next one: the tutorial's click step opened by a tap waits for another)
     static VoidDelegate click;
     public static void add_click(VoidDelegate d) { click += d; }
     public static void remove_click(VoidDelegate d) { click -= d; }
 
     void OnClick()
     {
+        VoidDelegate all = click;
         if (onClick != null) onClick(gameObject);
-        if (click != null) click(gameObject);
+        if (all != null) all(gameObject);
     }
 
     public static UIEventListener Get(GameObject go)
