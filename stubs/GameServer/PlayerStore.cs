@@ -17,6 +17,7 @@ namespace GameServer
         public RNet_PlayerBaseInfo Player;
         public byte[] Teach = new byte[0];   // the tutorial blob (002_021 saves it, 002_001 returns it)
         public Session Session;              // the connection logged in to it, or null
+        public int Cash;                     // diamonds (PlayerData.Cash): not in the player record, 001_100 kind 5 sends them
     }
 
     public class PlayerStore

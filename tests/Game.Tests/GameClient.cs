@@ -107,10 +107,11 @@ sealed class GameClient : IDisposable
         }
     }
 
-    /// <summary>A static field or property of a client class, e.g. Get("PlayerData", "Nick").</summary>
+    /// <summary>A static field or property of a client class, e.g. Get("PlayerData", "Nick"), or of the engine's
+    /// (Get("UnityEngine.Application", "quitRequested")).</summary>
     public object Get(string type, string member)
     {
-        Type t = Type(Game, type);
+        Type t = Game.GetType(type) ?? Type(Unity, type);
         const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo f = t.GetField(member, all);
         return f != null ? f.GetValue(null) : t.GetProperty(member, all).GetValue(null);
