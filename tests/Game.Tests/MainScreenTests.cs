@@ -38,10 +38,10 @@ public class MainScreenTests
         Assert.Contains("info_01_Label \"VIP1\"", shown);
 
         game.Click("skill_home");
-        Assert.Contains("角色等級 5 開放", game.WaitFor("mb_message(Clone)"));
+        Assert.Contains("技能 Lv5 開放", game.WaitFor("mb_message(Clone)"));
         game.Click("mb_message(Clone)/INFO_button_Y");
         game.Click("soldier_home");
-        Assert.Contains("角色等級 15 開放", game.WaitFor("mb_message(Clone)"));
+        Assert.Contains("傭兵 Lv15 開放", game.WaitFor("mb_message(Clone)"));
         game.Click("mb_message(Clone)/INFO_button_Y");
         Assert.Contains("UI_Main(Clone)", game.Show());
         game.Click("goods_home");
