@@ -1,4 +1,4 @@
-// The game-server stand-in, main screen: pushes of changed values (001_100 kinds 2, 3, 5), new mail (001_101), new friend (001_102), an offline fight result (001_105); the tutorial's reward (005_004) and flag (005_005).
+// The game-server stand-in, main screen: pushes of changed values (001_100), new mail (001_101), new friend (001_102), an offline fight result (001_105); the tutorial's reward (005_004) and flag (005_005).
 using System;
 using CGEngine.Memory;
 using DataType;
@@ -9,34 +9,26 @@ namespace GameServer
     {
         static bool s_TeachData;
 
-        /// <summary>001_100 of each kind named, from the account's records as PlayerData reads them: 2 resources,
-        /// 3 level, exp and skill points, 5 diamonds, VIP and cards.</summary>
-        public static void PushValues(Server server, Account a, params byte[] kinds)
+        /// <summary>001_100 of each kind named, from the account's records as PlayerData reads them, to its connection:
+        /// 3 level, exp and skill points; the others as the server tells them after its answers (PushRecords: 2 resources,
+        /// 5 diamonds, VIP and cards, 6 flags, 11 item box).</summary>
+        public static void PushValues(Account a, params byte[] kinds)
         {
-            RNet_PlayerBaseInfo p = a.Player;
+            Session s = a.Session;
+            if (s == null) return;
             foreach (byte kind in kinds)
             {
+                if (kind != 3)
+                {
+                    PushRecords(s, kind);
+                    continue;
+                }
                 ByteArrayBuffer b = new ByteArrayBuffer();
                 b.WriteByte(kind);
-                if (kind == 2)
-                    new RNet_Resources { GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation,
-                        Lucky = p.Lucky, Contribution = p.Contribution, FashionChip = p.FashionChip }.Serialize(b);
-                else if (kind == 3)
-                {
-                    b.WriteUShort(p.Lv);
-                    b.WriteInt(p.Exp);
-                    b.WriteByte(p.SkillNum);
-                }
-                else
-                {
-                    b.WriteInt(a.Cash);
-                    b.WriteByte(p.VIP);
-                    b.WriteInt(p.TRealCash);
-                    b.WriteDateTime(p.MonthCardTime);
-                    b.WriteDateTime(p.WeekCardTime);
-                    b.WriteDateTime(p.TreasureBowlTime);
-                }
-                server.Push(a.GUID, 1, 100, b.ReadAllData());
+                b.WriteUShort(a.Player.Lv);
+                b.WriteInt(a.Player.Exp);
+                b.WriteByte(a.Player.SkillNum);
+                s.Server.Push(a.GUID, 1, 100, b.ReadAllData());
             }
         }
 
@@ -88,10 +80,8 @@ namespace GameServer
             s.Account.Cash += r.Cash;
             foreach (Teach_Item.RItem i in r.ItemS)
                 for (int n = 0; i.ItemID != 0 && n < i.ItemNum; n++) EqGiveItem(p, i.ItemID);
-            PushValues(s.Server, s.Account, 2, 5);
-            EqPush(s, 11);
             PlayerStore.SetFlag(p.Flag.FlagS_Infinity, (ushort)r.Flag_I);
-            EqPush(s, 6);
+            PushRecords(s, 2, 5, 11, 6);
             reply.WriteByte(0);
         }
 

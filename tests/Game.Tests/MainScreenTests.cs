@@ -52,7 +52,7 @@ public class MainScreenTests
         // level 15 from the server: the tip of the skill button shows, and both pages open
         Account me = Me(game);
         me.Player.Lv = 15;
-        Handlers.PushValues(game.Server, me, 3);
+        Handlers.PushValues(me, 3);
         Assert.Contains("skill_home\n      s_tip", game.WaitFor("技能已開放"));
         game.Click("skill_home");
         Assert.DoesNotContain("UI_Backpack(Clone)", game.WaitFor("UI_Skill(Clone)"));
@@ -78,7 +78,7 @@ public class MainScreenTests
         Account me = Me(game);
         me.Player.GameGold = 12345;
         me.Cash = 77;
-        Handlers.PushValues(game.Server, me, 2, 5);
+        Handlers.PushValues(me, 2, 5);
         Assert.Contains("Label \"77\"", game.WaitFor("Label \"12345\""));
 
         Handlers.PushNewMail(game.Server, me);
