@@ -2019,6 +2019,7 @@ public static class game_data
 	/// <returns><c>true</c>, if leader, <c>false</c> otherwise.</returns>
 	public static bool LengueLeader()
 	{
+		if(PlayerData.BrigadeInfo == null) return false; // 沒有軍團
 		for(int i=0; i<PlayerData.BrigadeInfo.MemberS.Length; ++i)
 		{
 			if(PlayerData.BrigadeInfo.MemberS[i].Rank == 2)
