@@ -54,6 +54,8 @@ namespace GameServer
             return a;
         }
 
+        public IEnumerable<Account> Accounts { get { return _accounts.Values; } }
+
         public Account Find(int guid)
         {
             foreach (Account a in _accounts.Values)
@@ -113,6 +115,9 @@ namespace GameServer
                     case "item":
                         ushort i = Free(p.ItemData.ItemBox, x => x.Item_ID);
                         p.ItemData.ItemBox[i] = new RItem { Ind = i, SearialNum = ++_lastSerial, Item_ID = int.Parse(w[1]), Capacity = ushort.Parse(w[2]) };
+                        break;
+                    case "flag":
+                        SetFlag(p.Flag.FlagS_Infinity, ushort.Parse(w[1]));
                         break;
                     default:
                         Set(p, w[0], line.Trim().Substring(w[0].Length).Trim());
