@@ -313,6 +313,7 @@ namespace GameServer
         static void ChangeNick_060_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             string nick = req.ReadStringByByte();
+            OwnAccounts(s);
             if (s.Server.Players.NickTaken(nick, s.Account))
             {
                 reply.WriteByte(1);

@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using CGEngine.Memory;
+using GameServer;
+using Xunit;
+
+// Mail, friends, own profile, CD key and rankings, through the main screen's buttons and the boxes they open,
+// against the server stand-in's own players (Anna, Boris: friends; Clara: a friend request; Dmitri) and mails.
+public class SocialTests
+{
+    static GameClient Enter(string nick = "tester")
+    {
+        GameClient game = new GameClient();
+        game.LogIn(nick);
+        Stopwatch w = Stopwatch.StartNew();
+        while ((string)game.Get("PlayerData", "Nick") != nick && w.Elapsed.TotalSeconds < 20) game.Wait(0.1f);
+        game.WaitFor("Middle_BT05");
+        return game;
+    }
+
+    // the requests of that message the client sent while the action ran
+    static List<ByteArrayBuffer> Sent(byte main, byte sub, Action action)
+    {
+        List<ByteArrayBuffer> sent = new List<ByteArrayBuffer>();
+        Handler old = Handlers.Table[(main, sub)];
+        Handlers.Table[(main, sub)] = (s, req, reply) =>
+        {
+            ByteArrayBuffer copy = new ByteArrayBuffer();
+            copy.Write(req.CopyBuff());
+            sent.Add(copy);
+            old(s, req, reply);
+        };
+        try { action(); }
+        finally { Handlers.Table[(main, sub)] = old; }
+        return sent;
+    }
+
+    // diamonds (001_100 kind 5: cash, VIP, total bought, three card times), which changing the nick needs
+    static void GiveDiamonds(GameClient game, int cash)
+    {
+        ByteArrayBuffer b = new ByteArrayBuffer();
+        b.WriteByte(5); b.WriteInt(cash); b.WriteByte(1); b.WriteInt(100);
+        for (int i = 0; i < 3; i++) b.WriteDateTime(DateTime.MinValue);
+        game.Server.Push(game.Server.Players.FindByName("92g_guest").GUID, 1, 100, b.ReadAllData());
+        game.Wait(0.3f);
+    }
+
+    static int Count(GameClient game, int itemId)
+    {
+        foreach (dynamic it in ((dynamic)game.Get("PlayerData", "ItemData")).ItemBox)
+            if (it.Item_ID == itemId) return it.Capacity;
+        return 0;
+    }
+
+    [Fact]
+    public void MailIsReadClaimedDeletedAnsweredAndItsReportOpened()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT03");
+        game.WaitFor("郵件 4 封");
+        Assert.Contains("Welcome to the front, commander.", game.Show());
+
+        game.Click("obj_mail(Clone)[2]/check_button_3");
+        string shown = game.WaitFor("郵件 3 封");
+        Assert.Contains("獲得 Enchant Stone x2", shown);
+        Assert.Equal(12, Count(game, 2010001));
+        Assert.Equal(5500, game.Get("PlayerData", "GameGold"));
+
+        game.Click("obj_mail(Clone)[1]/check_button_3");
+        Assert.DoesNotContain("Welcome to the front", game.WaitFor("郵件 2 封"));
+
+        game.Click("obj_mail(Clone)[2]/check_button_1");
+        Assert.Contains("OpenURL http://127.0.0.1/news.html", game.Log());
+
+        var sent = Sent(45, 2, () =>
+        {
+            game.Click("ToggleBT_2");
+            Assert.Contains("來自 Anna", game.WaitFor("Good luck out there!"));
+            game.Click("obj_mail(Clone)/check_button_1");
+            game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Thanks!");
+            game.Click("mb_006(Clone)/Check_button");
+            game.WaitFor("郵件已送出");
+        });
+        Assert.Equal(game.Server.Players.FindByName("server Anna").GUID, sent[0].ReadInt());
+        Assert.Equal("tester 的回覆", sent[0].ReadStringByByte());
+        Assert.Equal("Thanks!", sent[0].ReadStringByByte());
+
+        game.Click("ToggleBT_1");
+        game.Click("obj_mail(Clone)[1]/check_button_1");
+        shown = game.WaitFor("mb_010(Clone)");
+        Assert.Contains("Team_Label_1 \"tester\"", shown);
+        Assert.Contains("Team_Label_2 \"Boris\"", shown);
+    }
+
+    [Fact]
+    public void AMailWithoutAFriendChosenIsNotSentAndAClaimTheServerRefusesKeepsTheMail()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT03");
+        game.WaitFor("郵件 4 封");
+        var sent = Sent(45, 2, () =>
+        {
+            game.Click("letter_button");
+            game.WaitFor("Boris");
+            game.Click("mb_11232(Clone)/check_button_1");
+            game.WaitFor("請選擇收件人");
+            game.Click("obj_selectFriend(Clone)[2]/Checkbox");
+            game.Click("mb_11232(Clone)/check_button_1");
+            game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Hi");
+            game.Click("mb_006(Clone)/Check_button");
+            game.WaitFor("郵件 4 封");
+            game.Wait(0.5f);
+        });
+        Assert.Single(sent);
+        Assert.Equal(game.Server.Players.FindByName("server Boris").GUID, sent[0].ReadInt());
+
+        Handler claim = Handlers.Table[(45, 3)];
+        Handlers.Table[(45, 3)] = (s, req, reply) => reply.WriteByte(1);
+        try
+        {
+            game.Click("obj_mail(Clone)[2]/check_button_3");
+            Assert.Contains("郵件 4 封", game.WaitFor("領取失敗"));
+            Assert.Equal(10, Count(game, 2010001));
+        }
+        finally { Handlers.Table[(45, 3)] = claim; }
+    }
+
+    [Fact]
+    public void FriendsAreFoundAddedAcceptedDeletedAndViewed()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT05");
+        game.WaitFor("好友 2/30");
+        game.Click("ToggleBT_2");
+        game.WaitFor("Lv20 Clara 想加你為好友");
+        game.Run("type mb_1123(Clone)/View_2/Talk/Control - Simple Input Field Dmitri");
+        game.Click("mb_1123(Clone)/View_2/Talk/UI_button_1");
+        Assert.Contains("LV 5", game.WaitFor("mb_009(Clone)"));
+        game.Click("mb_009(Clone)/UI_check_button_2");
+        game.WaitFor("已送出好友申請");
+        game.Click("mb_009(Clone)/X_BT");
+
+        game.Click("obj_addFriend(Clone)/UI_button_1");
+        game.Click("ToggleBT_1");
+        game.Click("obj_myFriend(Clone)[2]/UI_button_3");
+        Assert.Contains("Clara", game.WaitFor("好友 1/30"));
+        game.Click("mb_1123(Clone)/X_BT");
+
+        game.Click("Middle_BT05");
+        string shown = game.WaitFor("好友 2/30");
+        Assert.Contains("Anna", shown);
+        Assert.Contains("Clara", shown);
+        Assert.DoesNotContain("Boris", shown);
+        Assert.DoesNotContain("obj_addFriend", shown);
+
+        game.Click("obj_myFriend(Clone)[1]/frame01");
+        shown = game.WaitFor("mb_009(Clone)");
+        Assert.Contains("LV 12", shown);
+        Assert.DoesNotContain("UI_check_button_2", shown);
+    }
+
+    [Fact]
+    public void AnUnknownNickAndASecondRequestAreRefused()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT05");
+        game.Click("ToggleBT_2");
+        game.Run("type mb_1123(Clone)/View_2/Talk/Control - Simple Input Field Nobody");
+        game.Click("mb_1123(Clone)/View_2/Talk/UI_button_1");
+        game.WaitFor("查無此玩家");
+        game.Click("mb_message(Clone)/INFO_button_Y");
+
+        game.Run("type mb_1123(Clone)/View_2/Talk/Control - Simple Input Field Dmitri");
+        game.Click("mb_1123(Clone)/View_2/Talk/UI_button_1");
+        game.Click("mb_009(Clone)/UI_check_button_2");
+        game.WaitFor("已送出好友申請");
+        game.Click("mb_009(Clone)/UI_check_button_2");
+        game.WaitFor("已是好友或已送出申請");
+    }
+
+    [Fact]
+    public void SignatureTitleAndNickAreChanged()
+    {
+        using GameClient game = Enter();
+        GiveDiamonds(game, 500);
+        game.Click("UI_job_01");
+        game.Click("mb_1121(Clone)/button_01");
+        game.Click("BLACK_INFO_3/button_01");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Ready to roll");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("player_info_2 \"Ready to roll\"");
+
+        game.Click("BLACK_INFO_2/button_01");
+        Assert.Contains("已獲得稱號 1/3", game.WaitFor("Rookie"));
+        game.Click("obj_title(Clone)[1]/Checkbox");
+        game.Click("OK_button");
+        game.WaitFor("Gold_name \"Rookie\"");
+
+        game.Click("BLACK_INFO_1/button_01");
+        game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tank");
+        game.Click("mb_005(Clone)/Check_button");
+        game.WaitFor("player_Label \"Tank\"");
+        game.Click("mb_11212(Clone)/X_BT");
+        string shown = game.WaitFor("簽名:\\nReady to roll");
+        Assert.Contains("player_Label \"Tank\"", shown);
+        Assert.Contains("Gold_name \"Rookie\"", shown);
+        Assert.Equal("Tank", game.Get("PlayerData", "Nick"));
+        Account me = game.Server.Players.FindByName("92g_guest");
+        Assert.Equal((byte)1, me.Player.TitleNo);
+        Assert.Equal("Ready to roll", me.Player.Signature);
+    }
+
+    [Fact]
+    public void ANickTooLongOrTakenIsRefused()
+    {
+        using GameClient game = Enter();
+        GiveDiamonds(game, 500);
+        game.Click("UI_job_01");
+        game.Click("mb_1121(Clone)/button_01");
+        var sent = Sent(60, 10, () =>
+        {
+            game.Click("BLACK_INFO_1/button_01");
+            game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Commander");
+            game.Click("mb_005(Clone)/Check_button");
+            game.WaitFor("名字最長6個字");
+            game.Click("mb_message(Clone)/INFO_button_Y");
+            game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Anna");
+            game.Click("mb_005(Clone)/Check_button");
+            game.WaitFor("此名字已被使用");
+        });
+        Assert.Single(sent);
+        Assert.Equal("tester", game.Get("PlayerData", "Nick"));
+    }
+
+    [Fact]
+    public void ACdKeyIsRedeemedOnceAndOthersAreRefused()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT02");
+        var sent = Sent(2, 15, () =>
+        {
+            foreach (string key in new[] { "", "WELCOME", "WELCOME", "NOPE" })
+            {
+                game.Click("CDKey_button");
+                game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field " + key);
+                game.Click("mb_005(Clone)/Check_button");
+                if (key == "") game.Click("mb_005(Clone)/X_BT");
+                game.Wait(0.5f);
+            }
+        });
+        Assert.Equal(3, sent.Count);
+        string log = game.Log();
+        int ok = log.IndexOf("[fast_log] 兌換成功"), used = log.IndexOf("[fast_log] 此禮包已被兌換"), none = log.IndexOf("[fast_log] 此序號無對應禮包");
+        Assert.True(ok >= 0 && used > ok && none > used, log);
+    }
+
+    [Fact]
+    public void RankingsShowTheLeaderOfEachMode()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT04");
+        string shown = game.WaitFor("等級第一 Clara");
+        Assert.Contains("item_info_1 \"戰力第一 Clara\"", shown);
+        Assert.Contains("item_info_1 \"戰車第一 Anna\"", shown);
+        Assert.Contains("item_info_1 \"驅逐戰車第一 Boris\"", shown);
+        Assert.Contains("item_info_1 \"自走砲第一 Clara\"", shown);
+        Assert.Contains("item_info_2 \"戰力 2600\"", shown);
+    }
+}
