@@ -63,7 +63,8 @@ public class SocialTests
 
         game.Click("obj_mail(Clone)[2]/check_button_3");
         string shown = game.WaitFor("郵件 3 封");
-        Assert.Contains("獲得 Enchant Stone x2", shown);
+        Assert.Contains("獲得金幣 500", shown);
+        Assert.Contains("Enchant Stone", shown);
         Assert.Equal(12, Count(game, 2010001));
         Assert.Equal(5500, game.Get("PlayerData", "GameGold"));
 
