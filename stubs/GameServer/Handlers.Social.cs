@@ -341,7 +341,7 @@ namespace GameServer
         }
 
         // byte kind -> ok, kind, the ranking: 0 power, 1-3 power of occupation 1-3, 4 level, 5 ladder (by power),
-        // 6 special PVE (by level; the server holds no boss levels), 7 leagues (the server holds none)
+        // 6 special PVE (by level; the server holds no boss levels); kind 7, the leagues, is the league's (_k7)
         static void Rankings_001_220(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             byte kind = req.ReadByte();
@@ -366,9 +366,6 @@ namespace GameServer
                     break;
                 case 6:
                     new RNet_SpecPveRankS { Data = byLevel.ConvertAll(a => new RNet_SpecPveRank { PID = a.GUID, Rank = byLevel.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Signature = a.Player.Signature }).ToArray() }.Serialize(reply);
-                    break;
-                case 7:
-                    new RNet_BrigadeRankS { Data = new RNet_BrigadeRank[0] }.Serialize(reply);
                     break;
             }
         }
