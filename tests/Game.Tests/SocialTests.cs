@@ -15,6 +15,7 @@ public class SocialTests
         game.LogIn(nick);
         Stopwatch w = Stopwatch.StartNew();
         while ((string)game.Get("PlayerData", "Nick") != nick && w.Elapsed.TotalSeconds < 20) game.Wait(0.1f);
+        game.Click("menu_home");
         game.WaitFor("Middle_BT05");
         return game;
     }
