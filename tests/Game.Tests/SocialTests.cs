@@ -62,12 +62,13 @@ public class SocialTests
         game.WaitFor("郵件 4 封");
         Assert.Contains("Welcome to the front, commander.", game.Show());
 
+        int stones = Count(game, 2010001), gold = (int)game.Get("PlayerData", "GameGold");
         game.Click("obj_mail(Clone)[2]/check_button_3");
         string shown = game.WaitFor("郵件 3 封");
         Assert.Contains("獲得金幣 500", shown);
         Assert.Contains("Enchant Stone", shown);
-        Assert.Equal(12, Count(game, 2010001));
-        Assert.Equal(5500, game.Get("PlayerData", "GameGold"));
+        Assert.Equal(stones + 2, Count(game, 2010001));
+        Assert.Equal(gold + 500, game.Get("PlayerData", "GameGold"));
 
         game.Click("obj_mail(Clone)[1]/check_button_3");
         Assert.DoesNotContain("Welcome to the front", game.WaitFor("郵件 2 封"));
@@ -117,13 +118,14 @@ public class SocialTests
         Assert.Single(sent);
         Assert.Equal(game.Server.Players.FindByName("server Boris").GUID, sent[0].ReadInt());
 
+        int stones = Count(game, 2010001);
         Handler claim = Handlers.Table[(45, 3)];
         Handlers.Table[(45, 3)] = (s, req, reply) => reply.WriteByte(1);
         try
         {
             game.Click("obj_mail(Clone)[2]/check_button_3");
             Assert.Contains("郵件 4 封", game.WaitFor("領取失敗"));
-            Assert.Equal(10, Count(game, 2010001));
+            Assert.Equal(stones, Count(game, 2010001));
         }
         finally { Handlers.Table[(45, 3)] = claim; }
     }
