@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using CGEngine.Memory;
 using DataType;
+using static game_protocol;
 
 namespace GameServer
 {
@@ -192,6 +193,40 @@ namespace GameServer
             reply.WriteByte(0);
             reply.WriteInt(row);
             reply.WriteDateTime(time);
+        }
+
+        // byte kind 4, int pid -> a fight with that player (a friend's VS button), answered as the battle's fights:
+        // ok, kind, compressed, int length, the game's GameBattle record; 010_021 settles it (no mobs, nothing won);
+        // 1 when there is no such player
+        static void FriendFight_010_020_k4(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            byte kind = req.ReadByte();
+            Account other = s.Server.Players.Find(req.ReadInt());
+            if (other == null)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            GameBattle gb;
+            lock (s_Battle)
+            {
+                ushort map = MapOf(p.Area, p.Mission);
+                gb = new GameBattle();
+                gb._map = new GameMap();
+                gb._map.apply_map(map);
+                gb._map._fightKind = kind - 1;
+                gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
+                gb.init_enemy(new vs_side { _p = new vs_player { u = other.Player } });
+                gb.Play();
+            }
+            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = new int[0] };
+            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            reply.WriteBool(true);
+            reply.WriteInt(record.Length);
+            reply.WriteByteS(record);
         }
 
         // -> ok, RNet_FriendS (each as its player is now; online: the time 1899-12-30)

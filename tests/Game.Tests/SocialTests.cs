@@ -131,7 +131,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void FriendsAreFoundAddedAcceptedDeletedAndViewed()
+    public void FriendsAreFoundAddedAcceptedDeletedViewedAndFought()
     {
         using GameClient game = Enter();
         game.Click("Middle_BT05");
@@ -162,6 +162,11 @@ public class SocialTests
         shown = game.WaitFor("mb_009(Clone)");
         Assert.Contains("LV 12", shown);
         Assert.DoesNotContain("UI_check_button_2", shown);
+        game.Click("mb_009(Clone)/X_BT");
+
+        game.Click("obj_myFriend(Clone)[1]/UI_button_2");
+        Assert.Contains("FLabel \"與 Anna 切磋\"", game.WaitFor("UI_Fight"));
+        game.WaitFor("遭遇 Lv12 Anna", 40);
     }
 
     [Fact]
