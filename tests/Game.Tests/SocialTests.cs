@@ -37,16 +37,6 @@ public class SocialTests
         return sent;
     }
 
-    // diamonds (001_100 kind 5: cash, VIP, total bought, three card times), which changing the nick needs
-    static void GiveDiamonds(GameClient game, int cash)
-    {
-        ByteArrayBuffer b = new ByteArrayBuffer();
-        b.WriteByte(5); b.WriteInt(cash); b.WriteByte(1); b.WriteInt(100);
-        for (int i = 0; i < 3; i++) b.WriteDateTime(DateTime.MinValue);
-        game.Server.Push(game.Server.Players.FindByName("92g_guest").GUID, 1, 100, b.ReadAllData());
-        game.Wait(0.3f);
-    }
-
     static int Count(GameClient game, int itemId)
     {
         foreach (dynamic it in ((dynamic)game.Get("PlayerData", "ItemData")).ItemBox)
@@ -192,7 +182,6 @@ public class SocialTests
     public void SignatureTitleAndNickAreChanged()
     {
         using GameClient game = Enter();
-        GiveDiamonds(game, 500);
         game.Click("UI_job_01");
         game.Click("mb_1121(Clone)/button_01");
         game.Click("BLACK_INFO_3/button_01");
@@ -224,7 +213,6 @@ public class SocialTests
     public void ANickTooLongOrTakenIsRefused()
     {
         using GameClient game = Enter();
-        GiveDiamonds(game, 500);
         game.Click("UI_job_01");
         game.Click("mb_1121(Clone)/button_01");
         var sent = Sent(60, 10, () =>
