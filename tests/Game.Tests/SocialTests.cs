@@ -55,7 +55,7 @@ public class SocialTests
         int stones = Count(game, 2010001), gold = (int)game.Get("PlayerData", "GameGold");
         game.Click("obj_mail(Clone)[2]/check_button_3");
         string shown = game.WaitFor("郵件 3 封");
-        Assert.Contains("獲得金幣 500", shown);
+        Assert.Contains("獲得 500 金幣", shown);
         Assert.Contains("Enchant Stone", shown);
         Assert.Equal(stones + 2, Count(game, 2010001));
         Assert.Equal(gold + 500, game.Get("PlayerData", "GameGold"));
@@ -263,5 +263,31 @@ public class SocialTests
         Assert.Contains("item_info_1 \"驅逐戰車第一 Boris\"", shown);
         Assert.Contains("item_info_1 \"自走砲第一 Clara\"", shown);
         Assert.Contains("item_info_2 \"戰力 2600\"", shown);
+    }
+
+    // the league ranking (the custom ranking box of 001_220 kind 7): a row's icon opens that player's profile (002_020)
+    [Fact]
+    public void ARankingRowOpensThatPlayersProfile()
+    {
+        using GameClient game = new GameClient();
+        Account a = game.Server.Players.Login("92g_guest");
+        a.Player.Nick = "leader";
+        a.Player.Lv = 20;
+        a.Player.NextFightTime = DateTime.Now.AddHours(1);
+        PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
+        League w = Handlers.Leagues(game.Server).All[0];
+        w.Members[0].Info.Rank = 0;
+        Handlers.AddMember(w, a, 2);
+        game.LogIn();
+        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        game.Click("menu_home");
+        game.Click("Job_menu_01");
+        game.Click("mb_1052(Clone)/button_01");
+        game.WaitFor("item_info_1 \"Wolves\"");
+        game.Wait(2);   // the client asks for a profile at most once in 2 s of its clock (from its start)
+        game.Click("obj_sortCustom(Clone)/CH");
+        string shown = game.WaitFor("mb_009(Clone)");
+        Assert.Contains("title_Label \"leader\"", shown);
+        Assert.Contains("LV \"LV 20\"", shown);
     }
 }
