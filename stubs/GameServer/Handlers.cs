@@ -73,6 +73,7 @@ namespace GameServer
             s.Account.Player.Serialize(reply);
             reply.WriteInt(s.Account.Teach.Length);
             reply.WriteByteS(s.Account.Teach);
+            PushFirstClears(s);
         }
 
         // nick, byte occupation -> ok, nick, occupation; 1 when another account has the nick

@@ -73,6 +73,26 @@ namespace GameServer
             flags[id / 8] |= (byte)(1 << (id % 8));
         }
 
+        // A counter flag (RFlagTmpType): ids from 30000 are the day's (DayFlagS_Temporary), the others FlagS_Temporary.
+        public static int Counter(RNet_PlayerBaseInfo p, ushort id)
+        {
+            RFlagTmpType f = Array.Find(id >= 30000 ? p.Flag.DayFlagS_Temporary : p.Flag.FlagS_Temporary, x => x.EvntID == id);
+            return f == null ? 0 : f.EvntStatus;
+        }
+
+        public static void SetCounter(RNet_PlayerBaseInfo p, ushort id, int value)
+        {
+            RFlagTmpType[] all = id >= 30000 ? p.Flag.DayFlagS_Temporary : p.Flag.FlagS_Temporary;
+            RFlagTmpType f = Array.Find(all, x => x.EvntID == id);
+            if (f == null)
+            {
+                Array.Resize(ref all, all.Length + 1);
+                all[all.Length - 1] = f = new RFlagTmpType { EvntID = id };
+                if (id >= 30000) p.Flag.DayFlagS_Temporary = all; else p.Flag.FlagS_Temporary = all;
+            }
+            f.EvntStatus = value;
+        }
+
         // An all-zero record gives every fixed-size array and nested record in its empty state; player.txt sets the rest.
         RNet_PlayerBaseInfo NewPlayer()
         {
@@ -113,6 +133,15 @@ namespace GameServer
                     case "item":
                         ushort i = Free(p.ItemData.ItemBox, x => x.Item_ID);
                         p.ItemData.ItemBox[i] = new RItem { Ind = i, SearialNum = ++_lastSerial, Item_ID = int.Parse(w[1]), Capacity = ushort.Parse(w[2]) };
+                        break;
+                    case "counter":
+                        SetCounter(p, ushort.Parse(w[1]), int.Parse(w[2]));
+                        break;
+                    case "store":
+                        p.Shop_Store.ItemS[int.Parse(w[1])] = new RStoreItem { ItemID = int.Parse(w[2]), Capacity = ushort.Parse(w[3]), PriceKind = byte.Parse(w[4]), Price = int.Parse(w[5]) };
+                        break;
+                    case "honor":
+                        p.Shop_Honor.ItemIdS[int.Parse(w[1])] = int.Parse(w[2]);
                         break;
                     default:
                         Set(p, w[0], line.Trim().Substring(w[0].Length).Trim());

@@ -1,0 +1,422 @@
+// The game-server stand-in: daily missions and achievements (005), the PVP ladder (035), team PVP (055), the special boss (056), sky missions (010_006), the shops (025) and the cash buys of these boxes (100_001).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Runtime.CompilerServices;
+using CGEngine.Memory;
+using DataType;
+
+namespace GameServer
+{
+    public static partial class Handlers
+    {
+        // ---- what these handlers keep besides the player record ----
+
+        // the PVP ladder of a server: rank = place + 1; made-up rivals hold ranks 1-5 until players pass them
+        class PvpLadder
+        {
+            public readonly List<RNet_ChallengeRole> Ranks = new List<RNet_ChallengeRole>();
+            public readonly Dictionary<int, DateTime> CoolDown = new Dictionary<int, DateTime>();
+
+            public PvpLadder()
+            {
+                string[] nicks = { "Iron Duke", "Red Baron", "Steel Rose", "Old Tom", "Rookie Max" };
+                for (int i = 0; i < nicks.Length; i++)
+                    Ranks.Add(new RNet_ChallengeRole { IsNpc = true, Nick = nicks[i], Lv = (ushort)(30 - 5 * i), Occupation = (byte)(i % 3 + 1), Power = 5000 - 1000 * i });
+            }
+        }
+
+        // team PVP of a server: who signed up (guid -> serial) and the teams (the leader, if any, first)
+        class PvpTeam
+        {
+            public int Ind, Leader, KickCount;
+            public readonly List<int> Members = new List<int>();
+        }
+
+        class TeamPvp
+        {
+            public int LastSerial;
+            public readonly Dictionary<int, int> SignUp = new Dictionary<int, int>();
+            public readonly List<PvpTeam> Teams = new List<PvpTeam>();
+        }
+
+        static readonly ConditionalWeakTable<PlayerStore, PvpLadder> _ladders = new ConditionalWeakTable<PlayerStore, PvpLadder>();
+        static readonly ConditionalWeakTable<PlayerStore, TeamPvp> _teamPvp = new ConditionalWeakTable<PlayerStore, TeamPvp>();
+        // the special boss of each account: a made-up boss at level 1 with two skills
+        static readonly ConditionalWeakTable<Account, RNet_SpecPveInfo> _specPve = new ConditionalWeakTable<Account, RNet_SpecPveInfo>();
+
+        // the client's own tables, read from its data bundle: the flags a claim sets, the sky stages, the honor goods
+        static bool _missionTables;
+
+        static void MissionTables()
+        {
+            if (_missionTables) return;
+            string bundle = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Android", "data.assetbundle");
+            using (ZipArchive zip = ZipFile.OpenRead(bundle))
+                foreach (BaseData t in new BaseData[] { new DailyMission_Main(), new Achievement_Main(), new PKIntegral_Main(), new Confidential_Main(), new Vip_Main(), new Shop_Honor() })
+                    using (Stream from = zip.GetEntry(t.GetType().Name.ToLowerInvariant() + ".bytes").Open())
+                    using (MemoryStream m = new MemoryStream())
+                    {
+                        from.CopyTo(m);
+                        t.Deserialize(m.ToArray());
+                    }
+            _missionTables = true;
+        }
+
+        // 001_100: a part of the player that changed (6 flags, 11 item box, 16 first clears, 18 general store)
+        static void MissionPush(Session s, byte kind, Action<ByteArrayBuffer> write)
+        {
+            ByteArrayBuffer b = new ByteArrayBuffer();
+            b.WriteByte(kind);
+            write(b);
+            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
+        }
+
+        static void PushFlags(Session s)
+        {
+            MissionPush(s, 6, s.Account.Player.Flag.Serialize);
+        }
+
+        // goods bought go into the item box: onto a stack of the same item, else into a free slot
+        static void MissionAddItem(Session s, int id, int count)
+        {
+            RItem[] box = s.Account.Player.ItemData.ItemBox;
+            RItem it = Array.Find(box, x => x.Item_ID == id) ?? Array.Find(box, x => x.Item_ID == 0);
+            if (it == null) return;
+            if (it.Item_ID == 0)
+            {
+                int serial = 0;
+                foreach (RItem x in box) serial = Math.Max(serial, x.SearialNum);
+                box[it.Ind] = it = new RItem { Ind = it.Ind, Item_ID = id, SearialNum = serial + 1 };
+            }
+            it.Capacity += (ushort)count;
+            MissionPush(s, 11, new RItemBox { Item = box }.Serialize);
+        }
+
+        // ---- daily missions and achievements ----
+
+        // byte kind (0 today's sign-in) -> ok; the sign-in mission (1) is done
+        static void Sign_005_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            if (req.ReadByte() == 0)
+            {
+                DailyMission_Main.RData signIn = DailyMission_Main.Data(1);
+                PlayerStore.SetCounter(s.Account.Player, signIn.D_Flag_T, signIn.N1);
+                PushFlags(s);
+            }
+            reply.WriteByte(0);
+        }
+
+        // byte count, int gift ids (the sets of today's points) -> ok; each gift is taken
+        static void DailyGift_005_002(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            for (int n = req.ReadByte(); n > 0; n--)
+                PlayerStore.SetFlag(s.Account.Player.Flag.DayFlagS_Infinity, DailyMission_Main.Set(req.ReadInt()).D_Flag_I);
+            PushFlags(s);
+            reply.WriteByte(0);
+        }
+
+        // int achievement id -> ok; its reward is taken
+        static void Achievement_005_003(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            PlayerStore.SetFlag(s.Account.Player.Flag.FlagS_Infinity, Achievement_Main.Data(req.ReadInt()).Flag_I);
+            PushFlags(s);
+            reply.WriteByte(0);
+        }
+
+        // ---- the PVP ladder ----
+
+        static PvpLadder Ladder(Session s)
+        {
+            PvpLadder l = _ladders.GetOrCreateValue(s.Server.Players);
+            if (!l.Ranks.Exists(r => !r.IsNpc && r.ID == s.Account.GUID))
+                l.Ranks.Add(new RNet_ChallengeRole { ID = s.Account.GUID });
+            foreach (RNet_ChallengeRole r in l.Ranks)
+            {
+                Account a = r.IsNpc ? null : s.Server.Players.Find(r.ID);
+                if (a == null) continue;
+                r.Nick = a.Player.Nick;
+                r.Lv = a.Player.Lv;
+                r.Occupation = a.Player.Occupation;
+                r.Power = a.Player.Fight.Power;
+            }
+            return l;
+        }
+
+        // the own rank and the rivals one may challenge: the five ranks above (the first six when among them)
+        static RNet_ChallengeRoleS Rivals(Session s)
+        {
+            PvpLadder l = Ladder(s);
+            int self = l.Ranks.FindIndex(r => !r.IsNpc && r.ID == s.Account.GUID);
+            List<RNet_ChallengeRole> rivals = new List<RNet_ChallengeRole>();
+            for (int i = Math.Max(0, self - 5); i < l.Ranks.Count && rivals.Count < 5 && (i < self || self < 5); i++)
+            {
+                if (i == self) continue;
+                RNet_ChallengeRole r = l.Ranks[i];
+                rivals.Add(new RNet_ChallengeRole { Ind = (byte)rivals.Count, ID = r.ID, IsNpc = r.IsNpc, Lv = r.Lv, Nick = r.Nick, Occupation = r.Occupation, Power = r.Power, Rank = i + 1 });
+            }
+            DateTime cool;
+            l.CoolDown.TryGetValue(s.Account.GUID, out cool);
+            return new RNet_ChallengeRoleS { SelfRank = self + 1, DataS = rivals.ToArray(), CoolDown = cool };
+        }
+
+        // -> ok, RNet_ChallengeRoleS
+        static void Ladder_035_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            Rivals(s).Serialize(reply);
+        }
+
+        // the same list again (035_050 refresh)
+        static void LadderRefresh_035_050(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            Ladder_035_010(s, req, reply);
+        }
+
+        // int points (a row of pkintegral_main) -> ok; that reward of today's points is taken; 1 when no row has them
+        static void PvpPoints_035_060(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            PKIntegral_Main.RData row;
+            if (!PKIntegral_Main._Datas.TryGetValue(req.ReadInt(), out row))
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            PlayerStore.SetFlag(s.Account.Player.Flag.DayFlagS_Infinity, (ushort)row.DayFlag_I);
+            PushFlags(s);
+            reply.WriteByte(0);
+        }
+
+        // ---- team PVP ----
+
+        static RNet_MultiPvpInfo TeamInfo(Session s)
+        {
+            TeamPvp t = _teamPvp.GetOrCreateValue(s.Server.Players);
+            RNet_MultiPvpInfo info = new RNet_MultiPvpInfo { MemberS = new RNet_MultiPvpMember[0] };
+            int serial;
+            if (!t.SignUp.TryGetValue(s.Account.GUID, out serial)) return info;
+            info.SerialNo = serial;
+            PvpTeam team = t.Teams.Find(x => x.Members.Contains(s.Account.GUID));
+            if (team == null) return info;
+            info.TeamInd = team.Ind;
+            info.Leader = team.Leader;
+            info.KickCount = team.KickCount;
+            info.MemberS = new RNet_MultiPvpMember[team.Members.Count];
+            for (int i = 0; i < team.Members.Count; i++)
+            {
+                RNet_PlayerBaseInfo p = s.Server.Players.Find(team.Members[i]).Player;
+                List<ushort> skills = new List<ushort>();
+                foreach (byte slot in p.EqSkillS[0].Ind)
+                    if (slot != 0) skills.Add(p.SkillS.Skill[slot].ID);
+                info.MemberS[i] = new RNet_MultiPvpMember { Ind = (byte)i, ID = team.Members[i], Lv = p.Lv, Nick = p.Nick, Power = p.Fight.Power, Skill = skills.ToArray(), Occupation = p.Occupation };
+            }
+            return info;
+        }
+
+        static void TeamReply(Session s, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            TeamInfo(s).Serialize(reply);
+        }
+
+        // -> ok, RNet_MultiPvpInfo
+        static void TeamPvp_055_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamReply(s, reply);
+        }
+
+        // sign up alone -> ok, info: the stand-in matches at once, into the first team with room, else into a new team
+        // without a leader
+        static void TeamJoin_055_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamPvp t = _teamPvp.GetOrCreateValue(s.Server.Players);
+            if (!t.SignUp.ContainsKey(s.Account.GUID))
+            {
+                t.SignUp[s.Account.GUID] = ++t.LastSerial;
+                PvpTeam team = t.Teams.Find(x => x.Members.Count < 10);
+                if (team == null) t.Teams.Add(team = new PvpTeam { Ind = t.Teams.Count + 1 });
+                team.Members.Add(s.Account.GUID);
+            }
+            TeamReply(s, reply);
+        }
+
+        // byte member ind -> ok, info: the leader puts a member back into the waiting area; 1 from others
+        static void TeamKick_055_030(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamPvp t = _teamPvp.GetOrCreateValue(s.Server.Players);
+            int ind = req.ReadByte();
+            PvpTeam team = t.Teams.Find(x => x.Leader == s.Account.GUID);
+            if (team == null || ind >= team.Members.Count || team.Members[ind] == team.Leader)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            team.Members.RemoveAt(ind);
+            team.KickCount++;
+            TeamReply(s, reply);
+        }
+
+        // the team again (055_040 refresh)
+        static void TeamRefresh_055_040(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamReply(s, reply);
+        }
+
+        // -> ok, info: leaves the waiting area
+        static void TeamLeave_055_050(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamPvp t = _teamPvp.GetOrCreateValue(s.Server.Players);
+            if (!t.Teams.Exists(x => x.Members.Contains(s.Account.GUID)))
+                t.SignUp.Remove(s.Account.GUID);
+            TeamReply(s, reply);
+        }
+
+        // byte member ind -> ok, int guid, RNet_PlayerBaseInfo of that member
+        static void TeamMember_055_060(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            PvpTeam team = _teamPvp.GetOrCreateValue(s.Server.Players).Teams.Find(x => x.Members.Contains(s.Account.GUID));
+            int ind = req.ReadByte();
+            if (team == null || ind >= team.Members.Count)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            reply.WriteByte(0);
+            reply.WriteInt(team.Members[ind]);
+            s.Server.Players.Find(team.Members[ind]).Player.Serialize(reply);
+        }
+
+        // -> ok, info: signs up with a team of one's own, as its leader
+        static void TeamCreate_055_070(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            TeamPvp t = _teamPvp.GetOrCreateValue(s.Server.Players);
+            if (!t.SignUp.ContainsKey(s.Account.GUID))
+            {
+                t.SignUp[s.Account.GUID] = ++t.LastSerial;
+                PvpTeam team = new PvpTeam { Ind = t.Teams.Count + 1, Leader = s.Account.GUID };
+                team.Members.Add(s.Account.GUID);
+                t.Teams.Add(team);
+            }
+            TeamReply(s, reply);
+        }
+
+        // ---- the special boss ----
+
+        static RNet_SpecPveInfo SpecPve(Session s)
+        {
+            return _specPve.GetValue(s.Account, a => new RNet_SpecPveInfo { Level = 1, MobID = 10201, Skill = new ushort[] { 2001, 3001, 0, 0, 0 } });
+        }
+
+        // -> ok, RNet_SpecPveInfo
+        static void SpecPve_056_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            SpecPve(s).Serialize(reply);
+        }
+
+        // -> ok, RNet_SpecPveInfo: the boss's skills are taken away
+        static void SpecPveReset_056_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_SpecPveInfo boss = SpecPve(s);
+            boss.Skill = new ushort[boss.Skill.Length];
+            SpecPve_056_010(s, req, reply);
+        }
+
+        // ---- sky missions ----
+
+        // 001_100 kind 16: who first cleared each sky stage (nobody here); the sky box reads it
+        static void PushFirstClears(Session s)
+        {
+            MissionPush(s, 16, b => b.WriteInt(0));
+        }
+
+        // -> ok, RNet_Confidential: every stage up to the last one cleared that has tries left today (vip_main) is
+        // cleared once more (its count of the day goes up), won, without experience or drop
+        static void SkyClearAll_010_006(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            List<RNet_Confidential_Stage> done = new List<RNet_Confidential_Stage>();
+            for (Confidential_Main.RData d = Confidential_Main.Data(p.Confidential_LastStage); d.ID != 0; d = Confidential_Main.Data(d.PreStage_ID))
+            {
+                ushort used = (ushort)(30100 + d.ID - 1);
+                if (PlayerStore.Counter(p, used) >= Vip_Main.Data(p.VIP).Confidential) continue;
+                PlayerStore.SetCounter(p, used, PlayerStore.Counter(p, used) + 1);
+                done.Add(new RNet_Confidential_Stage { Stage_ID = d.Stage_ID, Win = true });
+            }
+            PushFlags(s);
+            reply.WriteByte(0);
+            new RNet_Confidential { Stage = done.ToArray() }.Serialize(reply);
+        }
+
+        // ---- the shops ----
+
+        // refresh the general store -> ok; 001_100 kind 18 brings its goods (no new goods: the stand-in draws none)
+        static void StoreRefresh_025_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            MissionPush(s, 18, b => { b.WriteUShort(p.StoreLuck); p.Shop_Store.Serialize(b); });
+            reply.WriteByte(0);
+        }
+
+        // byte count, byte slots -> ok, count, slots: the goods go into the item box, the slots are empty
+        static void StoreBuy_025_002(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RStoreItem[] goods = s.Account.Player.Shop_Store.ItemS;
+            List<byte> bought = new List<byte>();
+            for (int n = req.ReadByte(); n > 0; n--)
+            {
+                byte slot = req.ReadByte();
+                if (slot >= goods.Length || goods[slot].ItemID == 0) continue;
+                MissionAddItem(s, goods[slot].ItemID, goods[slot].Capacity);
+                goods[slot] = new RStoreItem();
+                bought.Add(slot);
+            }
+            if (bought.Count == 0)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            reply.WriteByte(0);
+            reply.WriteByte((byte)bought.Count);
+            reply.Write(bought.ToArray());
+        }
+
+        // refresh the honor shop -> ok, RShop_Honor (its goods as they are: the stand-in draws none)
+        static void HonorRefresh_025_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            reply.WriteByte(0);
+            s.Account.Player.Shop_Honor.Serialize(reply);
+        }
+
+        // byte count, byte slots -> ok, count, slots, RShop_Honor: the goods (shop_honor's count) go into the item box
+        static void HonorBuy_025_011(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            int[] goods = s.Account.Player.Shop_Honor.ItemIdS;
+            List<byte> bought = new List<byte>();
+            for (int n = req.ReadByte(); n > 0; n--)
+            {
+                byte slot = req.ReadByte();
+                if (slot >= goods.Length || goods[slot] == 0) continue;
+                MissionAddItem(s, goods[slot], Shop_Honor.Data(goods[slot]).Present);
+                goods[slot] = 0;
+                bought.Add(slot);
+            }
+            if (bought.Count == 0)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            reply.WriteByte(0);
+            reply.WriteByte((byte)bought.Count);
+            reply.Write(bought.ToArray());
+            s.Account.Player.Shop_Honor.Serialize(reply);
+        }
+    }
+}
