@@ -125,12 +125,12 @@ public class msgbox_shop : msgbox_base
 			itemGrid grid = transform.FindChild("obj_item").GetComponent<itemGrid>();
 			UILabel price = transform.FindChild("money_info_1").GetComponent<UILabel>();
 
-			// 賣完的格子不顯示 (雜貨店買過的格子是 null, 榮譽商店是 0)
+			// 賣完的格子不顯示 (雜貨店買過的格子是 null 或物品 0, 榮譽商店是 0)
 			bool sold = false;
 			if (parent._type == 0)
 			{
 				DataType.RStoreItem it = PlayerData.Shop_Store.ItemS[_index];
-				sold = it == null;
+				sold = it == null || it.ItemID == 0;
 				if (!sold)
 				{
 					grid.initialize(it);

@@ -474,7 +474,7 @@ def troop_grow():
 def pkintegral_main():
     # Integral, DayFlag_I, Honor, Reputation, Gold, Cash, ItemS[2] (ID, Num)
     return table([ints(100, 21, 10, 0, 1000, 0, 2010001, 1, 0, 0), ints(300, 22, 20, 10, 2000, 0, 2010001, 2, 0, 0),
-                  ints(600, 23, 30, 20, 3000, 10, 2020001, 1, 0, 0)])
+                  ints(600, 23, 30, 20, 0, 10, 2020001, 1, 0, 0)])
 
 
 def weekreward():

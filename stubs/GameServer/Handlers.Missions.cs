@@ -43,7 +43,7 @@ namespace GameServer
 
         static readonly ConditionalWeakTable<PlayerStore, PvpLadder> _ladders = new ConditionalWeakTable<PlayerStore, PvpLadder>();
         static readonly ConditionalWeakTable<PlayerStore, TeamPvp> _teamPvp = new ConditionalWeakTable<PlayerStore, TeamPvp>();
-        // the special boss of each account: a made-up boss at level 1 with two skills
+        // the special boss of each account: a made-up boss (mob 10201) at level 1 with two skills
         static readonly ConditionalWeakTable<Account, RNet_SpecPveInfo> _specPve = new ConditionalWeakTable<Account, RNet_SpecPveInfo>();
 
         // the client's own tables, read from its data bundle: the flags a claim sets, the sky stages, the honor goods
@@ -192,6 +192,33 @@ namespace GameServer
             reply.WriteByte(0);
         }
 
+        // 100_001 ushort kind 16 / 17 -> ok, kind: one / five challenges more (bought)
+        static void PvpBuyOne_100_001_k16(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            PvpBuy(s, req, reply, 1);
+        }
+
+        static void PvpBuyFive_100_001_k17(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            PvpBuy(s, req, reply, 5);
+        }
+
+        static void PvpBuy(Session s, ByteArrayBuffer req, ByteArrayBuffer reply, int n)
+        {
+            PlayerStore.SetCounter(s.Account.Player, 10003, PlayerStore.Counter(s.Account.Player, 10003) + n);
+            PushFlags(s);
+            reply.WriteByte(0);
+            reply.WriteUShort(req.ReadUShort());
+        }
+
+        // 100_001 ushort kind 18 -> ok, kind: no cool-down before the next challenge
+        static void PvpCoolDown_100_001_k18(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            Ladder(s).CoolDown.Remove(s.Account.GUID);
+            reply.WriteByte(0);
+            reply.WriteUShort(req.ReadUShort());
+        }
+
         // ---- team PVP ----
 
         static RNet_MultiPvpInfo TeamInfo(Session s)
@@ -309,7 +336,7 @@ namespace GameServer
 
         static RNet_SpecPveInfo SpecPve(Session s)
         {
-            return _specPve.GetValue(s.Account, a => new RNet_SpecPveInfo { Level = 1, MobID = 10201, Skill = new ushort[] { 2001, 3001, 0, 0, 0 } });
+            return _specPve.GetValue(s.Account, a => new RNet_SpecPveInfo { Level = 1, MobID = 10201, Skill = new ushort[] { 1001, 1000, 0, 0, 0 } });
         }
 
         // -> ok, RNet_SpecPveInfo
@@ -325,6 +352,17 @@ namespace GameServer
             RNet_SpecPveInfo boss = SpecPve(s);
             boss.Skill = new ushort[boss.Skill.Length];
             SpecPve_056_010(s, req, reply);
+        }
+
+        // 100_001 ushort kind 32 -> ok, kind: one boss attack more (bought; today's count of buys goes up)
+        static void SpecPveBuy_100_001_k32(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            PlayerStore.SetCounter(p, 10012, PlayerStore.Counter(p, 10012) + 1);
+            PlayerStore.SetCounter(p, 30023, PlayerStore.Counter(p, 30023) + 1);
+            PushFlags(s);
+            reply.WriteByte(0);
+            reply.WriteUShort(req.ReadUShort());
         }
 
         // ---- sky missions ----

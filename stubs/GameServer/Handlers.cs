@@ -19,11 +19,38 @@ namespace GameServer
         static Dictionary<(byte, byte), Handler> Build()
         {
             Dictionary<(byte, byte), Handler> t = new Dictionary<(byte, byte), Handler>();
+            Dictionary<(byte, byte), Dictionary<byte, Handler>> kinds = new Dictionary<(byte, byte), Dictionary<byte, Handler>>();
             foreach (System.Reflection.MethodInfo m in typeof(Handlers).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
             {
-                System.Text.RegularExpressions.Match n = System.Text.RegularExpressions.Regex.Match(m.Name, @"_(\d{3})_(\d{3})$");
-                if (n.Success)
-                    t[(byte.Parse(n.Groups[1].Value), byte.Parse(n.Groups[2].Value))] = (Handler)Delegate.CreateDelegate(typeof(Handler), m);
+                System.Text.RegularExpressions.Match n = System.Text.RegularExpressions.Regex.Match(m.Name, @"_(\d{3})_(\d{3})(?:_k(\d+))?$");
+                if (!n.Success) continue;
+                (byte, byte) key = (byte.Parse(n.Groups[1].Value), byte.Parse(n.Groups[2].Value));
+                Handler h = (Handler)Delegate.CreateDelegate(typeof(Handler), m);
+                if (!n.Groups[3].Success)
+                    t[key] = h;
+                else
+                {
+                    if (!kinds.ContainsKey(key)) kinds[key] = new Dictionary<byte, Handler>();
+                    kinds[key][byte.Parse(n.Groups[3].Value)] = h;
+                }
+            }
+            // <What>_NNN_MMM_kK answers kind K of a message several areas share (001_220, 100_001...): the kind is the
+            // request's first byte (a ushort kind's low byte); the handler reads the request from its start. Other kinds
+            // go to the plain <What>_NNN_MMM handler, if any.
+            foreach (KeyValuePair<(byte, byte), Dictionary<byte, Handler>> k in kinds)
+            {
+                Dictionary<byte, Handler> byKind = k.Value;
+                (byte, byte) key = k.Key;
+                Handler plain;
+                t.TryGetValue(key, out plain);
+                t[key] = (s, req, reply) =>
+                {
+                    Handler h;
+                    byte[] rest = req.CopyBuff();
+                    if (rest.Length > 0 && byKind.TryGetValue(rest[0], out h)) h(s, req, reply);
+                    else if (plain != null) plain(s, req, reply);
+                    else Console.WriteLine("[GameServer] no handler for " + key.Item1.ToString("000") + "_" + key.Item2.ToString("000") + " kind " + (rest.Length > 0 ? rest[0] : -1));
+                };
             }
             return t;
         }
