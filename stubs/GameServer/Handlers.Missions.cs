@@ -1,11 +1,10 @@
 // The game-server stand-in: daily missions and achievements (005), the PVP ladder (035), team PVP (055), the special boss (056), sky missions (010_006), the shops (025) and the cash buys of these boxes (100_001).
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using CGEngine.Memory;
 using DataType;
+using static game_protocol;
 
 namespace GameServer
 {
@@ -46,22 +45,10 @@ namespace GameServer
         // the special boss of each account: a made-up boss (mob 10201) at level 1 with two skills
         static readonly ConditionalWeakTable<Account, RNet_SpecPveInfo> _specPve = new ConditionalWeakTable<Account, RNet_SpecPveInfo>();
 
-        // the client's own tables, read from its data bundle: the flags a claim sets, the sky stages, the honor goods
-        static bool _missionTables;
-
+        // the client's own tables (the flags a claim sets, the sky stages, the honor goods), loaded as the battle loads them
         static void MissionTables()
         {
-            if (_missionTables) return;
-            string bundle = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Android", "data.assetbundle");
-            using (ZipArchive zip = ZipFile.OpenRead(bundle))
-                foreach (BaseData t in new BaseData[] { new DailyMission_Main(), new Achievement_Main(), new PKIntegral_Main(), new Confidential_Main(), new Vip_Main(), new Shop_Honor() })
-                    using (Stream from = zip.GetEntry(t.GetType().Name.ToLowerInvariant() + ".bytes").Open())
-                    using (MemoryStream m = new MemoryStream())
-                    {
-                        from.CopyTo(m);
-                        t.Deserialize(m.ToArray());
-                    }
-            _missionTables = true;
+            lock (s_Battle) LoadGameData();
         }
 
         // 001_100: a part of the player that changed (6 flags, 11 item box, 16 first clears, 18 general store)
@@ -92,6 +79,111 @@ namespace GameServer
             }
             it.Capacity += (ushort)count;
             MissionPush(s, 11, new RItemBox { Item = box }.Serialize);
+        }
+
+        // ---- fights of these boxes (010_020 kinds 3 sky, 5 PVP, 7 special boss), as the battle's own kinds are fought ----
+
+        // the game's fight of the player against that side on the player's map point; 010_021 settles it; the reply
+        // begins as the battle's: ok, kind, compressed, int length, the fight record XML compressed
+        static bool MissionFight(Session s, byte kind, vs_side enemy, int[] mobs, ByteArrayBuffer reply)
+        {
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            ushort map = MapOf(p.Area, p.Mission);
+            GameBattle gb;
+            lock (s_Battle)
+            {
+                gb = new GameBattle();
+                gb._map = new GameMap();
+                gb._map.apply_map(map);
+                gb._map._fightKind = kind - 1;
+                gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
+                gb.init_enemy(enemy);
+                gb.Play();
+            }
+            bool win = gb.IsWinner();
+            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = win, Round = gb._round, Mobs = mobs };
+            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            reply.WriteBool(true);
+            reply.WriteInt(record.Length);
+            reply.WriteByteS(record);
+            return win;
+        }
+
+        static vs_side Mobs(int[] mobs)
+        {
+            return new vs_side { _mid = new vs_mobid { us = mobs } };
+        }
+
+        // byte 3, bool with diamonds, ushort stage -> the fight with the stage's boss; a win clears the stage (the last
+        // one cleared goes on); either way today's count of the stage goes up
+        static void SkyFight_010_020_k3(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            MissionTables();
+            req.ReadByte();
+            req.ReadBool();
+            Confidential_Main.RData stage = Confidential_Main.Data(req.ReadUShort());
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            if (stage.ID == 0 || stage.ID > Confidential_Main.Data(p.Confidential_LastStage).ID + 1)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            int[] boss = { stage.Boss };
+            if (MissionFight(s, 3, Mobs(boss), boss, reply) && stage.ID > Confidential_Main.Data(p.Confidential_LastStage).ID)
+                p.Confidential_LastStage = stage.Stage_ID;
+            ushort used = (ushort)(30100 + stage.ID - 1);
+            PlayerStore.SetCounter(p, used, PlayerStore.Counter(p, used) + 1);
+            PushFlags(s);
+        }
+
+        // byte 5, byte rival (its place in the list last sent) -> the fight with that rival (a made-up rival fights as
+        // mob 10001-10005 by its rank, a player as the player), then RNet_ChallengeRoleS: a win swaps the two ranks;
+        // a challenge of the day is used
+        static void PvpFight_010_020_k5(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            req.ReadByte();
+            int ind = req.ReadByte();
+            RNet_ChallengeRoleS before = Rivals(s);
+            if (ind >= before.DataS.Length)
+            {
+                reply.WriteByte(1);
+                return;
+            }
+            RNet_ChallengeRole rival = before.DataS[ind];
+            PvpLadder l = Ladder(s);
+            RNet_ChallengeRole self = l.Ranks[before.SelfRank - 1], other = l.Ranks[rival.Rank - 1];
+            int[] mobs = rival.IsNpc ? new[] { 10000 + rival.Rank } : new int[0];
+            vs_side enemy = rival.IsNpc ? Mobs(mobs) : new vs_side { _p = new vs_player { u = s.Server.Players.Find(rival.ID).Player } };
+            if (MissionFight(s, 5, enemy, mobs, reply) && rival.Rank < before.SelfRank)
+            {
+                l.Ranks[rival.Rank - 1] = self;
+                l.Ranks[before.SelfRank - 1] = other;
+            }
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            PlayerStore.SetCounter(p, 30013, PlayerStore.Counter(p, 30013) + 1);
+            PushFlags(s);
+            Rivals(s).Serialize(reply);
+        }
+
+        // byte 7 -> the fight with the special boss: a win takes it to its next level, a loss counts; a free attack
+        // of the day is used, else a bought one
+        static void SpecPveFight_010_020_k7(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            RNet_SpecPveInfo boss = SpecPve(s);
+            int[] mobs = { boss.MobID };
+            if (MissionFight(s, 7, Mobs(mobs), mobs, reply))
+            {
+                boss.Level++;
+                boss.FailCount = 0;
+            }
+            else
+                boss.FailCount++;
+            RNet_PlayerBaseInfo p = s.Account.Player;
+            if (PlayerStore.Counter(p, 30022) < 3) PlayerStore.SetCounter(p, 30022, PlayerStore.Counter(p, 30022) + 1);
+            else PlayerStore.SetCounter(p, 10012, PlayerStore.Counter(p, 10012) - 1);
+            PushFlags(s);
         }
 
         // ---- daily missions and achievements ----

@@ -11,7 +11,6 @@ using Xunit;
 public class MissionsTests
 {
     const string Account = "92g_guest";   // the account the sign-in stand-in answers
-    static MissionsTests() { if (!Handlers.Table.ContainsKey((10, 20))) Handlers.Table[(10, 20)] = (s, req, reply) => reply.WriteByte(1); } // TEMP until the battle lands
 
     // the player before the client logs in (the account is made as the first login would make it)
     static RNet_PlayerBaseInfo Player(GameClient game, ushort lv = 1, int power = 100)
@@ -20,6 +19,20 @@ public class MissionsTests
         p.Lv = lv;
         p.Fight.Power = power;
         return p;
+    }
+
+    // hits every shot for more than any mob's HP: the fights of these boxes are won in one round
+    static void Strong(RNet_PlayerBaseInfo p)
+    {
+        p.Fight.Hitablity = 100;
+        p.Fight.Max_DMG = p.Fight.Mini_DMG = 20000;
+    }
+
+    // the battle page replays the fight with that enemy to its end (the idle fights' lines are around it)
+    static void Fought(GameClient game, string enemy, string end = "戰鬥勝利")
+    {
+        Until(game, () => System.Text.RegularExpressions.Regex.IsMatch(game.Show(), "遭遇 " + enemy + @" \(HP \d+\)(\\n(?!戰鬥)[^\\""]*)*\\n" + end), enemy + ": " + end);
+        game.Click("menu_home");
     }
 
     // 001_100 kind 5: the diamonds the client checks before a paid request
@@ -153,6 +166,27 @@ public class MissionsTests
         game.WaitFor("積分100: 已領取");
         Assert.True(Bit(p.Flag.DayFlagS_Infinity, 21));
         Assert.False(Bit(p.Flag.DayFlagS_Infinity, 22));
+    }
+
+    // the challenge is fought on the battle page (010_020 kind 5 with the rival's place); the win swaps the ranks
+    [Fact]
+    public void APvpChallengeIsFoughtAndItsWinSwapsTheRanks()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, power: 2000);
+        Strong(p);
+        game.LogIn();
+        game.Click("Job_menu_05");
+        game.WaitFor("排名 6");
+        game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
+        game.WaitFor("Rookie Max");
+        game.Click("mb_1011(Clone)/Sprite/obj_sortCustom_2 (4)/Knife");
+        Fought(game, "Lv12 Sand Rat");
+        Assert.Equal(1, PlayerStore.Counter(p, 30013));
+        game.Click("Job_menu_05");
+        game.WaitFor("Label_1 \"排名 5\"");
+        game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
+        Lines(game.WaitFor("Rookie Max"), "item_info_1 \"Rookie Max\"", "item_info_2 \"排名 6\"");
     }
 
     [Fact]
@@ -318,6 +352,25 @@ public class MissionsTests
         Assert.Equal(0, PlayerStore.Counter(p, 30102));
     }
 
+    // the first stage's boss is fought on the battle page (010_020 kind 3); the win clears the stage
+    [Fact]
+    public void ASkyMissionIsFoughtAndItsWinClearsTheStage()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, lv: 40);
+        Strong(p);
+        game.LogIn();
+        game.Click("Job_menu_06");
+        game.WaitFor("首領: Scout");
+        game.Click("mb_102(Clone)/View01/UI_count_button 1");
+        Fought(game, "Lv1 Scout");
+        Until(game, () => (ushort)game.Get("PlayerData", "Confidential_LastStage") == 1, "stage 1 cleared");
+        Assert.Equal(1, p.Confidential_LastStage);
+        Assert.Equal(1, PlayerStore.Counter(p, 30100));
+        game.Click("Job_menu_06");
+        game.WaitFor("關卡: 1-2");
+    }
+
     [Fact]
     public void SkyMissionsClearAllNeedsAStageCleared()
     {
@@ -373,6 +426,23 @@ public class MissionsTests
         game.Click("mb_talk(Clone)/INFO_button_Y");
         Until(game, () => PlayerStore.Counter(p, 10012) == 1, "attack bought");
         Assert.Equal(1, PlayerStore.Counter(p, 30023));
+    }
+
+    // the boss is fought on the battle page (010_020 kind 7); the win takes it to level 2
+    [Fact]
+    public void TheSpecialBossIsFoughtAndItsWinTakesItALevelUp()
+    {
+        using var game = new GameClient();
+        RNet_PlayerBaseInfo p = Player(game, lv: 50);
+        Strong(p);
+        game.LogIn();
+        game.Click("Job_menu_04");
+        game.WaitFor("第1關");
+        game.Click("mb_106(Clone)/View01/UI_count_button 2");
+        Fought(game, "Lv18 Sand Boss");
+        Assert.Equal(1, PlayerStore.Counter(p, 30022));
+        game.Click("Job_menu_04");
+        Assert.Contains("剩餘挑戰次數: 2", game.WaitFor("第2關"));
     }
 
     [Fact]
