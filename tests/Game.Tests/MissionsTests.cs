@@ -144,7 +144,7 @@ public class MissionsTests
         game.Click("mb_109(Clone)/v2/Source_2/Sprite01/obj_career(Clone)[1]/check_button_1");
         string shown = game.WaitFor("Veteran");
         Assert.DoesNotContain("Rookie", shown);
-        Lines(shown, "item_info_2 \"Win 100 battles.\"", "item_info_3 \"獎勵:\\n[b5d45d]金錢:1000,經驗:200[-]\"", "check_button_1 sprite=count_RED", "check_Label \"未達成\"");
+        Lines(shown, "item_info_2 \"Win 100 battles.\"", "item_info_3 \"獎勵:\\n[b5d45d]金幣:1000,經驗:200[-]\"", "check_button_1 sprite=count_RED", "check_Label \"未達成\"");
     }
 
     [Fact]
