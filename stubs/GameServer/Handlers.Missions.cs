@@ -284,6 +284,16 @@ namespace GameServer
             reply.WriteByte(0);
         }
 
+        // 001_220 byte kind 5 -> ok, kind, RNet_ChallengeRankS: the ladder by rank
+        static void PvpRanking_001_220_k5(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            byte kind = req.ReadByte();
+            List<RNet_ChallengeRole> ranks = Ladder(s).Ranks;
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            new RNet_ChallengeRankS { Data = ranks.ConvertAll(r => new RNet_ChallengeRank { PID = r.ID, IsNpc = r.IsNpc, Rank = ranks.IndexOf(r) + 1, Nick = r.Nick, Lv = r.Lv, Occupation = r.Occupation, Power = r.Power }).ToArray() }.Serialize(reply);
+        }
+
         // 100_001 ushort kind 16 / 17 -> ok, kind: one / five challenges more (bought)
         static void PvpBuyOne_100_001_k16(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
@@ -444,6 +454,26 @@ namespace GameServer
             RNet_SpecPveInfo boss = SpecPve(s);
             boss.Skill = new ushort[boss.Skill.Length];
             SpecPve_056_010(s, req, reply);
+        }
+
+        // 001_220 byte kind 6 -> ok, kind, RNet_SpecPveRankS: the accounts that met their special boss, by its level
+        static void SpecPveRanking_001_220_k6(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
+        {
+            byte kind = req.ReadByte();
+            SpecPve(s);
+            List<Account> met = new List<Account>();
+            foreach (KeyValuePair<Account, RNet_SpecPveInfo> b in _specPve)
+                if (s.Server.Players.Find(b.Key.GUID) == b.Key) met.Add(b.Key);
+            met.Sort((a, b) => SpecPveLevel(b).CompareTo(SpecPveLevel(a)));
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            new RNet_SpecPveRankS { Data = met.ConvertAll(a => new RNet_SpecPveRank { PID = a.GUID, Rank = met.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Level = SpecPveLevel(a), Signature = a.Player.Signature }).ToArray() }.Serialize(reply);
+        }
+
+        static ushort SpecPveLevel(Account a)
+        {
+            RNet_SpecPveInfo boss;
+            return _specPve.TryGetValue(a, out boss) ? boss.Level : (ushort)0;
         }
 
         // 100_001 ushort kind 32 -> ok, kind: one boss attack more (bought; today's count of buys goes up)

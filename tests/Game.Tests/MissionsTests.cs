@@ -12,10 +12,13 @@ public class MissionsTests
 {
     const string Account = "92g_guest";   // the account the sign-in stand-in answers
 
-    // the player before the client logs in (the account is made as the first login would make it)
+    // the player before the client logs in (the account is made as the first login would make it, its role made)
     static RNet_PlayerBaseInfo Player(GameClient game, ushort lv = 1, int power = 100)
     {
         RNet_PlayerBaseInfo p = game.Server.Players.Login(Account).Player;
+        p.Nick = "tester";
+        p.Occupation = 1;
+        PlayerStore.SetFlag(p.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
         p.Lv = lv;
         p.Fight.Power = power;
         return p;
@@ -166,6 +169,14 @@ public class MissionsTests
         game.WaitFor("積分100: 已領取");
         Assert.True(Bit(p.Flag.DayFlagS_Infinity, 21));
         Assert.False(Bit(p.Flag.DayFlagS_Infinity, 22));
+
+        // the ladder's ranking (001_220 kind 5)
+        game.Click("mb_10111(Clone)/X_BT");
+        // (the box asks at most every 5 s of the game's time)
+        Until(game, () => game.Run("click UI_top_button_3") == "" && game.Show().Contains("mb_008"), "ranking");
+        string ranking = game.WaitFor("NO. 6");
+        Lines(ranking, "02 \"NO. 1\"", "LV \"LV 30\"", "item_info_1 \"Iron Duke\"");
+        Lines(ranking, "02 \"NO. 6\"", "LV \"LV 1\"", "item_info_1 \"tester\"");
     }
 
     // the challenge is fought on the battle page (010_020 kind 5 with the rival's place); the win swaps the ranks
@@ -408,6 +419,10 @@ public class MissionsTests
         game.Click("mb_106(Clone)/View01/UI_count_button 3");
         game.WaitFor("首領沒有技能可重置");
         Assert.DoesNotContain("mb_talk", game.Show());
+
+        // the special bosses' ranking (001_220 kind 6)
+        game.Click("mb_106(Clone)/View01/UI_count_button 1");
+        Lines(game.WaitFor("mb_008"), "02 \"NO. 1\"", "LV \"LV 50\"", "item_info_1 \"tester\"", "item_info_2 \"關卡.1\"");
     }
 
     // no attack left today: one is bought (100_001 kind 32)
