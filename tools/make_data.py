@@ -12,7 +12,8 @@ What each file holds (made-up values):
                       1020011 (better, Lv5, occ 1), parts 1030001..1100001 (kinds 3-10, any occupation) and
                       1060011 (Lv 12), enchant stone 2010001, boss ticket 2010002, supply box 2020001, skill
                       scroll 2024000, drill items 2010003-2010005, elite shard 2011013, gems 2050101-2050104 /
-                      2050201-2050204 (items, kind 11), skill book 2101001 (skill 1001), currency icons
+                      2050201-2050204 (items, kind 11), skill books 2101001/2101002 (skill 1001 Lv1/2),
+                      2102001/2102002 (skill 1002 Lv1/2), currency icons
                       2031001 gold, 2031003 reputation, 2031006 fashion stone, 2031007 honor, 3000001 diamonds
   equip_para          Lv and main attributes of every equipment above (Lv 1, 1020011 Lv 5, 1060011 Lv 12)
   buff_main           buffs 1-3
@@ -22,19 +23,19 @@ What each file holds (made-up values):
   mob_main            mobs 10001-10004 (area 1), 10005-10006 (area 2), bosses 10101, 10201
   map_mob             mobs of each map point 101-104, 201-202
   reward_main         drop tables 1-2
-  char_grow           levels 1-30: exp to next level (100*Lv*Lv), one skill at Lv 1 and Lv 5 per occupation
+  char_grow           levels 1-30: exp to next level (100*Lv*Lv), a skill slot at Lv 1, 5, 10, 15, 20, 25 per occupation
   base_main           every id the code reads by constant (100-126, 201-242, 300-308, 400-412, 500-521)
   enchent_grow        enchant levels 0-10 (level 0 = none)
   enchent_cost        enchant stones per colour for every equipment
   elit_main           elite buffs of equipment kinds 1-10
   inherit_cost        rows 1-3 (ids only; the table is loaded, never queried)
-  eqslot_main         gem levels 1-2 (gems of 4 kinds each)
+  eqslot_main         gem levels 1-2 (gems of 4 kinds each; level 1 upgrades for 1000 gold and one more gem)
   modify_main         reform effects of equipment kinds 1-10 (fixed 10 rows), then effects 1-6 by level 1-5
   mercenary_main      mercenaries 1-6 (occupations 1,2,3,1,2,3; open at Lv 15,20,25,30,35,40)
-  uihelp_main         help of UI_Equip, UI_Mercenary
+  uihelp_main         help of UI_Equip, UI_Mercenary(Clone) (the page's object name)
   item_function       item buttons of 2010001, 2010002 (use), 2020001 (open x1/x10), 2024000, 2101001 (learn),
                       2011013 (make elite, break down), the gems (upgrade)
-  spirit_main         spirit ranks 1-5, star bonuses at ranks 2 and 4
+  spirit_main         spirit ranks 1-8 (from Lv 20), star bonuses at ranks 2, 4, 6, 8
   confidential_main   special stages 1-3 (grade 1), 4 (grade 2), 5 (grade 3)
   nick_text           nick parts: 4 first parts (Kind 1), 4 second parts (Kind 2)
   shop_honor          honor shop 2010001, 2010002
@@ -43,11 +44,11 @@ What each file holds (made-up values):
   missionreward_main  rewards 1-4 (daily gifts), 5-9 (VIP 1-5), 20-25 (achievements)
   playerstitle_main   titles 1-3
   brigade_main        league levels 1-3
-  brigadeshop_main    league shop levels 0-3
-  vip_main            VIP levels 0-5
+  brigadeshop_main    league shop levels 0-4 (discount 0-20%)
+  vip_main            VIP levels 0-5 (packs of levels 1-5 for 50 diamonds a level)
   teach_item          tutorial rewards 1-3
-  brigadeskill_main   league school levels 0-3
-  brigadeskill_buff   league skills 1-2, four levels each
+  brigadeskill_main   league school levels 0-4
+  brigadeskill_buff   league skills 1-2, levels 0-3 each (level 1 needs school level 1)
   cashflow_main       Google products cash_60, cash_300, month_card
   gift                gifts 1-4 (gold, diamonds, enchant stones, exp)
   weekactive_main     7-day event: 4 point sets (gifts 1-4), days 1-7 with 15 tasks each
@@ -60,13 +61,15 @@ What each file holds (made-up values):
   weekreward          7-day login rewards 1-4
   shop_week           week shop days 1-7
   shop_daily          daily shop 1-6
-  goodactive_main     half-day activities 1-2
+  goodactive_main     half-day activities 1 (exchange gold once: counter 30009) and 2
 
 Flag ids the rows use (the server's flag arrays must reach them): FlagS_Infinity 101-106 (achievements done),
 201-203 (titles), 301-305 (VIP), 401-403 (tutorial), 501-504 (7-day login), 601-603 (treasure bowl),
 701-707 (week shop); FlagS_Temporary 10101-10103 (achievement counters); DayFlagS_Infinity 1-4 (daily gifts),
-11-12 (activities), 21-23 (PVP rewards), 31-34 (week point gifts), 35-49 (week tasks); DayFlagS_Temporary
-30020-30023 (daily missions), 30030-30031 (activities), 30220-30234 (week tasks).
+11 (today's VIP reward, msgbox_vip_reward), 13-14 (activities), 21-23 (PVP rewards), 31-34 (week point gifts), 35-49 (week tasks); DayFlagS_Temporary
+30020-30023 (daily missions), 30009, 30031 (activities; 30009 counts the diamonds-to-gold exchanges), 30220-30234
+(week tasks); DayFlagS_Infinity 50-55 (daily shop slots).
+The server stand-in's events use FlagS_Infinity 611-651 and FlagS_Temporary 10201-10222.
 """
 import os
 import struct
@@ -129,6 +132,9 @@ def equip_main():
              row(2020001, 'Supply Box', 11, stack=1, sell=1, desc='Open it for a random reward'),
              row(2024000, 'Skill Scroll', 11, stack=1, sell=1, desc='Makes skill books'),
              row(2101001, 'Book: Blast', 12, 1, stack=1, sell=1, skill=1001, skill_lv=1, desc='Learn Blast Lv1'),
+             row(2101002, 'Book: Blast II', 12, 1, stack=1, sell=1, skill=1001, skill_lv=2, desc='Learn Blast Lv2'),
+             row(2102001, 'Book: Rush', 12, 1, stack=1, sell=1, skill=1002, skill_lv=1, desc='Learn Rush Lv1'),
+             row(2102002, 'Book: Rush II', 12, 1, stack=1, sell=1, skill=1002, skill_lv=2, desc='Learn Rush Lv2'),
              row(2011013, 'Shining Shard', 11, stack=1, sell=1, desc='Ten make an elite equipment'),
              row(2010003, 'Drill I', 11, stack=1, sell=1, desc='Opens a second gem socket'),
              row(2010004, 'Drill II', 11, stack=1, sell=1, desc='Opens a third gem socket'),
@@ -206,7 +212,7 @@ def mob_main():
 
 
 def map_mob():
-    mobs = {101: (10001, 10002, 0), 102: (10002, 10003, 0), 103: (10003, 10004, 0), 104: (10004, 10101, 0),
+    mobs = {101: (10001, 10001, 0), 102: (10002, 10003, 0), 103: (10003, 10004, 0), 104: (10004, 10101, 0),
             201: (10005, 10006, 0), 202: (10006, 10201, 0)}
     return table([u16(i) + u16s(*m) for i, m in mobs.items()])
 
@@ -222,7 +228,7 @@ def reward_main():
 def char_grow():
     rows = []
     for lv in range(1, 31):
-        sk = 1 if lv in (1, 5) else 0
+        sk = 1 if lv in (1, 5, 10, 15, 20, 25) else 0
         # Lv, Exp, Sk_Num[3], Hp[3], Sp[3], Str[3], Dex[3], Tac[3], Def[3], TarAtk, TarTou
         rows.append(u8(lv) + i32(100 * lv * lv) + u8s(sk, sk, sk) + u8s(12, 10, 8) + u8s(3, 4, 5) + u8s(3, 1, 1)
                     + u8s(1, 3, 1) + u8s(1, 1, 3) + u8s(2, 1, 1) + i32(50 * lv) + i32(40 * lv))
@@ -282,8 +288,9 @@ def inherit_cost():
 
 def eqslot_main():
     # LV, ItemIdS[4], Attr, NeedGold, NeedLv, NeedNum, Luck, Luck_Exp
-    return table([u8(1) + ints(2050101, 2050102, 2050103, 2050104) + u16(10) + i32(0) + u8s(0, 0, 0) + i32(0),
-                  u8(2) + ints(2050201, 2050202, 2050203, 2050204) + u16(25) + i32(1000) + u8s(1, 3, 10) + i32(100)])
+    # a row's costs are those of upgrading its gems to the next level (the last level has none)
+    return table([u8(1) + ints(2050101, 2050102, 2050103, 2050104) + u16(10) + i32(1000) + u8s(1, 1, 10) + i32(100),
+                  u8(2) + ints(2050201, 2050202, 2050203, 2050204) + u16(25) + i32(0) + u8s(0, 0, 0) + i32(0)])
 
 
 def modify_main():
@@ -301,7 +308,7 @@ def mercenary_main():
 
 def uihelp_main():
     return table([s(20, 'UI_Equip') + s(10, 'Equipment') + s(255, 'Tap a part to change it.'),
-                  s(20, 'UI_Mercenary') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
+                  s(20, 'UI_Mercenary(Clone)') + s(10, 'Soldiers') + s(255, 'Soldiers join the fight from Lv 15.')])
 
 
 def item_function():
@@ -316,10 +323,12 @@ def item_function():
 
 
 def spirit_main():
-    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2])
-    def bufs(v): return b''.join(u16(200 + e * 2 + j) + u16(v) for e in range(4) for j in range(2))
-    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 6)]
-    stars = [u16(r) + bufs(r * 2) for r in (2, 4)]
+    # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2]);
+    # buffs are attributes (elit ids): fire attack/pierce, earth defence/durability, wind critical/hit, water dodge/toughness
+    ids = ((201, 209), (202, 203), (204, 205), (206, 207))
+    def bufs(v): return b''.join(u16(ids[e][j]) + u16(v) for e in range(4) for j in range(2))
+    ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 9)]
+    stars = [u16(r) + bufs(r * 2) for r in (2, 4, 6, 8)]
     return u8(len(ranks)) + u8(len(stars)) + b''.join(ranks) + b''.join(stars)
 
 
@@ -379,11 +388,13 @@ def playerstitle_main():
 
 
 def brigade_main():
-    return table([u8(lv) + i32(1000 * lv) + u8(10 + 5 * lv) + u8(20 + 10 * lv) for lv in (1, 2, 3)])
+    # Lv, Exp to the next level, N1 most members, N2 most deputies
+    return table([u8(lv) + i32(1000 * lv) + u8(10 + 5 * lv) + u8(lv) for lv in (1, 2, 3)])
 
 
 def brigadeshop_main():
-    return table([u8(lv) + i32(5000 * lv) + u8(lv) + u8(100 - 5 * lv) for lv in range(0, 4)])
+    # Lv_Id, Need_Gold and Need_Lv (league gold and level) of the next level, N1 discount %
+    return table([u8(lv) + i32(5000 * (lv + 1)) + u8(lv + 1) + u8(5 * lv) for lv in range(0, 5)])
 
 
 def vip_main():
@@ -391,8 +402,8 @@ def vip_main():
     for lv in range(0, 6):
         # Lv, Exp, FastFight, AtkBoss, BuyGameGold, Spirit, Confidential, ShopStore, then 14 bonus bytes
         rows.append(u8(lv) + i32(100 * lv * lv) + u8s(2 + lv, 3 + lv, 1 + lv, 1 + lv, 2 + lv, lv)
-                    + u8s(*([1 if lv else 0] * 14)) + s(30, 'VIP %d' % lv) + i32(300 + lv if lv else 0)
-                    + i32(0) + s(80, 'VIP %d privileges' % lv) + s(80, ''))
+                    + u8s(*([1 if lv else 0] * 14)) + s(30, 'VIP %d' % lv if lv else '') + i32(300 + lv if lv else 0)
+                    + i32(50 * lv) + s(80, 'VIP %d privileges' % lv) + s(80, 'Gold and enchant stones'))
     return table(rows)
 
 
@@ -403,14 +414,17 @@ def teach_item():
 
 
 def brigadeskill_main():
-    return table([u8(lv) + i32(5000 * lv) + u8(lv) for lv in range(0, 4)])
+    # Lv_Id, Need_Gold and Need_Lv (league gold and level) of the next level
+    return table([u8(lv) + i32(5000 * (lv + 1)) + u8(lv + 1) for lv in range(0, 5)])
 
 
 def brigadeskill_buff():
     def skill(id, name, desc):
-        levels = b''.join(u8(lv) + ints(1000 * lv, 100 * lv) + u8s(lv, 5 * lv) for lv in range(1, 5))
+        # levels 0-3: Lv, Need_Gold, Need_Reputalion (contribution), Need_Lv (school level) to learn the next level
+        # (0: the last), N1 the effect at this level
+        levels = b''.join(u8(lv) + ints(1000 * (lv + 1), 100 * lv) + u8s(lv + 1 if lv < 3 else 0, 2 * lv) for lv in range(0, 4))
         return i32(id) + s(10, name) + i32(id) + s(30, desc) + levels
-    return table([skill(1, 'Firepower', 'Attack up'), skill(2, 'Plating', 'Armor up')])
+    return table([skill(1, 'Firepower', 'Attack +{0}%'), skill(2, 'Plating', 'Armor +{0}%')])
 
 
 def cashflow_main():
@@ -430,10 +444,10 @@ def gift():
         b = t.encode('utf-8')
         return u16(len(b)) + b
 
-    def g(no, desc, kind, *payload):
-        return i32(no) + text('') + text(desc) + u8(1) + u8(kind) + ints(*payload)
-    rows = [g(1, 'Gold x1000', 2, 1000), g(2, 'Diamonds x10', 1, 10), g(3, 'Enchant Stone x5', 4, 2010001, 5),
-            g(4, 'Exp x500', 3, 500)]
+    def g(no, note, desc, kind, *payload):
+        return i32(no) + text(note) + text(desc) + u8(1) + u8(kind) + ints(*payload)
+    rows = [g(1, 'Gold pack', 'Gold x1000', 2, 1000), g(2, 'Diamond pack', 'Diamonds x10', 1, 10),
+            g(3, 'Stone pack', 'Enchant Stone x5', 4, 2010001, 5), g(4, 'Exp pack', 'Exp x500', 3, 500)]
     return u16(len(rows)) + b''.join(rows)
 
 
@@ -494,7 +508,7 @@ def weekreward():
 
 def shop_week():
     # ID, Day, Cash, Falg_I, Gold, Item (ID, Num), FashionChip (Color, Num), EquipName(30), Name(20), ICON
-    return table([u8s(d, d) + ints(10 * d, 700 + d, 0, 2010001, d) + u8(0) + i32(0) + s(30, '') + s(20, 'Day %d pack' % d)
+    return table([u8s(d, d) + ints(10 * d, 700 + d, 0, 2010001, d) + u8(0) + i32(0) + s(30, 'Day %d pack' % d) + s(20, 'Day %d pack' % d)
                   + i32(2010001) for d in range(1, 8)])
 
 
@@ -505,8 +519,9 @@ def shop_daily():
 
 def goodactive_main():
     # ActiveNo, Name(30), D_Flag_T, Param1, D_Flag_I, Cash, Discription(50) ({0} = Param1)
-    return table([u8(1) + s(30, 'Fighter') + u16(30030) + i32(20) + u16(11) + i32(10) + s(50, 'Win {0} battles.'),
-                  u8(2) + s(30, 'Spender') + u16(30031) + i32(100) + u16(12) + i32(20) + s(50, 'Spend {0} diamonds.')])
+    # activity 1 counts today's diamonds-to-gold exchanges (PlayerData.DAY_FLAG.CASH_2_GOLD)
+    return table([u8(1) + s(30, 'Gold digger') + u16(30009) + i32(1) + u16(13) + i32(10) + s(50, 'Exchange diamonds for gold {0} time.'),
+                  u8(2) + s(30, 'Spender') + u16(30031) + i32(100) + u16(14) + i32(20) + s(50, 'Spend {0} diamonds.')])
 
 
 TABLES = [equip_main, buff_main, skill_main, map_main, mob_main, map_mob, reward_main, char_grow, equip_para,
