@@ -24,6 +24,13 @@ public class MissionsTests
         return p;
     }
 
+    // logs in to the main page (the battle page is the first one shown)
+    static void Home(GameClient game)
+    {
+        game.LogIn();
+        game.Click("menu_home");
+    }
+
     // hits every shot for more than any mob's HP: the fights of these boxes are won in one round
     static void Strong(RNet_PlayerBaseInfo p)
     {
@@ -94,7 +101,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game);
-        game.LogIn();
+        Home(game);
         game.Click("Middle_BT02");
         Assert.Contains("Count_Label_2 \"60\"", game.WaitFor("Sign in"));
 
@@ -125,10 +132,10 @@ public class MissionsTests
         {
             using var game = new GameClient();
             Player(game);
-            game.LogIn();
+            Home(game);
             game.Click("Middle_BT02");
             game.Click("Gift_01_button (1)");
-            Assert.Contains("活躍度達到75可領取", game.WaitFor("活躍度不足"));
+            Assert.Contains("今日活躍度達到 75", game.WaitFor("活躍度不足"));
             Assert.Equal(0, sent[0]);
         }
         finally { Restore(5, 2, h); }
@@ -140,14 +147,14 @@ public class MissionsTests
     {
         using var game = new GameClient();
         Player(game, lv: 10);
-        game.LogIn();
+        Home(game);
         game.Click("Middle_BT02");
         game.Click("ToggleBT_2");
         game.WaitFor("Rookie");
         game.Click("mb_109(Clone)/v2/Source_2/Sprite01/obj_career(Clone)[1]/check_button_1");
         string shown = game.WaitFor("Veteran");
         Assert.DoesNotContain("Rookie", shown);
-        Lines(shown, "item_info_2 \"Win 100 battles.\"", "item_info_3 \"獎勵:\\n[b5d45d]金幣:1000,經驗:200[-]\"", "check_button_1 sprite=count_RED", "check_Label \"未達成\"");
+        Lines(shown, "item_info_2 \"Win 100 battles.\"", "item_info_3 \"獎勵:\\n[b5d45d]金幣:1000,經驗:200[-]\"", "check_button_1 sprite=count_RED", "check_Label \"未完成\"");
     }
 
     [Fact]
@@ -155,7 +162,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, power: 2000);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_05");
         game.WaitFor("Label_1 \"排名 6\"");
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
@@ -186,7 +193,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, power: 2000);
         Strong(p);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_05");
         game.WaitFor("排名 6");
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
@@ -205,7 +212,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         Player(game);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_05");
         game.WaitFor("排名 6");
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
@@ -219,7 +226,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, power: 2000);
         PlayerStore.SetCounter(p, 30013, 5);
-        game.LogIn();
+        Home(game);
         Diamonds(game, 100);
         game.Click("Job_menu_05");
         game.WaitFor("排名 6");
@@ -237,7 +244,8 @@ public class MissionsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, power: 2000);
-        game.LogIn();
+        int stones = Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2010001).Capacity;
+        Home(game);
         game.Click("Job_menu_05");
         game.WaitFor("排名 6");
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
@@ -245,7 +253,7 @@ public class MissionsTests
         game.WaitFor("Boss Ticket");
         game.Click("mb_007(Clone)/Scroll View/Sale_01/UI_INFO_01_button");
         Until(game, () => !game.Show().Contains("Enchant Stone\""), "bought");
-        Assert.Equal(11, Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2010001).Capacity);
+        Assert.Equal(stones + 1, Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2010001).Capacity);
         Assert.Equal(new[] { 0, 2010002, 0, 0, 0, 0 }, p.Shop_Honor.ItemIdS);
     }
 
@@ -290,7 +298,7 @@ public class MissionsTests
         {
             using var game = new GameClient();
             Player(game, power: 2000);
-            game.LogIn();
+            Home(game);
             Diamonds(game, 1000);
             game.Click("Job_menu_05");
             game.Click("mb_101(Clone)/Sprite/INFO_2/UI_count_button");
@@ -322,7 +330,7 @@ public class MissionsTests
         {
             using var game = new GameClient();
             Player(game, power: 2000);
-            game.LogIn();
+            Home(game);
             game.Click("Job_menu_05");
             game.Click("mb_101(Clone)/Sprite/INFO_2/UI_count_button");
             string shown = game.WaitFor("info_3 \"非報名時間\"");
@@ -337,7 +345,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         Player(game, lv: 39);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_06");
         Assert.DoesNotContain("mb_102", game.WaitFor("需要等級40"));
     }
@@ -349,7 +357,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, lv: 40);
         p.Confidential_LastStage = 2;
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_06");
         Assert.Contains("Label_01 \"關卡: 1-3\"", game.WaitFor("mb_102"));
         game.Click("mb_102(Clone)/INFO_list_02/UI_count_button 2");
@@ -370,7 +378,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, lv: 40);
         Strong(p);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_06");
         game.WaitFor("首領: Scout");
         game.Click("mb_102(Clone)/View01/UI_count_button 1");
@@ -391,7 +399,7 @@ public class MissionsTests
         {
             using var game = new GameClient();
             Player(game, lv: 40);
-            game.LogIn();
+            Home(game);
             game.Click("Job_menu_06");
             game.Click("mb_102(Clone)/INFO_list_02/UI_count_button 2");
             game.WaitFor("尚未通關任何關卡");
@@ -405,7 +413,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         Player(game, lv: 50);
-        game.LogIn();
+        Home(game);
         Diamonds(game, 500);
         game.Click("Job_menu_04");
         string boss = game.WaitFor("首領: Sand Boss");
@@ -432,7 +440,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, lv: 50);
         PlayerStore.SetCounter(p, 30022, 3);
-        game.LogIn();
+        Home(game);
         Diamonds(game, 500);
         game.Click("Job_menu_04");
         game.WaitFor("剩餘挑戰次數: 0");
@@ -450,7 +458,7 @@ public class MissionsTests
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, lv: 50);
         Strong(p);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_04");
         game.WaitFor("第1關");
         game.Click("mb_106(Clone)/View01/UI_count_button 2");
@@ -465,7 +473,7 @@ public class MissionsTests
     {
         using var game = new GameClient();
         Player(game, lv: 49);
-        game.LogIn();
+        Home(game);
         game.Click("Job_menu_04");
         Assert.DoesNotContain("mb_106", game.WaitFor("需要等級50"));
     }
@@ -475,14 +483,15 @@ public class MissionsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game);
-        game.LogIn();
+        int boxes = Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2020001).Capacity;
+        Home(game);
         game.Click("Job_menu_02");
         string store = game.WaitFor("Supply Box");
         Lines(store, "money_info_1 \"500\"", "GOLD");
         Lines(store, "money_info_1 \"20\"", "mark");
         game.Click("mb_007(Clone)/Scroll View/Sale_01(Clone)[1]/UI_INFO_01_button");
         Until(game, () => !game.Show().Contains("Supply Box"), "bought");
-        Assert.Equal(4, Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2020001).Capacity);
+        Assert.Equal(boxes + 1, Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2020001).Capacity);
         Assert.Equal(0, p.Shop_Store.ItemS[1].ItemID);
 
         Handler h = Handlers.Table[(25, 1)];
