@@ -1,4 +1,4 @@
-// The game-server stand-in: mail (045), friends (015), another player's info (002_020), own profile (060), rankings (001_220), CD keys (002_015).
+// The game-server stand-in: mail (045), friends (015) and a fight with a friend (010_020 kind 4), another player's info (002_020), own profile (060), the rankings box (001_220 kinds 0-4), CD keys (002_015).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -375,34 +375,24 @@ namespace GameServer
             reply.WriteByte(0);
         }
 
-        // byte kind -> ok, kind, the ranking: 0 power, 1-3 power of occupation 1-3, 4 level, 5 ladder (by power),
-        // 6 special PVE (by level; the server holds no boss levels); kind 7, the leagues, is the league's (_k7)
+        // byte kind -> ok, kind, the ranking of the rankings box (mb_110): 0 power, 1-3 power of occupation 1-3, 4 level;
+        // kinds 5 (ladder), 6 (special boss) and 7 (leagues) are answered by their areas' _k5/_k6/_k7 handlers
         static void Rankings_001_220(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             byte kind = req.ReadByte();
-            List<Account> byPower = Ranked(s, (a, b) => b.Player.Fight.Power.CompareTo(a.Player.Fight.Power));
-            List<Account> byLevel = Ranked(s, (a, b) => b.Player.Lv != a.Player.Lv ? b.Player.Lv.CompareTo(a.Player.Lv) : b.Player.Exp.CompareTo(a.Player.Exp));
             reply.WriteByte(0);
             reply.WriteByte(kind);
-            switch (kind)
+            if (kind == 4)
             {
-                case 0: case 1: case 2: case 3:
-                    List<RNet_PowerRank> power = new List<RNet_PowerRank>();
-                    foreach (Account a in byPower)
-                        if (kind == 0 || a.Player.Occupation == kind)
-                            power.Add(new RNet_PowerRank { PID = a.GUID, Rank = power.Count + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Power = a.Player.Fight.Power });
-                    new RNet_PowerRankS { Data = power.ToArray() }.Serialize(reply);
-                    break;
-                case 4:
-                    new RNet_ExpRankS { Data = byLevel.ConvertAll(a => new RNet_ExpRank { PID = a.GUID, Rank = byLevel.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Exp = a.Player.Exp }).ToArray() }.Serialize(reply);
-                    break;
-                case 5:
-                    new RNet_ChallengeRankS { Data = byPower.ConvertAll(a => new RNet_ChallengeRank { PID = a.GUID, Rank = byPower.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Power = a.Player.Fight.Power }).ToArray() }.Serialize(reply);
-                    break;
-                case 6:
-                    new RNet_SpecPveRankS { Data = byLevel.ConvertAll(a => new RNet_SpecPveRank { PID = a.GUID, Rank = byLevel.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Signature = a.Player.Signature }).ToArray() }.Serialize(reply);
-                    break;
+                List<Account> byLevel = Ranked(s, (a, b) => b.Player.Lv != a.Player.Lv ? b.Player.Lv.CompareTo(a.Player.Lv) : b.Player.Exp.CompareTo(a.Player.Exp));
+                new RNet_ExpRankS { Data = byLevel.ConvertAll(a => new RNet_ExpRank { PID = a.GUID, Rank = byLevel.IndexOf(a) + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Exp = a.Player.Exp }).ToArray() }.Serialize(reply);
+                return;
             }
+            List<RNet_PowerRank> power = new List<RNet_PowerRank>();
+            foreach (Account a in Ranked(s, (x, y) => y.Player.Fight.Power.CompareTo(x.Player.Fight.Power)))
+                if (kind == 0 || a.Player.Occupation == kind)
+                    power.Add(new RNet_PowerRank { PID = a.GUID, Rank = power.Count + 1, Nick = a.Player.Nick, Lv = a.Player.Lv, Occupation = a.Player.Occupation, Power = a.Player.Fight.Power });
+            new RNet_PowerRankS { Data = power.ToArray() }.Serialize(reply);
         }
     }
 }
