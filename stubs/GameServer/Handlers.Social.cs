@@ -123,7 +123,8 @@ namespace GameServer
             new RNet_SystemMailS { MailS = SocialOf(s, s.Account).Mails.ToArray() }.Serialize(reply);
         }
 
-        // int receiver, title, text -> ok; a mail of kind 6 in the receiver's box; 1 when there is no such player
+        // int receiver, title, text -> ok; a mail of kind 6 in the receiver's box (001_101 to the receiver); 1 when
+        // there is no such player
         static void SendMail_045_002(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             Account to = s.Server.Players.Find(req.ReadInt());
@@ -135,11 +136,12 @@ namespace GameServer
                 return;
             }
             SocialOf(s, to).Mails.Add(Mail(s.Account.GUID, s.Account.Player.Nick, title, text, 6, DateTime.Now));
+            PushNewMail(s.Server, to);
             reply.WriteByte(0);
         }
 
-        // int rowid, time -> the attachment into the player (001_100 kinds 2 and 11), ok, rowid, time; 1 when the
-        // mail is not there or holds nothing
+        // int rowid, time -> the attachment into the player (001_100 kinds 2 and 11 before), ok, rowid, time; 1 when
+        // the mail is not there or holds nothing
         static void ClaimMail_045_003(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             int row = req.ReadInt();
@@ -156,24 +158,8 @@ namespace GameServer
             p.Honor += m.Reward.Honor;
             p.Reputation += m.Reward.Reputation;
             p.Contribution += m.Reward.Contribution;
-            ByteArrayBuffer b = new ByteArrayBuffer();
-            b.WriteByte(2);
-            new RNet_Resources { GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky, Contribution = p.Contribution, FashionChip = p.FashionChip }.Serialize(b);
-            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-            if (m.Reward.ItemS.Length > 0)
-            {
-                RItem[] box = p.ItemData.ItemBox;
-                foreach (RMail_Item it in m.Reward.ItemS)
-                {
-                    int i = Array.FindIndex(box, x => x.Item_ID == it.ID);
-                    if (i < 0) i = Array.FindIndex(box, x => x.Item_ID == 0);
-                    box[i] = new RItem { Ind = (ushort)i, SearialNum = box[i].SearialNum == 0 ? row : box[i].SearialNum, Item_ID = it.ID, Capacity = (ushort)(box[i].Capacity + it.Num) };
-                }
-                b = new ByteArrayBuffer();
-                b.WriteByte(11);
-                p.ItemData._ItemBox.Serialize(b);
-                s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-            }
+            foreach (RMail_Item it in m.Reward.ItemS) AddItem(p, it.ID, it.Num);
+            PushRecords(s, 2, 11);
             mails.Remove(m);
             reply.WriteByte(0);
             reply.WriteInt(row);
@@ -262,7 +248,8 @@ namespace GameServer
             reply.WriteByte(ind);
         }
 
-        // byte kind (0 accept, 1 refuse), byte ind -> ok, ind; accepted: friends of each other; 1 when there is no such request
+        // byte kind (0 accept, 1 refuse), byte ind -> ok, ind; accepted: friends of each other (001_102 to the other);
+        // 1 when there is no such request
         static void AnswerRequest_015_030(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             byte kind = req.ReadByte();
@@ -281,12 +268,14 @@ namespace GameServer
                 Account other = s.Server.Players.Find(f.ID);
                 Social o = SocialOf(s, other);
                 o.Friends.Add(Friend(o, s.Account));
+                PushNewFriend(s.Server, other);
             }
             reply.WriteByte(0);
             reply.WriteByte(ind);
         }
 
-        // int pid -> ok: a friend request in that player's list; 1 no such player, 2 already a friend or asked
+        // int pid -> ok: a friend request in that player's list (001_102 to that player); 1 no such player, 2 already a
+        // friend or asked
         static void AskFriend_015_040(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             Account to = s.Server.Players.Find(req.ReadInt());
@@ -302,6 +291,7 @@ namespace GameServer
                 return;
             }
             o.Requests.Add(Friend(o, s.Account));
+            PushNewFriend(s.Server, to);
             reply.WriteByte(0);
         }
 

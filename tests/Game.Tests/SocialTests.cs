@@ -9,10 +9,13 @@ using Xunit;
 // against the server stand-in's own players (Anna, Boris: friends; Clara: a friend request; Dmitri) and mails.
 public class SocialTests
 {
-    static GameClient Enter(string nick = "tester")
+    // a new account (GAME_ACCOUNT: the sign-in stand-in's account) to its main page
+    static GameClient Enter(string nick = "tester", GameServer.Server server = null, string account = null)
     {
-        GameClient game = new GameClient();
-        game.LogIn(nick);
+        GameClient game = new GameClient(server: server);
+        Environment.SetEnvironmentVariable("GAME_ACCOUNT", account);
+        try { game.LogIn(nick); }
+        finally { Environment.SetEnvironmentVariable("GAME_ACCOUNT", null); }
         Stopwatch w = Stopwatch.StartNew();
         while ((string)game.Get("PlayerData", "Nick") != nick && w.Elapsed.TotalSeconds < 20) game.Wait(0.1f);
         game.Click("menu_home");
@@ -289,5 +292,42 @@ public class SocialTests
         string shown = game.WaitFor("mb_009(Clone)");
         Assert.Contains("title_Label \"leader\"", shown);
         Assert.Contains("LV \"LV 20\"", shown);
+    }
+
+    // two players: one finds the other by nick and asks, the other accepts, then mails it; each is told (its main
+    // page's friend and mail buttons marked new)
+    [Fact]
+    public void TwoPlayersBecomeFriendsAndMailEachOther()
+    {
+        using GameClient me = Enter();
+        using GameClient pal = Enter("pal", me.Server, "pal");
+        pal.Click("Middle_BT05");
+        pal.Click("ToggleBT_2");
+        pal.Run("type mb_1123(Clone)/View_2/Talk/Control - Simple Input Field tester");
+        pal.Click("mb_1123(Clone)/View_2/Talk/UI_button_1");
+        pal.Click("mb_009(Clone)/UI_check_button_2");
+        pal.WaitFor("已送出好友申請");
+        pal.Click("mb_009(Clone)/X_BT");
+        pal.Click("mb_1123(Clone)/X_BT");
+
+        me.WaitFor("Middle_BT05\n        new");
+        me.Click("Middle_BT05");
+        me.Click("ToggleBT_2");
+        me.WaitFor("Lv1 pal 想加你為好友");
+        me.Click("obj_addFriend(Clone)[2]/UI_button_1");
+        me.Click("mb_1123(Clone)/X_BT");
+        pal.WaitFor("Middle_BT05\n        new");
+
+        me.Click("Middle_BT03");
+        me.Click("letter_button");
+        me.WaitFor("pal\\n");
+        me.Click("obj_selectFriend(Clone)[3]/Checkbox");
+        me.Click("mb_11232(Clone)/check_button_1");
+        me.Run("type mb_006(Clone)/Talk/Control - Simple Input Field See you at the front");
+        me.Click("mb_006(Clone)/Check_button");
+        pal.WaitFor("Middle_BT03\n        new");
+        pal.Click("Middle_BT03");
+        pal.Click("ToggleBT_2");
+        Assert.Contains("來自 tester", pal.WaitFor("See you at the front"));
     }
 }
