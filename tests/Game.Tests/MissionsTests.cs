@@ -347,7 +347,7 @@ public class MissionsTests
         Player(game, lv: 39);
         Home(game);
         game.Click("Job_menu_06");
-        Assert.DoesNotContain("mb_102", game.WaitFor("需要等級40"));
+        Assert.DoesNotContain("mb_102", game.WaitFor("角色等級 40 開放"));
     }
 
     // two stages cleared before: "clear all" clears both once more (010_006)
@@ -475,7 +475,7 @@ public class MissionsTests
         Player(game, lv: 49);
         Home(game);
         game.Click("Job_menu_04");
-        Assert.DoesNotContain("mb_106", game.WaitFor("需要等級50"));
+        Assert.DoesNotContain("mb_106", game.WaitFor("角色等級 50 開放"));
     }
 
     [Fact]
