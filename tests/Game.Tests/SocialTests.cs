@@ -268,6 +268,29 @@ public class SocialTests
         Assert.Contains("item_info_2 \"戰力 2600\"", shown);
     }
 
+    // the rankings box: LOOK on the power row lists its players, strongest first, in the custom ranking box; both
+    // boxes close
+    [Fact]
+    public void ARankingsLookListsItsPlayersInOrderAndBothBoxesClose()
+    {
+        using GameClient game = Enter();
+        game.Click("Middle_BT04");
+        game.Click("sort_1/LOOK_button");
+        string shown = game.WaitFor("item_info_1 \"tester\"");
+        int last = -1;
+        foreach (string nick in new[] { "Clara", "Anna", "Boris", "Dmitri", "tester" })
+        {
+            int at = shown.IndexOf("item_info_1 \"" + nick + "\"");
+            Assert.True(at > last, shown);
+            last = at;
+        }
+
+        game.Click("mb_008(Clone)/X_BT");
+        Assert.DoesNotContain("mb_008", game.WaitFor("mb_110(Clone)"));
+        game.Click("mb_110(Clone)/X_BT");
+        Assert.DoesNotContain("mb_110", game.Show());
+    }
+
     // the league ranking (the custom ranking box of 001_220 kind 7): a row's icon opens that player's profile (002_020)
     [Fact]
     public void ARankingRowOpensThatPlayersProfile()
