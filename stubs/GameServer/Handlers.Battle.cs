@@ -26,6 +26,7 @@ namespace GameServer
     {
         public int Fights, Wins, Exp, GameGold;
         public DateTime First = DateTime.Now;
+        public DateTime Last;           // when its last fight was settled (or its time away counted, Away)
         public bool Asked;
         public bool? ComputedWin;
         public int ComputedRound;
@@ -162,6 +163,7 @@ namespace GameServer
             p.NextFightTime = DateTime.Now;
             FightRecord r = RecordOf(s.Account);
             r.Fights++;
+            r.Last = DateTime.Now;
             r.Wins += f.Win ? 1 : 0;
             r.Exp += exp;
             r.GameGold += exp;
@@ -239,42 +241,58 @@ namespace GameServer
             r.ComputedWin = win;
         }
 
-        // -> ok, RNet_OfflineFt: no time offline here (Time 0: the client shows no box)
+        // -> ok, RNet_OfflineFt: the time away since the last fight (Away; Time 0 within AWAY_MINUTES of it)
         static void OfflineFight_010_004(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
+            RNet_OfflineFt ft = Away(s.Account);
+            if (ft.Time != 0) PushEarnings(s);
             reply.WriteByte(0);
-            OfflineFt(0, 0, 0, 0, 0).Serialize(reply);
+            ft.Serialize(reply);
         }
 
-        static RNet_OfflineFt OfflineFt(int minutes, int fights, int wins, int exp, int gold)
+        /// <summary>Minutes after its last fight from which an account counts as away (Away).</summary>
+        public const int AWAY_MINUTES = 5;
+
+        // the fights of the minutes since the account's last settled fight when more than AWAY_MINUTES (then counted
+        // from now on), fought as the quick fight's (Fought); none (Time 0) otherwise or when it never fought
+        static RNet_OfflineFt Away(Account a)
         {
+            FightRecord r = RecordOf(a);
+            int minutes = r.Fights == 0 ? 0 : (int)(DateTime.Now - r.Last).TotalMinutes;
+            if (minutes <= AWAY_MINUTES) minutes = 0;
+            else r.Last = DateTime.Now;
+            return Fought(a.Player, minutes);
+        }
+
+        // the minutes fought at the player's statistics (seconds a fight, win %, exp and gold a win), added to the player
+        static RNet_OfflineFt Fought(RNet_PlayerBaseInfo p, int minutes)
+        {
+            int fights = p.AvgFtTime == 0 ? 0 : minutes * 60 / p.AvgFtTime;
+            int wins = fights * p.VictoryRatio / 100;
+            p.Exp += wins * p.AvgExp;
+            p.GameGold += wins * p.AvgGameGold;
             RNet_OpenBox[] boxes = new RNet_OpenBox[3];
             for (int i = 0; i < boxes.Length; i++) boxes[i] = new RNet_OpenBox { Item = new RNet_BoxItem[0] };
             return new RNet_OfflineFt
             {
-                Time = (ushort)minutes, FightCount = (ushort)fights, WinCount = (ushort)wins, Exp = exp, GameGold = gold,
-                ItemGetCount = new ushort[5], ItemSellCount = new ushort[5], OpenBox = boxes,
+                Time = (ushort)minutes, FightCount = (ushort)fights, WinCount = (ushort)wins, Exp = wins * p.AvgExp,
+                GameGold = wins * p.AvgGameGold, ItemGetCount = new ushort[5], ItemSellCount = new ushort[5], OpenBox = boxes,
             };
         }
 
-        // quick fight -> ok, RNet_OfflineFt: the hours of Base_Main 301 fought at the account's statistics (seconds a
-        // fight, win %, exp and gold a win), added to the player
+        // quick fight -> ok, RNet_OfflineFt: the hours of Base_Main 301 fought (Fought)
         static void QuickFight_010_005(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
-            RNet_PlayerBaseInfo p = s.Account.Player;
             int hours;
             lock (s_Battle)
             {
                 LoadGameData();
                 hours = Base_Main.Data(301).N1;
             }
-            int fights = p.AvgFtTime == 0 ? 0 : hours * 3600 / p.AvgFtTime;
-            int wins = fights * p.VictoryRatio / 100;
-            p.Exp += wins * p.AvgExp;
-            p.GameGold += wins * p.AvgGameGold;
+            RNet_OfflineFt ft = Fought(s.Account.Player, hours * 60);
             PushEarnings(s);
             reply.WriteByte(0);
-            OfflineFt(hours * 60, fights, wins, wins * p.AvgExp, wins * p.AvgGameGold).Serialize(reply);
+            ft.Serialize(reply);
         }
 
         // RNet_FightOption (auto-sell) -> ok, the options, kept as the player's

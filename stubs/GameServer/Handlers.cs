@@ -93,10 +93,12 @@ namespace GameServer
             reply.WriteDateTime(DateTime.Now);
         }
 
-        // -> ok, RNet_PlayerBaseInfo, int length, the tutorial blob
+        // -> ok, RNet_PlayerBaseInfo, int length, the tutorial blob; before it, 001_105 for an account away (Away)
         static void Player_002_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             EventsAtLogin(s);
+            RNet_OfflineFt away = Away(s.Account);
+            if (away.Time != 0) PushOfflineFight(s.Server, s.Account, away);
             reply.WriteByte(0);
             s.Account.Player.Serialize(reply);
             reply.WriteInt(s.Account.Teach.Length);

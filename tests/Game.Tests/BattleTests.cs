@@ -166,6 +166,33 @@ public class BattleTests
         }
     }
 
+    // back more than Handlers.AWAY_MINUTES after its last fight (set back on the server's record), an account is shown
+    // at login what it fought meanwhile, counted as the quick fight counts (001_105); back sooner, it is shown nothing
+    [Fact]
+    public void AnAccountBackAfterAWhileIsShownItsOfflineFightsOneBackSoonerIsNot()
+    {
+        QuickFights fights;
+        using (GameClient game = FightingGame(out fights))
+        using (fights)
+        {
+            game.WaitFor("獲得經驗 40", 30);
+            Handlers.RecordOf(AccountOf(game)).Last = DateTime.Now.AddMinutes(-30);
+            using (GameClient away = new GameClient(server: game.Server))
+            {
+                away.LogIn();
+                string shown = away.WaitFor("戰鬥 0 小時 30 分鐘\\n地點 Green Field");
+                Assert.Matches("勝 [1-9][0-9]* 場, 敗 0 場", shown);
+            }
+            Handlers.RecordOf(AccountOf(game)).Last = DateTime.Now.AddMinutes(1 - Handlers.AWAY_MINUTES);
+            using (GameClient back = new GameClient(server: game.Server))
+            {
+                back.LogIn();
+                Until(back, () => back.Log().Contains("ProtocolAnalyzer 2_1 "));    // 001_105 would come before it
+                Assert.DoesNotContain("ProtocolAnalyzer 1_105 ", back.Log());
+            }
+        }
+    }
+
     [Fact]
     public void AutoSellOptionsAreSentAndKept()
     {
