@@ -1,8 +1,8 @@
 // The game-server stand-in: the league (brigade): 065_010..150 (browse, make, join, leave, hall, admin, members, shop),
 // 066_010/020 and 010_020 kind 6 (fortress boss), 067_010..050 (hegemony), 001_220 kind 7 (league ranking), 100_001
 // kind 28 (a boss attack bought), the 001_205 push to a kicked member. It keeps one league of its own (Wolves, four
-// members) and those its players make (at level 2). No costs or rewards: check-in and donation only mark the day's flag,
-// buildings and skills go up a level, the shop hands its goods over.
+// members) and those its players make (at level 2). No costs or rewards: check-in marks the day's flag, a donation too
+// and adds its kind's contribution (DONATE_CONTRIBUTION), buildings and skills go up a level, the shop hands its goods over.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,6 +39,8 @@ namespace GameServer
     public static partial class Handlers
     {
         public const int FLAG_DAY_CHECKIN = 6, FLAG_DAY_DONATE = 7;                       // DayFlagS_Infinity
+        // the contribution a donation adds, by kind (msgbox_alms: 20000 gold, 40 diamonds, 200 diamonds)
+        public static readonly int[] DONATE_CONTRIBUTION = { 100, 200, 1000 };
         // boss attacks (PlayerData.CanBrigadePveTime...): bought and left (FlagS_Temporary), bought, free used and double
         // attacks today (DayFlagS_Temporary)
         public const ushort FLAG_BOSS_BOUGHT = 10009, FLAG_DAY_BOSS_BOUGHT = 30019, FLAG_DAY_BOSS_FREE = 30020, FLAG_DAY_BOSS_TWICE = 30021;
@@ -278,10 +280,18 @@ namespace GameServer
             LeagueDayFlag(s, reply, FLAG_DAY_CHECKIN);
         }
 
-        // byte kind (gold, diamonds, more diamonds) -> ok, the league; the day's donation flag set
+        // byte kind (gold, diamonds, more diamonds) -> ok, the league; the day's donation flag set, the kind's
+        // contribution added to the donor's in the league and to the player's (001_100 kind 2 before the answer)
         static void LeagueDonate_065_140(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
-            req.ReadByte();
+            int given = DONATE_CONTRIBUTION[req.ReadByte()];
+            League l = MyLeague(s);
+            if (l != null)
+            {
+                Me(l, s).Info.T_Contribution += given;
+                s.Account.Player.Contribution += given;
+                PushRecords(s, 2);
+            }
             LeagueDayFlag(s, reply, FLAG_DAY_DONATE);
         }
 

@@ -97,6 +97,19 @@ public class LeagueTests
         League w = Wolves(game.Server);
         w.Members[0].Info.Rank = 0;             // Wolf hands the lead to the player
         Handlers.AddMember(w, a, 2);
+        // a member donates gold: the contribution a deputy needs (league level × 30)
+        LeagueMember donor = Handlers.AddMember(w, Player(game.Server, "friend"), 0);
+        using (GameClient friend = new GameClient(server: game.Server))
+        {
+            Environment.SetEnvironmentVariable("GAME_ACCOUNT", "friend");
+            try { friend.LogIn(); }
+            finally { Environment.SetEnvironmentVariable("GAME_ACCOUNT", null); }
+            LeagueLoaded(friend);
+            OpenLeague(friend);
+            friend.Click("mb_1052(Clone)/BT_S/button_01 (1)");
+            friend.Click("mb_10523(Clone)/Sprite/BLACK_INFO_1/button_02");
+            friend.WaitFor("捐獻成功");
+        }
         game.LogIn();
         LeagueLoaded(game);
 
@@ -151,14 +164,14 @@ public class LeagueTests
         game.Click("mb_10526(Clone)/Down_info_1/button_03");
         Assert.Contains("info_1 \"LV2 學院\"", game.WaitFor("升級成功"));
 
-        // members: promote Paw, kick Tail, Paw back to member, Wolf in the hegemony line-up
+        // members: promote the donor, kick Tail, the donor back to member, Wolf in the hegemony line-up
         game.Click("mb_10526(Clone)/button_01");
         string list = "mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/";
-        game.Click(list + "obj_lengue_d(Clone)[3]");
+        game.Click(list + "obj_lengue_d(Clone)[6]");
         game.Click("mb_10527(Clone)/button_01");
         game.WaitFor("已升為副團長");
-        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 1; i++) game.Wait(0.1f);
-        Assert.Equal(1, w.Members.Single(m => m.Info.Nick == "Paw").Info.Rank);
+        for (int i = 0; i < 50 && donor.Info.Rank != 1; i++) game.Wait(0.1f);
+        Assert.Equal(1, donor.Info.Rank);
         game.Click(list + "obj_lengue_d(Clone)[4]");
         game.Click("mb_10527(Clone)/button_02");
         Assert.Contains("確定將 Tail 踢出軍團?", game.WaitFor("mb_talk(Clone)"));
@@ -166,13 +179,13 @@ public class LeagueTests
         for (int i = 0; i < 50 && game.Show().Contains("\"Tail\""); i++) game.Wait(0.1f);
         Assert.DoesNotContain("\"Tail\"", game.Show());
         Assert.DoesNotContain(w.Members, m => m.Info.Nick == "Tail");
-        game.Click(list + "obj_lengue_d(Clone)[3]");
+        game.Click(list + "obj_lengue_d(Clone)[5]");
         game.Click("mb_10527(Clone)/button_02");
-        Assert.Contains("確定將 Paw 降為成員?", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("確定將 friend 降為成員?");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("已降為成員");
-        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 0; i++) game.Wait(0.1f);
-        Assert.Equal(0, w.Members[2].Info.Rank);
+        for (int i = 0; i < 50 && donor.Info.Rank != 0; i++) game.Wait(0.1f);
+        Assert.Equal(0, donor.Info.Rank);
         game.Click(list + "obj_lengue_d(Clone)[1]");
         game.Click("mb_10527(Clone)/button_03");
         game.WaitFor("info_7 \"出戰\"");
