@@ -353,6 +353,7 @@ public partial class NetManage : TCPClient
         AddEvent(005, 002, RcvMsg_005_002 );
         AddEvent(005, 003, RcvMsg_005_003 );
         AddEvent(005, 004, RcvMsg_005_004 );
+        AddEvent(005, 005, RcvMsg_005_005 );
         AddEvent(010, 001, RcvMsg_010_001 );
         AddEvent(010, 002, RcvMsg_010_002 );
         AddEvent(010, 004, RcvMsg_010_004 );
