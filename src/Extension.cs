@@ -15,7 +15,8 @@ public static class Extension
 
     public static int ToInt(this string s)
     {
-        return int.Parse(s);
+        int n;
+        return int.TryParse(s, out n) ? n : 0;
     }
 
     public static byte[] ToByteArray(string s)
