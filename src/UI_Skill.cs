@@ -133,9 +133,9 @@ public class UI_Skill : UIBase
 		label = transform.FindChild("Sheel_Label").GetComponent<UILabel>();
 		label.text = PlayerData.SkillSheel.ToString();
 		label = transform.FindChild("Buy_01_button").FindChild("Label").GetComponent<UILabel>();
-		label.text = (PlayerData.FreeBuyOnSkilBoxTime > 0 ? 0 : PlayerData.BuyOneSkillBoxNeedCash).ToString();
+		label.text = cost_one.ToString();
 		label = transform.FindChild("Buy_10_button").FindChild("Label").GetComponent<UILabel>();
-		label.text = (PlayerData.IsFristBuyTenSkillBox ? PlayerData.FristBuyTenSkillBoxNeedCash : PlayerData.BuyTenSkillBoxNeedCash).ToString();
+		label.text = cost_ten.ToString();
 	}
 
 	void ButtonTab(GameObject button)
@@ -240,14 +240,28 @@ public class UI_Skill : UIBase
 		update_update();
 	}
 
+	int cost_one { get { return PlayerData.FreeBuyOnSkilBoxTime > 0 ? 0 : PlayerData.BuyOneSkillBoxNeedCash; } }
+	int cost_ten { get { return PlayerData.IsFristBuyTenSkillBox ? PlayerData.FristBuyTenSkillBoxNeedCash : PlayerData.BuyTenSkillBoxNeedCash; } }
+
+	// 鑽石不夠就不抽 (sys_err 4)
+	void draw(ushort kind, int cost)
+	{
+		if (PlayerData.Cash < cost)
+		{
+			game_global._string.NetError(null, "sys_err", 4);
+			return;
+		}
+		NetManage.Init().SendMsg_100_001(_on_100_001, kind);
+	}
+
 	void ButtonBuyOne(GameObject button)
 	{
-		NetManage.Init().SendMsg_100_001(_on_100_001, 3);
+		draw(3, cost_one);
 	}
 
 	void ButtonBuyTen(GameObject button)
 	{
-		NetManage.Init().SendMsg_100_001(_on_100_001, 4);
+		draw(4, cost_ten);
 	}
 	#endregion
 

@@ -85,12 +85,31 @@ public class msgbox_shop : msgbox_base
 		update_update();
 	}
 
+	// 付得起才送: 金幣 sys_err 23, 鑽石 sys_err 4, 榮譽 (err 0) "需要榮譽 n"
+	bool pay(int have, int price, int err)
+	{
+		if (have >= price)
+			return true;
+		if (err == 0)
+			UI_Msgbox.MsgBox_Text(this, null, string.Format("{0} {1}", game_global._string.UiString("228"), price));
+		else
+			game_global._string.NetError(this, "sys_err", err);
+		return false;
+	}
+
 	void buy(int index)
 	{
 		if (_type == 0)
-			NetManage.Init().SendMsg_025_002(_on_buy, new byte[] { (byte)index });
+		{
+			DataType.RStoreItem it = PlayerData.Shop_Store.ItemS[index];
+			if (pay(it.PriceKind == 0 ? PlayerData.GameGold : PlayerData.Cash, it.Price, it.PriceKind == 0 ? 23 : 4))
+				NetManage.Init().SendMsg_025_002(_on_buy, new byte[] { (byte)index });
+		}
 		else if (_type == 1)
-			NetManage.Init().SendMsg_025_011(_on_buy, new byte[] { (byte)index });
+		{
+			if (pay(PlayerData.Honor, Shop_Honor.Data(PlayerData.Shop_Honor.ItemIdS[index]).Price_Diamond, 0))
+				NetManage.Init().SendMsg_025_011(_on_buy, new byte[] { (byte)index });
+		}
 		else
 			NetManage.Init().SendMsg_065_120(_on_buy, (byte)index);
 	}
@@ -108,9 +127,9 @@ public class msgbox_shop : msgbox_base
 
 	void ButtonRefresh(GameObject button)
 	{
-		if (_type == 0)
+		if (_type == 0 && pay(PlayerData.Cash, PlayerData.FlashShop_StoreNeedCash, 4))
 			NetManage.Init().SendMsg_025_001(_on_refresh);
-		else
+		else if (_type == 1 && pay(PlayerData.Honor, PlayerData.FlashShop_HonorNeedHonor, 0))
 			NetManage.Init().SendMsg_025_010(_on_refresh);
 	}
 

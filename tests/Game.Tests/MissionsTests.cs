@@ -239,11 +239,13 @@ public class MissionsTests
         Assert.Equal(1, PlayerStore.Counter(p, 10003));
     }
 
+    // 10 honor pay for the 10-honor stone, not for the refresh (100 honor): that is not sent
     [Fact]
     public void HonorShopBuysIntoTheItemBox()
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, power: 2000);
+        p.Honor = 10;
         int stones = Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2010001).Capacity;
         Home(game);
         game.Click("Job_menu_05");
@@ -251,6 +253,10 @@ public class MissionsTests
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
         game.Click("UI_top_button_2");
         game.WaitFor("Boss Ticket");
+        game.Click("mb_007(Clone)/UI_BK_button");
+        game.WaitFor("需要榮譽 100");
+        Assert.DoesNotContain("SendMessage 25_10 ", game.Log());
+        game.Click("mb_message(Clone)/INFO_button_Y");
         game.Click("mb_007(Clone)/Scroll View/Sale_01/UI_INFO_01_button");
         Until(game, () => !game.Show().Contains("Enchant Stone\""), "bought");
         Assert.Equal(stones + 1, Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2010001).Capacity);
@@ -476,6 +482,24 @@ public class MissionsTests
         Home(game);
         game.Click("Job_menu_04");
         Assert.DoesNotContain("mb_106", game.WaitFor("角色等級 50 開放"));
+    }
+
+    // 19 diamonds and 499 gold pay neither the 20-diamond box nor the 500-gold stones: no buy is sent
+    [Fact]
+    public void GeneralStoreSendsNoBuyThePlayerCannotPay()
+    {
+        using var game = new GameClient();
+        Player(game).GameGold = 499;
+        game.Server.Players.FindByName(Account).Cash = 19;
+        Home(game);
+        game.Click("Job_menu_02");
+        game.WaitFor("Supply Box");
+        game.Click("mb_007(Clone)/Scroll View/Sale_01(Clone)[1]/UI_INFO_01_button");
+        game.WaitFor("鑽石不足");
+        game.Click("mb_message(Clone)/INFO_button_Y");
+        game.Click("mb_007(Clone)/Scroll View/Sale_01/UI_INFO_01_button");
+        game.WaitFor("金幣不足");
+        Assert.DoesNotContain("SendMessage 25_2 ", game.Log());
     }
 
     [Fact]

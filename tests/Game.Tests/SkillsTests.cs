@@ -54,6 +54,7 @@ public class SkillsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game, 30);
+        game.Server.Players.FindByName("92g_guest").Cash = 10;
         LogIn(game);
         game.Click("skill_home");
         string page = game.WaitFor("Skill View");
@@ -66,6 +67,11 @@ public class SkillsTests
         Assert.Equal(2, p.EqSkillS[0].Ind[1]);
         Assert.Contains("Blast Lv1", Between(game.Show(), "Equip View", "Skill View"));
 
+        // 10 diamonds don't pay the ten books (250): not sent; the day's free book is drawn
+        game.Click("Buy_10_button");
+        game.WaitFor("鑽石不足");
+        Assert.DoesNotContain("SendMessage 100_1 ", game.Log());
+        game.Click("mb_message(Clone)/INFO_button_Y");
         game.Click("Buy_01_button");
         Assert.Contains("Book: Blast\\n", Between(game.WaitFor("icon_INFO 2"), "mb_5011(Clone)", "UI_Skill"));
         game.Click("mb_5011(Clone)/X_BT");
