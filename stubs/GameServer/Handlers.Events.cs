@@ -117,6 +117,18 @@ namespace GameServer
             return f;
         }
 
+        // takes the price in diamonds; answers 1 (and false) when the balance can't pay it
+        static bool Pay(Session s, int price, ByteArrayBuffer reply)
+        {
+            if (s.Account.Cash < price)
+            {
+                reply.WriteByte(1);
+                return false;
+            }
+            s.Account.Cash -= price;
+            return true;
+        }
+
         // n of the item into the box: onto the same item, else into the first free slot
         static void AddItem(RNet_PlayerBaseInfo p, int id, int n)
         {
@@ -139,7 +151,7 @@ namespace GameServer
             RFlagTmpType count = Counter(p, (ushort)PlayerData.DAY_FLAG.CASH_2_GOLD);
             int step = count.EvntStatus <= 2 ? 0 : count.EvntStatus <= 9 ? 1 : count.EvntStatus <= 29 ? 2 : count.EvntStatus <= 59 ? 3 : 4;
             int gold = p.Lv * new[] { 2000, 3500, 5000, 7000, 15000 }[step];
-            s.Account.Cash -= new[] { 20, 50, 100, 200, 500 }[step];
+            if (!Pay(s, new[] { 20, 50, 100, 200, 500 }[step], reply)) return;
             p.GameGold += gold;
             count.EvntStatus++;
             PushRecords(s, 2, 5, 6);
@@ -152,8 +164,8 @@ namespace GameServer
         static void VipPack_025_020(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             Vip_Main.RData d = Vip_Main.Data(req.ReadByte());
+            if (!Pay(s, d.NeedGold, reply)) return;
             PlayerStore.SetFlag(s.Account.Player.Flag.FlagS_Infinity, (ushort)d.Flag_I);
-            s.Account.Cash -= d.NeedGold;
             PushRecords(s, 5, 6);
             reply.WriteByte(0);
             reply.WriteByte(0);
@@ -194,8 +206,8 @@ namespace GameServer
             byte id = req.ReadByte();
             Shop_Week.RData d = Shop_Week._DatasList.Find(x => x.ID == id);
             RNet_PlayerBaseInfo p = s.Account.Player;
+            if (!Pay(s, d.Cash, reply)) return;
             PlayerStore.SetFlag(p.Flag.FlagS_Infinity, (ushort)d.Falg_I);
-            s.Account.Cash -= d.Cash;
             p.GameGold += d.Gold;
             AddItem(p, d.Item.ID, d.Item.Num);
             PushRecords(s, 2, 5, 6, 11);
@@ -208,8 +220,8 @@ namespace GameServer
             byte ind = req.ReadByte();
             RNet_PlayerBaseInfo p = s.Account.Player;
             Shop_Daily.RData d = Shop_Daily.Data(p.Shop_Daily.ItemIdS[ind]);
+            if (!Pay(s, d.Price_Diamond, reply)) return;
             PlayerStore.SetFlag(p.Flag.DayFlagS_Infinity, (ushort)(50 + ind));
-            s.Account.Cash -= d.Price_Diamond;
             AddItem(p, d.Equip_ID, d.Quantity);
             PushRecords(s, 2, 5, 6, 11);
             reply.WriteByte(0);
@@ -235,8 +247,8 @@ namespace GameServer
         static void LvUpFund_070_010(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             TAE_LvUpFund d = Event<TAE_LvUpFund>(10);
+            if (!Pay(s, d.Price, reply)) return;
             PlayerStore.SetFlag(s.Account.Player.Flag.FlagS_Infinity, d.Flag_I);
-            s.Account.Cash -= d.Price;
             PushRecords(s, 5, 6);
             reply.WriteByte(0);
         }
@@ -246,8 +258,8 @@ namespace GameServer
         {
             byte id = req.ReadByte();
             TAE_BuyElit.RAE_BuyElit_Item d = Array.Find(Event<TAE_BuyElit>(11).Info, x => x.ID == id);
+            if (!Pay(s, d.Price, reply)) return;
             Counter(s.Account.Player, d.Flag_T).EvntStatus++;
-            s.Account.Cash -= d.Price;
             PushRecords(s, 5, 6);
             reply.WriteByte(0);
         }
@@ -257,8 +269,9 @@ namespace GameServer
         {
             byte no = req.ReadByte();
             Treasure_Bowl.RData d = Treasure_Bowl.Data(no);
+            if (!Pay(s, d.Price, reply)) return;
             PlayerStore.SetFlag(s.Account.Player.Flag.FlagS_Infinity, d.Flag_I);
-            s.Account.Cash += d.Min_Profit - d.Price;
+            s.Account.Cash += d.Min_Profit;
             PushRecords(s, 5, 6);
             reply.WriteByte(0);
             reply.WriteByte(no);

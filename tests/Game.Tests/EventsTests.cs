@@ -235,6 +235,19 @@ public class EventsTests
         Assert.Equal(400, game.Get("PlayerData", "Cash"));
     }
 
+    // the box sends the 10-diamond deal with 5 diamonds: the stand-in refuses it and takes nothing
+    [Fact]
+    public void ADailyDealTheDiamondsCannotPayIsRefused()
+    {
+        using GameClient game = MainScreen();
+        Player(game).Cash = 5;
+        game.Click("UI_Main(Clone)/aa View/obj(Clone)[7]");
+        game.Click("mb_1171(Clone)/UI_1171_view01/Scroll View01/Sale_01(Clone)[1]/UI_INFO_01_button");
+        for (int i = 0; i < 200 && !game.Log().Contains("RcvMsg_025_060 fail"); i++) game.Wait(0.1f);
+        Assert.Contains("RcvMsg_025_060 fail", game.Log());
+        Assert.Equal(5, Player(game).Cash);
+    }
+
     // the main screen's events: a limited pack (bought up to its count), the treasure bowl, a daily deal, and the
     // good activity that today's exchange completed
     [Fact]
