@@ -67,8 +67,9 @@ Flag ids the rows use (the server's flag arrays must reach them): FlagS_Infinity
 201-203 (titles), 301-305 (VIP), 401-403 (tutorial), 501-504 (7-day login), 601-603 (treasure bowl),
 701-707 (week shop); FlagS_Temporary 10101-10103 (achievement counters); DayFlagS_Infinity 1-4 (daily gifts),
 11 (today's VIP reward, msgbox_vip_reward), 13-14 (activities), 21-23 (PVP rewards), 31-34 (week point gifts), 35-49 (week tasks); DayFlagS_Temporary
-30020-30023 (daily missions), 30009, 30031 (activities; 30009 counts the diamonds-to-gold exchanges), 30220-30234
-(week tasks); DayFlagS_Infinity 50-55 (daily shop slots).
+30040-30043 (daily missions), 30009, 30031 (activities; 30009 counts the diamonds-to-gold exchanges), 30220-30234
+(week tasks), apart from the day counters PlayerData reads itself (30001-30024, 30100-30104, 30216);
+DayFlagS_Infinity 50-55 (daily shop slots).
 The server stand-in's events use FlagS_Infinity 611-651 and FlagS_Temporary 10201-10222.
 """
 import os
@@ -351,9 +352,9 @@ def dailymission_main():
     # 4 sets (ID, Completion, D_Flag_I, RewardID), then counted missions
     sets = b''.join(i32(n + 1) + u16(c) + u16(n + 1) + i32(n + 1) for n, c in enumerate((50, 75, 100, 150)))
     # ID, Name(30), Kind, D_Flag_T, N1, Get_N1, Explain(80)
-    rows = [(1, 'Sign in', 30020, 1, 10, 'Sign in once today.'), (4, 'Fight', 30021, 10, 20, 'Win 10 battles.'),
-            (6, 'Buy gold', 30022, 1, 10, 'Exchange diamonds for gold once.'),
-            (15, 'Enhance', 30023, 1, 20, 'Enhance equipment once.')]
+    rows = [(1, 'Sign in', 30040, 1, 10, 'Sign in once today.'), (4, 'Fight', 30041, 10, 20, 'Win 10 battles.'),
+            (6, 'Buy gold', 30042, 1, 10, 'Exchange diamonds for gold once.'),
+            (15, 'Enhance', 30043, 1, 20, 'Enhance equipment once.')]
     return sets + table([u8(i) + s(30, n) + u8(1) + u16(f) + u8(n1) + u8(g) + s(80, e) for i, n, f, n1, g, e in rows])
 
 

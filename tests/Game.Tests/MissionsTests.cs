@@ -101,13 +101,16 @@ public class MissionsTests
     {
         using var game = new GameClient();
         RNet_PlayerBaseInfo p = Player(game);
+        PlayerStore.SetCounter(p, 30022, 3);        // three special boss fights today, no gold bought
         Home(game);
         game.Click("Middle_BT02");
         Assert.Contains("Count_Label_2 \"60\"", game.WaitFor("Sign in"));
+        Lines(game.WaitFor("Exchange diamonds for gold once."),
+              "item_info_3 \"Exchange diamonds for gold once.\"", "check_button_1", "check_Label \"前往\"");
 
         game.Click("mb_109(Clone)/v1/View_1/Sprite01/obj_dayAchieve(Clone)[1]/check_button_1");
         game.WaitFor("check_Label \"已完成\"");
-        Assert.Equal(1, PlayerStore.Counter(p, 30020));
+        Assert.Equal(1, PlayerStore.Counter(p, 30040));
 
         game.Click("Gift_01_button");
         Until(game, () => Bit(p.Flag.DayFlagS_Infinity, 1), "gift 1 taken");
