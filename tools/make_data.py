@@ -325,11 +325,13 @@ def item_function():
 
 def spirit_main():
     # byte T, byte S, T rows (Rank, Exp, Money, Lv, BufS[4,2] (ID, Value)), S rows (Rank, BufS[4,2]);
-    # buffs are attributes (elit ids): fire attack/pierce, earth defence/durability, wind critical/hit, water dodge/toughness
+    # buffs are attributes (elit ids): fire attack/pierce, earth defence/durability, wind critical/hit, water dodge/toughness;
+    # a star bonus's first buff is its spirit's power (elit 301-304 are names: msgbox_mind writes the value after them)
     ids = ((201, 209), (202, 203), (204, 205), (206, 207))
-    def bufs(v): return b''.join(u16(ids[e][j]) + u16(v) for e in range(4) for j in range(2))
+    powers = ((301, 209), (302, 203), (303, 205), (304, 207))
+    def bufs(v, ids=ids): return b''.join(u16(ids[e][j]) + u16(v) for e in range(4) for j in range(2))
     ranks = [u16(r) + i32(100 * r) + i32(1000 * r) + u8(20) + bufs(r) for r in range(1, 9)]
-    stars = [u16(r) + bufs(r * 2) for r in (2, 4, 6, 8)]
+    stars = [u16(r) + bufs(r * 2, powers) for r in (2, 4, 6, 8)]
     return u8(len(ranks)) + u8(len(stars)) + b''.join(ranks) + b''.join(stars)
 
 
