@@ -70,6 +70,7 @@ public class BattleTests
             Assert.Contains("擊中 Scout, 造成", shown);              // a line of the replayed rounds
             game.WaitFor("獲得經驗 40");                              // 010_021: two Scouts, 20 each (Mob_Main EXP)
             Until(game, () => fights.Count >= 2);                     // the next fight is asked for
+            Assert.DoesNotContain("hit(Clone)", game.Show());         // the hit effects ended at their last frame
             Assert.Equal("1", fights.Asked[1]);                       // kind 1: the idle fight
             Assert.True(AccountOf(game).Player.Exp >= 40);
         }
