@@ -84,27 +84,43 @@ sealed class GameClient : IDisposable
     /// <summary>Runs frames until the screen shows the text; the screen then.</summary>
     public string WaitFor(string text, float seconds = 20)
     {
+        return Until(s => s.Contains(text), "not shown: " + text, seconds);
+    }
+
+    /// <summary>Runs frames until the screen shows all these texts at once (a box and its texts); the screen then.</summary>
+    public string WaitFor(string text, params string[] more)
+    {
+        return Until(s => s.Contains(text) && Array.TrueForAll(more, s.Contains), "not shown: " + text + " / " + string.Join(" / ", more));
+    }
+
+    /// <summary>Runs frames until the screen no longer shows the text; the screen then.</summary>
+    public string WaitGone(string text)
+    {
+        return Until(s => !s.Contains(text), "still shown: " + text);
+    }
+
+    /// <summary>Runs frames until the condition holds of the screen (or of anything else: _ => ...); the screen then.
+    /// Past the seconds it throws with what was waited for, the screen and the log.</summary>
+    public string Until(Func<string, bool> holds, string what = "", float seconds = 20)
+    {
         Stopwatch w = Stopwatch.StartNew();
         string shown;
-        while (!(shown = Show()).Contains(text))
+        while (!holds(shown = Show()))
         {
             if (w.Elapsed.TotalSeconds > seconds)
-                throw new TimeoutException("not shown: " + text + "\n" + shown + "\n" + Log());
+                throw new TimeoutException(what + "\n" + shown + "\n" + Log());
             Call("Wait", 0.1f);
         }
         return shown;
     }
 
-    /// <summary>Clicks once the path is on the screen.</summary>
+    /// <summary>Clicks once the path is on the screen, a frame after it is found there (a box's Start, which wires its
+    /// buttons, runs in the frame after the box is made).</summary>
     public void Click(string path, float seconds = 20)
     {
-        Stopwatch w = Stopwatch.StartNew();
-        string r;
-        while ((r = Run("click " + path)) != "")
-        {
-            if (w.Elapsed.TotalSeconds > seconds)
-                throw new TimeoutException(r + "\n" + Show() + "\n" + Log());
-        }
+        object[] args = { path, null };
+        MethodInfo find = _screen.GetMethod("Find", BindingFlags.Static | BindingFlags.NonPublic);
+        Until(_ => find.Invoke(null, args) != null && Call("Wait", 0f) == null && Run("click " + path) == "", "click " + path, seconds);
     }
 
     /// <summary>A static field or property of a client class, e.g. Get("PlayerData", "Nick"), or of the engine's
@@ -125,7 +141,7 @@ sealed class GameClient : IDisposable
     }
 
     /// <summary>From the login screen to the main screen: the first server; a new account makes its role
-    /// (occupation 0-2 chosen with the right arrow, then the nick).</summary>
+    /// (occupation 0-2 chosen with the right arrow, then the nick) and waits for the server's answer.</summary>
     public void LogIn(string nick = "tester", int occupation = 0)
     {
         Start();
@@ -137,8 +153,7 @@ sealed class GameClient : IDisposable
         Run("type mb_0133(Clone)/INFO_01/Talk/Control - Simple Input Field " + nick);
         Click("mb_0133(Clone)/button_01");
         Click("mb_talk(Clone)/INFO_button_Y");
-        Stopwatch w = Stopwatch.StartNew();
-        while (Show().Contains("mb_0131") && w.Elapsed.TotalSeconds < 20) Wait(0.1f);
+        Until(_ => Log().Contains("ProtocolAnalyzer 2_6 "), "the answer to the new role (002_006)");
     }
 
     public void Dispose()
