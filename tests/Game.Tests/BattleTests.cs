@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using CGEngine.Memory;
 using GameServer;
 using Xunit;
@@ -18,12 +17,7 @@ public class BattleTests
     // runs frames until the condition holds
     static void Until(GameClient game, Func<bool> done, float seconds = 20)
     {
-        Stopwatch w = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (w.Elapsed.TotalSeconds > seconds) throw new TimeoutException(game.Show() + "\n" + game.Log());
-            game.Wait(0.1f);
-        }
+        game.Until(_ => done(), "", seconds);
     }
 
     // the fight handler with a player who hits every shot for more than any mob's HP (one round, won); the kinds
@@ -131,11 +125,10 @@ public class BattleTests
                 Until(game, () => AccountOf(game).Player.Mission == 1);
                 game.WaitFor("Map_Label \"Old Bridge\"");
                 game.Click("misssion_001_001");                       // where the player is: nothing is sent
-                game.Wait(0.5f);
-                Assert.Equal(1, changes);
 
                 game.Click("mb_Map_Base(Clone)/Steel/UI_Boss_Button");
                 Until(game, () => fights.Asked.Contains("2,1,1"), 30); // the boss of area 1, mission 1
+                Assert.Equal(1, changes);                             // (a 021_005 of that click would come first)
                 game.WaitFor("P_Label \"Old Bridge\"");
             }
             finally
@@ -160,8 +153,7 @@ public class BattleTests
 
             game.Click("UI_Fight(Clone)/CHAT_BASE/map_fight");
             game.Click("mb_talk(Clone)/INFO_button_Y");
-            string shown = game.WaitFor("mb_outline(Clone)");
-            Assert.Contains("戰鬥 2 小時 0 分鐘\\n地點 Green Field", shown);   // Base_Main 301: 2 hours
+            string shown = game.WaitFor("mb_outline(Clone)", "戰鬥 2 小時 0 分鐘\\n地點 Green Field");   // Base_Main 301: 2 hours
             Assert.Matches("勝 [1-9][0-9]* 場, 敗 0 場", shown);
         }
     }

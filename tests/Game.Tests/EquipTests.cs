@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using CGEngine.Memory;
 using DataType;
 using GameServer;
@@ -43,12 +42,7 @@ public class EquipTests
 
     static void Until(GameClient game, Func<bool> done)
     {
-        Stopwatch w = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (w.Elapsed.TotalSeconds > 20) throw new TimeoutException(game.Show() + "\n" + game.Log());
-            game.Wait(0.1f);
-        }
+        game.Until(_ => done());
     }
 
     // counts the requests of a message while the action runs (the server still answers them)
@@ -80,15 +74,12 @@ public class EquipTests
     {
         using GameClient game = LogIn(out Account a);
         game.Click("goods_home");
-        string shown = game.WaitFor("UI_ICON_ALL");
-        Assert.Contains("label \"[fff100]護盾[-] LV1\"", shown);                       // the worn Shield
-        Assert.Contains("POWER \"戰力 100\"", shown);
+        game.WaitFor("label \"[fff100]護盾[-] LV1\"", "POWER \"戰力 100\"");          // the worn Shield
 
         a.Player.Fight.Power = 150;                                                     // the server's figures now
         game.Click("UI_ICON_ALL/obj_item(Clone)[1]/button");                           // no body: the bodies to wear
         game.Click("mb_003(Clone)/Scroll View/Sprite/obj_info(Clone)/INFO_button_G");  // the Light Tank (occupation 1)
-        shown = game.WaitFor("label \"[fff100]車體[-] LV1\"");
-        Assert.Contains("POWER \"戰力 150\"", shown);                                  // as 020_002's figures say
+        game.WaitFor("label \"[fff100]車體[-] LV1\"", "POWER \"戰力 150\"");          // as 020_002's figures say
         Assert.Equal(1010001, a.Player.EquipS.EQ[0].Item_ID);
         Assert.Null(Box(a, 1010001));
 
@@ -110,13 +101,10 @@ public class EquipTests
         game.Click("goods_home");
         game.Click("UI_ICON_ALL/obj_item(Clone)[3]/button");                           // the worn Shield
         game.Click("mb_icon(Clone)/icon_INFO 1/INFO_01_button");
-        string shown = game.WaitFor("mb_super(Clone)");
         // enchant level 1 of a green item: 10 (Enchent_Grow) x 12 (Enchent_Cost) / 10 stones, 100 gold a stone
-        Assert.Contains("item_info_1 \"30 / 12\"", shown);
-        Assert.Contains("item_info_2 \"需要金幣 1200\"", shown);
+        game.WaitFor("item_info_1 \"30 / 12\"", "item_info_2 \"需要金幣 1200\"");
         game.Click("mb_super(Clone)/UI_button_Y");
-        shown = game.WaitFor("item_info_2 \"+1\"");
-        Assert.Contains("item_info_1 \"30 / 24\"", shown);                             // the next level's
+        game.WaitFor("item_info_2 \"+1\"", "item_info_1 \"30 / 24\"");               // the next level's
         Assert.Equal(1, a.Player.EquipS.EQ[2].Enchent);
         game.Click("mb_super(Clone)/X_BT");
         game.WaitFor("item_name \"Shield +1\"");
@@ -134,8 +122,7 @@ public class EquipTests
         game.Click("backpack_home");
         game.Click("Scroll View1/obj_item(Clone)[2]/button");                           // the blue Lv-12 Heavy Smoke
         game.Click("mb_icon(Clone)/icon_INFO 2/INFO_02_button");
-        shown = game.WaitFor("mb_3012(Clone)");
-        Assert.Contains("item_info_6 \"需要金幣 7500\"", shown);                        // (1 + Lv 12 / 5) x 2500
+        game.WaitFor("mb_3012(Clone)", "item_info_6 \"需要金幣 7500\"");                // (1 + Lv 12 / 5) x 2500
         Assert.Equal(1, Sent(20, 5, () =>
         {
             game.Click("mb_3012(Clone)/INFO_01/INFO_button_R");
@@ -203,9 +190,8 @@ public class EquipTests
         game.Click("Scroll View1/obj_item(Clone)[1]/button");                           // the elite Banner
         game.Click("mb_icon(Clone)/icon_INFO 3/INFO_03_button 1");
         game.Click("mb_30131(Clone)/UI_button_R");                                       // the other elites: the Smoke
-        string shown = game.WaitFor("icon sprite=1060001");
         // the gold: (Lv 1 x 10)^2 for a one-star item
-        Assert.Contains("item_info_5 \"需要金幣 100\"", shown);
+        game.WaitFor("icon sprite=1060001", "item_info_5 \"需要金幣 100\"");
         game.Click("mb_30131(Clone)/UI_button_Y");
         game.WaitFor("item_info_1 \"精煉 2 星\"");
         Assert.Equal(2, Box(a, 1070001).Elit_Star);
@@ -256,9 +242,7 @@ public class EquipTests
         game.Click("UI_ToggleBT_2");
         game.Click("Scroll View1/obj_item(Clone)[3]/button");                           // Ruby I
         game.Click("mb_004(Clone)/INFO_button_1");                                       // upgrade
-        string shown = game.WaitFor("mb_30141(Clone)");
-        Assert.Contains("item_info_4 \"需要金幣 1000\"", shown);                        // Eqslot_Main level 1
-        Assert.Contains("item_info_4 (1) \"需要 Ruby I x1\"", shown);
+        game.WaitFor("item_info_4 \"需要金幣 1000\"", "item_info_4 (1) \"需要 Ruby I x1\"");   // Eqslot_Main level 1
         game.Click("mb_30141(Clone)/Black_bg02/INFO_button_Y");
         game.WaitFor("item_info_1 \"Ruby II\"");
         Assert.Equal(1, Items(a, 2050101));
@@ -288,21 +272,16 @@ public class EquipTests
     {
         using GameClient game = LogIn(out Account a);
         game.Click("backpack_home");
-        string shown = game.WaitFor("Size_Label \"背包 11/100\"");
-        Assert.Contains("icon sprite=1060011", shown);
+        game.WaitFor("Size_Label \"背包 11/100\"", "icon sprite=1060011");
 
         game.Click("UI_Backpack(Clone)/UI_button_02");
-        shown = game.WaitFor("mb_402_FitOut_Filter(Clone)");
-        Assert.Contains("info_01_Label \"煙幕 2\"", shown);
-        Assert.Contains("info_01_Label \"藍色 2 件\"", shown);
+        game.WaitFor("info_01_Label \"煙幕 2\"", "info_01_Label \"藍色 2 件\"");
         game.Click("UI_01_button8");                                                     // the Smokes
-        Until(game, () => !game.Show().Contains("icon sprite=1010001"));
-        Assert.Contains("icon sprite=1060001", game.Show());
+        game.Until(s => !s.Contains("icon sprite=1010001") && s.Contains("icon sprite=1060001"), "the Smokes only");
 
         game.Click("UI_Backpack(Clone)/UI_button_01");
         // elites (the Banner, the Heavy Smoke) are not for sale
-        shown = game.WaitFor("mb_401_Sale(Clone)");
-        Assert.Contains("info_1 \"綠色 7 件\"", shown);
+        game.WaitFor("mb_401_Sale(Clone)", "info_1 \"綠色 7 件\"");
         game.Click("Sale_03/UI_INFO_01_button");                                         // the two blue parts
         game.WaitFor("出售 2 件裝備");
         Assert.Null(Box(a, 1040001));
@@ -374,9 +353,7 @@ public class EquipTests
         using GameClient game = LogIn(out Account a);
         game.Click("backpack_home");
         game.Click("UI_Backpack(Clone)/UI_count_button");
-        string shown = game.WaitFor("mb_4041(Clone)");
-        Assert.Contains("item_name \"Sight\"", shown);
-        Assert.Contains("Info05Text \"擁有材料 1000     需要材料 100\"", shown);        // Base_Main 210 N1
+        game.WaitFor("item_name \"Sight\"", "Info05Text \"擁有材料 1000     需要材料 100\"");   // Base_Main 210 N1
         game.Click("mb_4041(Clone)/INFO_button_R");
         game.WaitFor("製作完成");
         Assert.NotNull(Box(a, 1090001));

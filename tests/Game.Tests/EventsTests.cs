@@ -46,9 +46,9 @@ public class EventsTests
     {
         using GameClient game = MainScreen();
         game.Click("UI_Main(Clone)/top_base/Coin_bsae/UI_Add_Button");
-        Assert.Contains("info_1 \"今日還可兌換 2 次\"", game.WaitFor("mb_0071(Clone)"));
+        game.WaitFor("mb_0071(Clone)", "info_1 \"今日還可兌換 2 次\"");
         game.Click("mb_0071(Clone)/button_03");
-        game.WaitFor("今日還可兌換 1 次");
+        game.WaitFor("今日還可兌換 1 次", "獲得 2000 金幣");
         Assert.Equal(7000, game.Get("PlayerData", "GameGold"));
         Assert.Equal(480, game.Get("PlayerData", "Cash"));
         Assert.Contains("獲得 2000 金幣", Part(game, "UI_Flog(Clone)"));
@@ -64,8 +64,7 @@ public class EventsTests
         game.WaitFor("今日還可兌換 0 次");
         Assert.Equal(9000, game.Get("PlayerData", "GameGold"));
         game.Click("mb_0071(Clone)/button_03");
-        Assert.Contains("今日兌換次數已用完", game.WaitFor("mb_message(Clone)"));
-        game.Wait(0.5f);
+        game.WaitFor("mb_message(Clone)", "今日兌換次數已用完");
         Assert.Equal(9000, game.Get("PlayerData", "GameGold"));
         Assert.Equal(2, Counter(Player(game), 30009));
     }
@@ -87,12 +86,9 @@ public class EventsTests
         try
         {
             game.Click("UI_Main(Clone)/top_base/Mark_bsae/UI_Add_Button");
-            string box = game.WaitFor("300 gems");
-            Assert.Contains("60 gems", box);
-            Assert.Contains("Month card", box);
+            game.WaitFor("300 gems", "60 gems", "Month card");
             game.Click("mb_0077(Clone)/Scroll View/obj_storeValue/UI_INFO_01_button");
-            game.Wait(1);
-            Assert.Contains("talderio:PurchaseCancelled", game.Log());
+            game.Until(_ => game.Log().Contains("talderio:PurchaseCancelled"), "the purchase cancelled");
             Assert.Equal(0, reports);
             Assert.Equal(500, game.Get("PlayerData", "Cash"));
         }
@@ -145,8 +141,7 @@ public class EventsTests
             Handlers.Table[(1, 21)] = old;
             bridge.GetMethod("PayNextPurchaseForTest", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { "cash_60" });
             game.Click("mb_0077(Clone)/Scroll View/obj_storeValue/UI_INFO_01_button");
-            game.Wait(1);
-            Assert.Contains("talderio:PurchaseFinished", game.Log());
+            game.Until(_ => game.Log().Split("SendMessage 1_21 ").Length == 3, "the second report");
             Assert.Equal(800, game.Get("PlayerData", "Cash"));
         }
         finally { Handlers.Table[(1, 21)] = old; }
@@ -157,7 +152,7 @@ public class EventsTests
     {
         using GameClient game = MainScreen();
         game.Click("UI_Main(Clone)/top_base/UI_Vip_button");
-        Assert.Contains("價格: 50 鑽石", game.WaitFor("VIP 1禮包"));
+        game.WaitFor("VIP 1禮包", "價格: 50 鑽石");
         game.Click("mb_012(Clone)/List_01/Button_01");
         game.WaitFor("禮包已放入背包");
         Assert.DoesNotContain("List_01", Part(game, "mb_012(Clone)"));
@@ -165,9 +160,9 @@ public class EventsTests
         game.Click("mb_012(Clone)/X_BT");
 
         game.Click("UI_Main(Clone)/aa View/obj(Clone)[6]");
-        Assert.Contains("Label \"可領取\"", game.WaitFor("mb_118(Clone)"));
+        game.WaitFor("mb_118(Clone)", "Label \"可領取\"");
         game.Click("mb_118(Clone)/Button_02");
-        game.WaitFor("獲得 1000 金幣");
+        game.WaitFor("獲得 1000 金幣", "Label \"今日已領取\"");
         Assert.Contains("Label \"今日已領取\"", Part(game, "sortCustom_1"));
         Assert.Equal(6000, game.Get("PlayerData", "GameGold"));
     }
@@ -186,7 +181,7 @@ public class EventsTests
             game.Click("mb_118(Clone)/Button_02");
             game.WaitFor("獲得 1000 金幣");
             game.Click("mb_118(Clone)/Button_02");
-            game.Wait(0.5f);
+            Assert.Contains("[fast_log] 今日已領取", game.Log());   // refused in the click
             Assert.Equal(1, claims);
             Assert.Equal(6000, game.Get("PlayerData", "GameGold"));
             // its other button goes to the top-up box
@@ -201,7 +196,7 @@ public class EventsTests
     {
         using GameClient game = MainScreen();
         game.Click("UI_Main(Clone)/aa View/obj");
-        Assert.Contains("Day_Label \"第 1 天\"", game.WaitFor("mb_10721(Clone)"));
+        game.WaitFor("mb_10721(Clone)", "Day_Label \"第 1 天\"");
         game.Click("mb_10721(Clone)/ToggleBT_1");
         game.Click("mb_10721(Clone)/View_1/check_button_3");
         game.WaitFor("已領取");
@@ -211,7 +206,7 @@ public class EventsTests
 
         game.Click("mb_10721(Clone)/ToggleBT_3");
         game.Click("mb_10721(Clone)/View_3/Source_1/Sprite01/list_INFO_1/check_button_1");
-        game.WaitFor("已購買");
+        game.WaitFor("已購買", "擁有鑽石: 490");
         Assert.Contains("擁有鑽石: 490", Part(game, "View_3"));
         Assert.Contains("尚未開放", Part(game, "list_INFO_1(Clone)[1]"));
     }
@@ -221,17 +216,14 @@ public class EventsTests
     {
         using GameClient game = MainScreen();
         game.Click("UI_Main(Clone)/Middle_menu/Middle_BT01");
-        string board = game.WaitFor("Welcome, commanders!");
-        foreach (string title in new[] { "First top-up", "VIP packs", "Month card", "Level-up gifts", "Top-up total", "Daily top-up",
-            "Level-up fund", "Limited packs", "First purchase" })
-            Assert.Contains("\"" + title + "\"", board);
+        game.WaitFor("Welcome, commanders!", Array.ConvertAll(new[] { "First top-up", "VIP packs", "Month card", "Level-up gifts",
+            "Top-up total", "Daily top-up", "Level-up fund", "Limited packs", "First purchase" }, title => "\"" + title + "\""));
         game.Click("mb_1071_1(Clone)/Scroll View_title/UI_ToggleBT_1(Clone)[7]");
         game.Click("mb_1071_1(Clone)/act_10/info_2 (1)/button_01");
-        Assert.Contains("購買成長基金需 100 鑽石", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "購買成長基金需 100 鑽石");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("購買成功");
-        game.Wait(0.5f);
-        Assert.DoesNotContain("mb_1071_1", game.Show());
+        game.WaitGone("mb_1071_1");
         Assert.Equal(400, game.Get("PlayerData", "Cash"));
     }
 
@@ -266,7 +258,7 @@ public class EventsTests
         game.WaitFor("info_01_Label \"已購買\"");
         Assert.Equal(435, game.Get("PlayerData", "Cash"));
         game.Click("mb_1171(Clone)/UI_1171_topbutton/UI_ToggleBT_2");
-        Assert.Contains("進度 1/1", game.WaitFor("check_Label \"領取\""));
+        game.WaitFor("check_Label \"領取\"", "進度 1/1");
         game.Click("mb_1171(Clone)/UI_1171_view02/view02/obj_career_1/check_button_1");
         game.WaitFor("獲得 10 鑽石");
         Assert.Equal(445, game.Get("PlayerData", "Cash"));

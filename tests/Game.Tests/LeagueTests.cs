@@ -37,7 +37,7 @@ public class LeagueTests
     // a player in a league: the client asks for it after the player record (065_060); the league button waits for it
     static void LeagueLoaded(GameClient game)
     {
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        game.Until(_ => game.Get("PlayerData", "BrigadeInfo") != null, "the league (065_060)");
     }
 
     static League Wolves(Server server)
@@ -62,11 +62,10 @@ public class LeagueTests
         Assert.Equal(1001, a.Player.BrigadeID);
 
         OpenLeague(game);
-        Assert.Contains("title_Label \"Wolves\"", game.WaitFor("info_1 \"guest\""));
+        game.WaitFor("info_1 \"guest\"", "title_Label \"Wolves\"");
         game.Click("mb_1052(Clone)/button_02");
         game.Click("mb_talk(Clone)/INFO_button_Y");
-        game.Wait(0.5f);
-        Assert.DoesNotContain("mb_1052", game.Show());
+        game.WaitGone("mb_1052");
         Assert.Equal(0, a.Player.BrigadeID);
         Assert.DoesNotContain(Wolves(game.Server).Members, m => m.Account == a);
 
@@ -104,12 +103,12 @@ public class LeagueTests
         game.WaitFor("info_1 \"guest\"");
         // the league ranking (001_220 kind 7)
         game.Click("mb_1052(Clone)/button_01");
-        Assert.Contains("item_info_2 \"團長 guest\"", game.WaitFor("item_info_1 \"Wolves\""));
+        game.WaitFor("item_info_1 \"Wolves\"", "item_info_2 \"團長 guest\"");
         game.Click("mb_008(Clone)/X_BT");
 
         // check in once a day
         game.Click("mb_1052(Clone)/BT_S/button_01");
-        for (int i = 0; i < 50 && !game.Log().Contains("ProtocolAnalyzer 65_50"); i++) game.Wait(0.1f);
+        game.Until(_ => game.Log().Contains("ProtocolAnalyzer 65_50"), "the check-in answered");
         Assert.Equal(1 << Handlers.FLAG_DAY_CHECKIN, a.Player.Flag.DayFlagS_Infinity[0] & (1 << Handlers.FLAG_DAY_CHECKIN));
         game.Click("mb_1052(Clone)/BT_S/button_01");
         game.WaitFor("今日已簽到");
@@ -145,11 +144,11 @@ public class LeagueTests
         game.Click("mb_10526(Clone)/BLACK_INFO_2/button_01");
         game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Tanks roll out at eight");
         game.Click("mb_006(Clone)/Check_button");
-        Assert.Contains("Tanks roll out at eight", game.WaitFor("公告已更新"));
+        game.WaitFor("公告已更新", "Tanks roll out at eight");
         Assert.Equal("Tanks roll out at eight", w.Info.Bulletin);
         // the school a level up
         game.Click("mb_10526(Clone)/Down_info_1/button_03");
-        Assert.Contains("info_1 \"LV2 學院\"", game.WaitFor("升級成功"));
+        game.WaitFor("升級成功", "info_1 \"LV2 學院\"");
 
         // members: promote Paw, kick Tail, Paw back to member, Wolf in the hegemony line-up
         game.Click("mb_10526(Clone)/button_01");
@@ -157,22 +156,20 @@ public class LeagueTests
         game.Click(list + "obj_lengue_d(Clone)[3]");
         game.Click("mb_10527(Clone)/button_01");
         game.WaitFor("已升為副團長");
-        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 1; i++) game.Wait(0.1f);
+        game.Until(_ => w.Members[2].Info.Rank == 1, "Paw promoted");
         Assert.Equal(1, w.Members.Single(m => m.Info.Nick == "Paw").Info.Rank);
         game.Click(list + "obj_lengue_d(Clone)[4]");
         game.Click("mb_10527(Clone)/button_02");
-        Assert.Contains("確定將 Tail 踢出軍團?", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "確定將 Tail 踢出軍團?");
         game.Click("mb_talk(Clone)/INFO_button_Y");
-        for (int i = 0; i < 50 && game.Show().Contains("\"Tail\""); i++) game.Wait(0.1f);
-        Assert.DoesNotContain("\"Tail\"", game.Show());
+        game.WaitGone("\"Tail\"");
         Assert.DoesNotContain(w.Members, m => m.Info.Nick == "Tail");
         game.Click(list + "obj_lengue_d(Clone)[3]");
         game.Click("mb_10527(Clone)/button_02");
-        Assert.Contains("確定將 Paw 降為成員?", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "確定將 Paw 降為成員?");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("已降為成員");
-        for (int i = 0; i < 50 && w.Members[2].Info.Rank != 0; i++) game.Wait(0.1f);
-        Assert.Equal(0, w.Members[2].Info.Rank);
+        game.Until(_ => w.Members[2].Info.Rank == 0, "Paw back to member");
         game.Click(list + "obj_lengue_d(Clone)[1]");
         game.Click("mb_10527(Clone)/button_03");
         game.WaitFor("info_7 \"出戰\"");
@@ -205,30 +202,24 @@ public class LeagueTests
             LeagueLoaded(game);
             OpenLeague(game);
             game.Click("mb_1052(Clone)/Down_info_1/button_03");
-            string box = game.WaitFor("Label_02 \"Iron Boss\"");
-            Assert.Contains("Label_01 \"要塞 第 1 關\"", box);
-            Assert.Contains("info_2 \"Wolves\"", box);
-            Assert.Contains("今日剩餘攻擊次數: 3", box);
+            game.WaitFor("Label_02 \"Iron Boss\"", "Label_01 \"要塞 第 1 關\"", "info_2 \"Wolves\"", "今日剩餘攻擊次數: 3");
 
             game.Click("mb_10521(Clone)/UI_count_button 1");
-            string rank = game.WaitFor("item_info_1 \"Wolf\"");
-            Assert.Contains("我的排名: 5", rank);
+            string rank = game.WaitFor("item_info_1 \"Wolf\"", "item_info_1 \"Fang\"", "我的排名: 5");
             Assert.True(rank.IndexOf("\"Wolf\"") < rank.IndexOf("\"Fang\""));
             game.Click("mb_008(Clone)/X_BT");
 
             game.Click("mb_10521(Clone)/View01/UI_count_button 3");
-            for (int i = 0; i < 200 && !fights.Contains("6 False"); i++) game.Wait(0.1f);
-            Assert.Contains("6 False", fights);
+            game.Until(_ => fights.Contains("6 False") && w.Boss.PveMap_Lv == 2, "the boss's level 1 beaten");
             Assert.DoesNotContain("mb_1052", game.Show());
-            Assert.Equal(2, w.Boss.PveMap_Lv);
             Assert.Equal(2000, w.Members.Single(m => m.Account == a).BossDamage);
             game.WaitFor("戰鬥勝利", 30);
 
             OpenLeague(game);
             game.Click("mb_1052(Clone)/Down_info_1/button_03");
-            Assert.Contains("今日剩餘攻擊次數: 2", game.WaitFor("要塞 第 2 關"));
+            game.WaitFor("要塞 第 2 關", "今日剩餘攻擊次數: 2");
             game.Click("mb_10521(Clone)/UI_count_button 1");
-            Assert.Contains("我的排名: 1", game.WaitFor("傷害: 2000"));
+            game.WaitFor("傷害: 2000", "我的排名: 1");
         }
         finally { Handlers.Table[(10, 20)] = battle; }
     }
@@ -248,13 +239,12 @@ public class LeagueTests
         game.Click("mb_1052(Clone)/Down_info_1/button_03");
         game.WaitFor("今日剩餘攻擊次數: 0");
         game.Click("mb_10521(Clone)/View01/UI_count_button 3");
-        Assert.Contains("第 1 次購買攻擊次數需 30 鑽石", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "第 1 次購買攻擊次數需 30 鑽石");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("鑽石不足");
         Assert.DoesNotContain("SendMessage 100_1", game.Log());
 
         PushCash(game, a, 100);
-        game.Wait(0.5f);
         game.Click("mb_10521(Clone)/View01/UI_count_button 3");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("今日剩餘攻擊次數: 1");
@@ -276,7 +266,7 @@ public class LeagueTests
 
         OpenLeague(game);
         game.Click("mb_1052(Clone)/Down_info_2/button_03");
-        Assert.Contains("目前階段: 報名中", game.WaitFor("軍團尚未報名"));
+        game.WaitFor("軍團尚未報名", "目前階段: 報名中");
         // the hour of the rounds (20:00-21:00, Tuesday to Saturday): no sign-up or inspiration
         DateTime now = DateTime.Now;
         if (now.Hour == 20 && (int)now.DayOfWeek > 1)
@@ -289,7 +279,7 @@ public class LeagueTests
         Assert.True(w.Hegemony.IsSignUp);
         game.WaitFor("Join_Label \"鼓舞\"");
         game.Click("mb_10522(Clone)/Join_button");
-        Assert.Contains("鼓舞: 生命 +1%", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "鼓舞: 生命 +1%");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         game.WaitFor("鼓舞: 生命 +1% 傷害 +0%");
         Assert.Equal(1, w.Hegemony.InspireMaxHP);
@@ -299,13 +289,9 @@ public class LeagueTests
         w.Hegemony.IsOpen = false;
         game.Click("mb_1052(Clone)/Down_info_2/button_03");
         game.Click("mb_10522(Clone)/Save_button_1");
-        string report = game.WaitFor("Team_Label_2 \"Bears\"");
-        Assert.Contains("Team_Label_1 \"Wolves (鼓舞 2 次)\"", report);
-        Assert.Contains("Info_title \"軍團爭霸\"", report);
+        game.WaitFor("Team_Label_2 \"Bears\"", "Team_Label_1 \"Wolves (鼓舞 2 次)\"", "Info_title \"軍團爭霸\"");
         game.Click("mb_010(Clone)/Scroll_View/list/obj_vs(Clone)/UI_INFO_01_button");
-        string members = game.WaitFor("Name_Label \"Bears Chief\"");
-        Assert.Contains("Name_Label \"Wolf\"", members);
-        Assert.Contains("N_Label_1 \"擊殺 3\"", members);
+        game.WaitFor("Name_Label \"Bears Chief\"", "Name_Label \"Wolf\"", "N_Label_1 \"擊殺 3\"");
     }
 
     [Fact]
@@ -331,7 +317,6 @@ public class LeagueTests
         game.WaitFor("鑽石不足");
         game.Click("mb_message(Clone)/INFO_button_Y");
         PushCash(game, a, 500);
-        game.Wait(0.5f);
         game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field Tigers Two");
         game.Click("mb_005(Clone)/Check_button");
         game.WaitFor("名稱最多 6 個字");
@@ -425,15 +410,13 @@ public class LeagueTests
         leader.Click("mb_10526(Clone)/button_01");
         leader.Click("mb_10527(Clone)/INFO_01/Scroll View_1/Sprite/obj_lengue_d(Clone)[2]");
         leader.Click("mb_10527(Clone)/button_02");
-        Assert.Contains("friend", leader.WaitFor("mb_talk(Clone)"));
+        leader.WaitFor("mb_talk(Clone)", "確定將 friend 踢出軍團?");
         leader.Click("mb_talk(Clone)/INFO_button_Y");
-        for (int i = 0; i < 50 && b.Player.BrigadeID != 0; i++) leader.Wait(0.1f);
+        leader.Until(_ => b.Player.BrigadeID == 0, "friend kicked");
 
-        kicked.Wait(0.5f);
-        Assert.Equal(0, kicked.Get("PlayerData", "BrigadeID"));
+        kicked.Until(_ => 0.Equals(kicked.Get("PlayerData", "BrigadeID")), "told of the kick");
         OpenLeague(kicked);
-        kicked.WaitFor("info_1 \"Wolves\"");
-        Assert.Contains("info_1 \"Tigers\"", kicked.Show());
+        kicked.WaitFor("info_1 \"Wolves\"", "info_1 \"Tigers\"");
     }
 
     // diamonds (001_100 kind 5)
@@ -443,5 +426,6 @@ public class LeagueTests
         b.WriteByte(5); b.WriteInt(cash); b.WriteByte(a.Player.VIP); b.WriteInt(a.Player.TRealCash);
         for (int i = 0; i < 3; i++) b.WriteDateTime(DateTime.Now);
         game.Server.Push(a.GUID, 1, 100, b.ReadAllData());
+        game.Until(_ => cash.Equals(game.Get("PlayerData", "Cash")), "the client's diamonds " + cash);
     }
 }

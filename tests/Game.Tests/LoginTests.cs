@@ -11,16 +11,14 @@ public class LoginTests
     {
         using var game = new GameClient();
         game.LogIn("tester", 1);
-        Assert.DoesNotContain("UI_Login(Clone)", game.WaitFor("UI_Menu(Clone)"));
+        game.WaitGone("UI_Login(Clone)");
         Assert.Equal("tester", game.Get("PlayerData", "Nick"));
         Assert.Equal((byte)2, game.Get("PlayerData", "Occupation"));
 
         using var again = new GameClient(server: game.Server);
         again.Start();
         again.Click("UI_INFO_01_button");
-        string shown = again.WaitFor("UI_Menu(Clone)");
-        again.Wait(0.5f);
-        Assert.DoesNotContain("mb_0131", again.Show());
+        Assert.DoesNotContain("mb_0131", again.WaitFor("UI_Menu(Clone)"));   // made with the page (Main.StartLoadData)
         Assert.Equal("tester", again.Get("PlayerData", "Nick"));
     }
 
@@ -66,7 +64,7 @@ public class LoginTests
         try
         {
             game.LogIn("tester");
-            game.Wait(1);
+            game.Until(_ => game.Log().Contains("PreUnPackProc fail 2 2_6") && session.Account.Session == null, "002_006 refused, the connection closed");
             Assert.Equal("", game.Get("PlayerData", "Nick") ?? "");
             Assert.False(game.Server.Push(session.Account.GUID, 1, 101, new byte[0]));
         }

@@ -30,18 +30,14 @@ public class MainScreenTests
         LogIn(game);
         Assert.DoesNotContain("UI_Main(Clone)", game.WaitFor("UI_Fight(Clone)"));
         game.Click("menu_home");
-        string shown = game.WaitFor("UI_Main(Clone)");
+        string shown = game.WaitFor("UI_Main(Clone)", "Label \"tester\"", "Label \"LV 1\"", "Label \"5000\"", "info_01_Label \"VIP1\"");
         Assert.DoesNotContain("UI_Fight(Clone)", shown);
-        Assert.Contains("Label \"tester\"", shown);
-        Assert.Contains("Label \"LV 1\"", shown);
-        Assert.Contains("Label \"5000\"", shown);
-        Assert.Contains("info_01_Label \"VIP1\"", shown);
 
         game.Click("skill_home");
-        Assert.Contains("技能 Lv5 開放", game.WaitFor("mb_message(Clone)"));
+        game.WaitFor("mb_message(Clone)", "技能 Lv5 開放");
         game.Click("mb_message(Clone)/INFO_button_Y");
         game.Click("soldier_home");
-        Assert.Contains("傭兵 Lv15 開放", game.WaitFor("mb_message(Clone)"));
+        game.WaitFor("mb_message(Clone)", "傭兵 Lv15 開放");
         game.Click("mb_message(Clone)/INFO_button_Y");
         Assert.Contains("UI_Main(Clone)", game.Show());
         game.Click("goods_home");
@@ -53,7 +49,7 @@ public class MainScreenTests
         Account me = Me(game);
         me.Player.Lv = 15;
         Handlers.PushValues(me, 3);
-        Assert.Contains("skill_home\n      s_tip", game.WaitFor("技能已開放"));
+        game.WaitFor("技能已開放", "skill_home\n      s_tip");
         game.Click("skill_home");
         Assert.DoesNotContain("UI_Backpack(Clone)", game.WaitFor("UI_Skill(Clone)"));
         game.Click("soldier_home");
@@ -79,7 +75,7 @@ public class MainScreenTests
         me.Player.GameGold = 12345;
         me.Cash = 77;
         Handlers.PushValues(me, 2, 5);
-        Assert.Contains("Label \"77\"", game.WaitFor("Label \"12345\""));
+        game.WaitFor("Label \"12345\"", "Label \"77\"");
 
         Handlers.PushNewMail(game.Server, me);
         game.WaitFor("Middle_BT03\n        new");
@@ -106,28 +102,25 @@ public class MainScreenTests
         game.Click("obj_teach(Clone)/mb_015/Next_button");
         game.WaitFor("先到主頁看看吧.");
         game.Click("obj_teach(Clone)/mb_015/Next_button");
-        string shown = game.WaitFor("NEW_Hand");
-        Assert.Contains("menu_home\n      tip", shown);
-        game.Wait(0.5f);
+        game.WaitFor("NEW_Hand", "menu_home\n      tip");
+        game.Wait(0.5f);                                    // it stays until the click (a pause on purpose)
         Assert.Contains("NEW_Hand", game.Show());
 
         game.Click("menu_home");
-        shown = game.WaitFor("獲得教學獎勵");
-        Assert.Contains("Label \"6000\"", shown);
-        Assert.DoesNotContain("obj_teach", shown);
+        game.WaitFor("獲得教學獎勵", "Label \"6000\"");
+        game.WaitGone("obj_teach");
         Account me = Me(game);
-        game.Wait(0.5f);
         Assert.True(Flag(me, 401));
-        Assert.True(Flag(me, 410));
+        game.Until(_ => Flag(me, 410), "flag 410 (005_005)");
         Assert.Contains("<t1 count=\"1\"/>", Encoding.UTF8.GetString(me.Teach));
         string save = Path.Combine(game.SaveDir, "save_1_" + me.GUID + ".xml");
         Assert.True(File.Exists(save));
 
         using var again = new GameClient(server: game.Server);
         LogIn(again);
-        again.WaitFor("UI_Fight(Clone)");
-        again.Wait(1);
-        Assert.DoesNotContain("obj_teach", again.Show());
+        // UI_Menu's first update makes the tutorial (game_global._teach) and opens the battle page, where it would start
+        again.Until(_ => again.Get("game_global", "_teach") != null, "the tutorial read (UI_Menu.update_outline_fight)");
+        Assert.DoesNotContain("obj_teach", again.WaitFor("UI_Fight(Clone)"));
     }
 
     // a reward the account has had (its flag set) is refused: the client says so, ends the tutorial, and nothing is given
@@ -143,10 +136,9 @@ public class MainScreenTests
         game.Click("obj_teach(Clone)/mb_015/Next_button");
         game.WaitFor("NEW_Hand");
         game.Click("menu_home");
-        string shown = game.WaitFor("教學獎勵領取失敗, errCode=2");
-        Assert.Contains("Label \"5000\"", shown);
-        Assert.DoesNotContain("obj_teach", shown);
-        game.Wait(0.5f);
+        game.WaitFor("教學獎勵領取失敗, errCode=2", "Label \"5000\"");
+        game.WaitGone("obj_teach");
+        Assert.DoesNotContain(" 5_5 ", game.Log());              // no 005_005 sent or queued (it would be, in that frame)
         Assert.False(Flag(me, 410));
         Assert.Equal(5000, me.Player.GameGold);
     }
@@ -160,7 +152,7 @@ public class MainScreenTests
         game.Click("menu_home");
         game.Click("Middle_BT07");
         game.Click("More_BT02");
-        Assert.Contains("BLACK_SALEBASE\n            Control - Simple Checkbox [x]", game.WaitFor("mb_1143(Clone)"));
+        game.WaitFor("mb_1143(Clone)", "BLACK_SALEBASE\n            Control - Simple Checkbox [x]");
         game.Click("mb_1143(Clone)/BLACK_SALEBASE/Control - Simple Checkbox");
         game.Click("mb_1143(Clone)/Save_button");
         Assert.DoesNotContain("mb_1143", game.WaitFor("mb_114(Clone)"));
@@ -183,9 +175,7 @@ public class MainScreenTests
         again.Click("menu_home");
         again.Click("Middle_BT07");
         again.Click("More_BT02");
-        string shown = again.WaitFor("mb_1143(Clone)");
-        Assert.Contains("BLACK_SALEBASE\n            Control - Simple Checkbox [ ]", shown);
-        Assert.Contains("BLACK_SALEBASE 1\n            Control - Simple Checkbox [x]", shown);
+        again.WaitFor("mb_1143(Clone)", "BLACK_SALEBASE\n            Control - Simple Checkbox [ ]", "BLACK_SALEBASE 1\n            Control - Simple Checkbox [x]");
         Assert.False((bool)again.Get("game_global", "_opt_sound_bgm"));
     }
 }

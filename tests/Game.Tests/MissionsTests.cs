@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using CGEngine.Memory;
@@ -55,17 +54,12 @@ public class MissionsTests
         b.WriteInt(100);
         for (int i = 0; i < 3; i++) b.WriteDateTime(DateTime.MinValue);
         game.Server.Push(game.Server.Players.FindByName(Account).GUID, 1, 100, b.ReadAllData());
-        game.Wait(0.3f);
+        game.Until(_ => cash.Equals(game.Get("PlayerData", "Cash")), "the client's diamonds " + cash);
     }
 
     static void Until(GameClient game, Func<bool> done, string what)
     {
-        Stopwatch w = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (w.Elapsed.TotalSeconds > 20) throw new TimeoutException(what + "\n" + game.Show() + "\n" + game.Log());
-            game.Wait(0.1f);
-        }
+        game.Until(_ => done(), what);
     }
 
     // counts the requests of a message the client sends (the real handler still answers)
@@ -103,7 +97,7 @@ public class MissionsTests
         RNet_PlayerBaseInfo p = Player(game);
         Home(game);
         game.Click("Middle_BT02");
-        Assert.Contains("Count_Label_2 \"60\"", game.WaitFor("Sign in"));
+        game.WaitFor("Sign in", "Count_Label_2 \"60\"");
 
         game.Click("mb_109(Clone)/v1/View_1/Sprite01/obj_dayAchieve(Clone)[1]/check_button_1");
         game.WaitFor("check_Label \"已完成\"");
@@ -111,10 +105,10 @@ public class MissionsTests
 
         game.Click("Gift_01_button");
         Until(game, () => Bit(p.Flag.DayFlagS_Infinity, 1), "gift 1 taken");
-        Lines(game.Show(), "Gift_01_button", "Sprite", "ok_check");
+        Lines(game.WaitFor("ok_check"), "Gift_01_button", "Sprite", "ok_check");
 
         game.Click("ToggleBT_2");
-        Assert.Contains("check_Label \"領取\"", game.WaitFor("Rookie"));
+        game.WaitFor("Rookie", "check_Label \"領取\"");
         game.Click("mb_109(Clone)/v2/Source_2/Sprite01/obj_career(Clone)[1]/check_button_1");
         Until(game, () => !game.Show().Contains("Rookie"), "achievement 1 gone");
         Assert.True(Bit(p.Flag.FlagS_Infinity, 101));
@@ -135,7 +129,7 @@ public class MissionsTests
             Home(game);
             game.Click("Middle_BT02");
             game.Click("Gift_01_button (1)");
-            Assert.Contains("今日活躍度達到 75", game.WaitFor("活躍度不足"));
+            game.WaitFor("活躍度不足", "今日活躍度達到 75");
             Assert.Equal(0, sent[0]);
         }
         finally { Restore(5, 2, h); }
@@ -166,9 +160,7 @@ public class MissionsTests
         game.Click("Job_menu_05");
         game.WaitFor("Label_1 \"排名 6\"");
         game.Click("mb_101(Clone)/Sprite/INFO_1/UI_count_button");
-        string ladder = game.WaitFor("Rookie Max");
-        Lines(ladder, "item_info_1 \"Iron Duke\"", "item_info_2 \"排名 1\"");
-        Assert.Contains("info_1 \"剩餘挑戰次數: 5\"", ladder);
+        Lines(game.WaitFor("Rookie Max", "info_1 \"剩餘挑戰次數: 5\""), "item_info_1 \"Iron Duke\"", "item_info_2 \"排名 1\"");
 
         game.Click("UI_top_button_1");
         game.WaitFor("積分100: 可領取");
@@ -307,17 +299,16 @@ public class MissionsTests
             game.Click("mb_talk(Clone)/INFO_button_Y");
             game.WaitFor("Save_Label \"隊伍成員\"");
             game.Click("mb_1013(Clone)/button_01");
-            Assert.Contains("tester[fff100](隊長)[-]\\n戰力 2000", game.WaitFor("人數 1/10"));
+            game.WaitFor("人數 1/10", "tester[fff100](隊長)[-]\\n戰力 2000");
 
             AsOtherPlayer(game.Server, "Rival", 55, 20);
             game.Click("mb_10131(Clone)/UI_count_button");
-            string members = game.WaitFor("人數 2/10");
-            Assert.Contains("Rival\\n戰力 100", members);
+            game.WaitFor("人數 2/10", "Rival\\n戰力 100");
 
             game.Click("mb_10131(Clone)/scroll_view/obj_mumber(Clone)[2]/UI_count_button (4)");
             game.WaitFor("踢出成員需花費20鑽石");
             game.Click("mb_talk(Clone)/INFO_button_Y");
-            Assert.DoesNotContain("Rival", game.WaitFor("人數 1/10"));
+            game.Until(s => s.Contains("人數 1/10") && !s.Contains("Rival"), "Rival kicked");
         }
         finally { Restore(1, 1, login); }
     }
@@ -333,9 +324,7 @@ public class MissionsTests
             Home(game);
             game.Click("Job_menu_05");
             game.Click("mb_101(Clone)/Sprite/INFO_2/UI_count_button");
-            string shown = game.WaitFor("info_3 \"非報名時間\"");
-            Assert.DoesNotContain("Save_Label", shown);
-            Assert.Contains("info_2 \"報名已截止\"", shown);
+            Assert.DoesNotContain("Save_Label", game.WaitFor("info_3 \"非報名時間\"", "info_2 \"報名已截止\""));
         }
         finally { Restore(1, 1, login); }
     }
@@ -359,13 +348,11 @@ public class MissionsTests
         p.Confidential_LastStage = 2;
         Home(game);
         game.Click("Job_menu_06");
-        Assert.Contains("Label_01 \"關卡: 1-3\"", game.WaitFor("mb_102"));
+        game.WaitFor("mb_102", "Label_01 \"關卡: 1-3\"");
         game.Click("mb_102(Clone)/INFO_list_02/UI_count_button 2");
         game.WaitFor("VIP免費掃蕩");
         game.Click("mb_talk(Clone)/INFO_button_Y");
-        string done = game.WaitFor("掃蕩結果");
-        Assert.Contains("[普通] Scout\\n勝利", done);
-        Assert.Contains("[普通] Raider\\n勝利", done);
+        game.WaitFor("掃蕩結果", "[普通] Scout\\n勝利", "[普通] Raider\\n勝利");
         Assert.Equal(1, PlayerStore.Counter(p, 30100));
         Assert.Equal(1, PlayerStore.Counter(p, 30101));
         Assert.Equal(0, PlayerStore.Counter(p, 30102));
@@ -416,10 +403,7 @@ public class MissionsTests
         Home(game);
         Diamonds(game, 500);
         game.Click("Job_menu_04");
-        string boss = game.WaitFor("首領: Sand Boss");
-        Assert.Contains("Label_01 \"第1關\"", boss);
-        Assert.Contains("剩餘挑戰次數: 3", boss);
-        Assert.Contains("pic_0 sprite=1001", boss);
+        game.WaitFor("首領: Sand Boss", "Label_01 \"第1關\"", "剩餘挑戰次數: 3", "pic_0 sprite=1001");
         game.Click("mb_106(Clone)/View01/UI_count_button 3");
         game.WaitFor("花費200鑽石重置首領技能");
         game.Click("mb_talk(Clone)/INFO_button_Y");
@@ -430,7 +414,7 @@ public class MissionsTests
 
         // the special bosses' ranking (001_220 kind 6)
         game.Click("mb_106(Clone)/View01/UI_count_button 1");
-        Lines(game.WaitFor("mb_008"), "02 \"NO. 1\"", "LV \"LV 50\"", "item_info_1 \"tester\"", "item_info_2 \"關卡.1\"");
+        Lines(game.WaitFor("mb_008", "item_info_2 \"關卡.1\""), "02 \"NO. 1\"", "LV \"LV 50\"", "item_info_1 \"tester\"", "item_info_2 \"關卡.1\"");
     }
 
     // no attack left today: one is bought (100_001 kind 32)
@@ -465,7 +449,7 @@ public class MissionsTests
         Fought(game, "Lv18 Sand Boss");
         Assert.Equal(1, PlayerStore.Counter(p, 30022));
         game.Click("Job_menu_04");
-        Assert.Contains("剩餘挑戰次數: 2", game.WaitFor("第2關"));
+        game.WaitFor("第2關", "剩餘挑戰次數: 2");
     }
 
     [Fact]
@@ -486,7 +470,7 @@ public class MissionsTests
         int boxes = Array.Find(p.ItemData.ItemBox, x => x.Item_ID == 2020001).Capacity;
         Home(game);
         game.Click("Job_menu_02");
-        string store = game.WaitFor("Supply Box");
+        string store = game.WaitFor("Supply Box", "money_info_1 \"500\"", "money_info_1 \"20\"");
         Lines(store, "money_info_1 \"500\"", "GOLD");
         Lines(store, "money_info_1 \"20\"", "mark");
         game.Click("mb_007(Clone)/Scroll View/Sale_01(Clone)[1]/UI_INFO_01_button");
@@ -500,11 +484,7 @@ public class MissionsTests
         {
             game.Click("mb_007(Clone)/UI_BK_button");
             Until(game, () => refreshed[0] == 1, "refreshed");
-            game.Wait(0.5f);
-            string after = game.Show();
-            Assert.Contains("Enchant Stone", after);
-            Assert.Contains("Boss Ticket", after);
-            Assert.DoesNotContain("Supply Box", after);
+            game.Until(s => s.Contains("Enchant Stone") && s.Contains("Boss Ticket") && !s.Contains("Supply Box"), "the new goods");
         }
         finally { Restore(25, 1, h); }
     }

@@ -56,22 +56,19 @@ public class SkillsTests
         RNet_PlayerBaseInfo p = Player(game, 30);
         LogIn(game);
         game.Click("skill_home");
-        string page = game.WaitFor("Skill View");
-        Assert.Contains("Blast Lv1", page);
-        Assert.Contains("Lv15 開放", page);
+        game.WaitFor("Skill View", "Blast Lv1", "Lv15 開放");
 
         // Blast (learnt skill 2) goes to the first free place of set 0
         game.Click("Skill View/Grid/obj_skillset(Clone)[2]/Button_01");
-        game.Wait(0.5f);
+        game.Until(s => Between(s, "Equip View", "Skill View").Contains("Blast Lv1"), "Blast in set 0 (030_001 answered)");
         Assert.Equal(2, p.EqSkillS[0].Ind[1]);
-        Assert.Contains("Blast Lv1", Between(game.Show(), "Equip View", "Skill View"));
 
         game.Click("Buy_01_button");
-        Assert.Contains("Book: Blast\\n", Between(game.WaitFor("icon_INFO 2"), "mb_5011(Clone)", "UI_Skill"));
+        In(game, "mb_5011(Clone)", "Book: Blast\\n");
         game.Click("mb_5011(Clone)/X_BT");
 
         game.Click("Merge View/Grid/obj_merge/Action_button");
-        Assert.Contains("Book: Blast II\\n", Between(game.WaitFor("icon_INFO 2"), "mb_5011(Clone)", "UI_Skill"));
+        In(game, "mb_5011(Clone)", "Book: Blast II\\n");
         Assert.Contains(p.ItemData.ItemBox, i => i.Item_ID == 2101002);
     }
 
@@ -100,16 +97,14 @@ public class SkillsTests
         Assert.DoesNotContain(p.ItemData.EquipBox, e => e.Item_ID == 1010001);
         game.Click("UI_Mercenary(Clone)/obj_item(Clone)[1]/button");
         game.Click("mb_icon(Clone)/INFO_button_R");
-        game.Wait(0.5f);
+        game.Until(_ => !In(game, "UI_Mercenary(Clone)", "Anna").Contains("icon sprite=1010001"), "the body taken off");
         Assert.Equal(0, anna.EquipS.EQ[0].Item_ID);
-        Assert.DoesNotContain("icon sprite=1010001", In(game, "UI_Mercenary(Clone)", "Anna"));
 
         game.Click("G_base02/skill 1/pic_1");
         game.Click("mb_602(Clone)/Skill_INFO/Scroll View/Sprite02/obj_skillset(Clone)[1]/Button_01");
         In(game, "mb_602(Clone)", "Button_01 sprite=lock_BT");
         game.Click("mb_602(Clone)/Button_Y");
-        game.Wait(0.5f);
-        Assert.Equal(1, anna.SkillS.Skill[0].Lock);
+        game.Until(_ => anna.SkillS.Skill[0].Lock == 1, "skill 1 locked");
         Assert.Equal(0, anna.SkillS.Skill[1].Lock);
         game.Click("mb_602(Clone)/X_BT");
 
@@ -201,8 +196,7 @@ public class SkillsTests
         Assert.Equal(2, Regex.Matches(page, "Chain").Count);
 
         game.Click("obj_girl(Clone)[5]/G01");
-        game.Click("G_base02/skill 3/pic_1");
-        game.Wait(0.3f);
+        game.Click("G_base02/skill 3/pic_1");                // (both refused in the click)
         Assert.Contains("LV:30 Anna", game.Show());
         Assert.DoesNotContain("mb_602", game.Show());
 
@@ -241,7 +235,7 @@ public class SkillsTests
         In(game, "mb_1161(Clone)", "Snow Skin");
 
         game.Click(list + "list_INFO_1/check_button_2");
-        Assert.Contains("花費 10 碎片, 1000 金幣", game.WaitFor("mb_talk(Clone)"));
+        game.WaitFor("mb_talk(Clone)", "花費 10 碎片, 1000 金幣");
         game.Click("mb_talk(Clone)/INFO_button_Y");
         In(game, "mb_1161(Clone)", "穿上");
         Assert.Equal(1, p.FashionStar[0]);

@@ -52,19 +52,16 @@ public class SocialTests
     {
         using GameClient game = Enter();
         game.Click("Middle_BT03");
-        game.WaitFor("郵件 4 封");
-        Assert.Contains("Welcome to the front, commander.", game.Show());
+        game.WaitFor("郵件 4 封", "Welcome to the front, commander.");
 
         int stones = Count(game, 2010001), gold = (int)game.Get("PlayerData", "GameGold");
         game.Click("obj_mail(Clone)[2]/check_button_3");
-        string shown = game.WaitFor("郵件 3 封");
-        Assert.Contains("獲得 500 金幣", shown);
-        Assert.Contains("Enchant Stone", shown);
+        game.WaitFor("郵件 3 封", "獲得 500 金幣", "Enchant Stone");
         Assert.Equal(stones + 2, Count(game, 2010001));
         Assert.Equal(gold + 500, game.Get("PlayerData", "GameGold"));
 
         game.Click("obj_mail(Clone)[1]/check_button_3");
-        Assert.DoesNotContain("Welcome to the front", game.WaitFor("郵件 2 封"));
+        game.Until(s => s.Contains("郵件 2 封") && !s.Contains("Welcome to the front"), "the read mail deleted");
 
         game.Click("obj_mail(Clone)[2]/check_button_1");
         Assert.Contains("OpenURL http://127.0.0.1/news.html", game.Log());
@@ -72,7 +69,7 @@ public class SocialTests
         var sent = Sent(45, 2, () =>
         {
             game.Click("ToggleBT_2");
-            Assert.Contains("來自 Anna", game.WaitFor("Good luck out there!"));
+            game.WaitFor("Good luck out there!", "來自 Anna");
             game.Click("obj_mail(Clone)/check_button_1");
             game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Thanks!");
             game.Click("mb_006(Clone)/Check_button");
@@ -84,9 +81,7 @@ public class SocialTests
 
         game.Click("ToggleBT_1");
         game.Click("obj_mail(Clone)[1]/check_button_1");
-        shown = game.WaitFor("mb_010(Clone)");
-        Assert.Contains("Team_Label_1 \"tester\"", shown);
-        Assert.Contains("Team_Label_2 \"Boris\"", shown);
+        game.WaitFor("mb_010(Clone)", "Team_Label_1 \"tester\"", "Team_Label_2 \"Boris\"");
     }
 
     [Fact]
@@ -105,8 +100,7 @@ public class SocialTests
             game.Click("mb_11232(Clone)/check_button_1");
             game.Run("type mb_006(Clone)/Talk/Control - Simple Input Field Hi");
             game.Click("mb_006(Clone)/Check_button");
-            game.WaitFor("郵件 4 封");
-            game.Wait(0.5f);
+            game.Until(_ => game.Log().Contains("ProtocolAnalyzer 45_2 "), "the answer to the mail (045_002)");
         });
         Assert.Single(sent);
         Assert.Equal(game.Server.Players.FindByName("server Boris").GUID, sent[0].ReadInt());
@@ -133,7 +127,7 @@ public class SocialTests
         game.WaitFor("Lv20 Clara 想加你為好友");
         game.Run("type mb_1123(Clone)/View_2/Talk/Control - Simple Input Field Dmitri");
         game.Click("mb_1123(Clone)/View_2/Talk/UI_button_1");
-        Assert.Contains("LV 5", game.WaitFor("mb_009(Clone)"));
+        game.WaitFor("mb_009(Clone)", "LV 5");
         game.Click("mb_009(Clone)/UI_check_button_2");
         game.WaitFor("已送出好友申請");
         game.Click("mb_009(Clone)/X_BT");
@@ -141,24 +135,21 @@ public class SocialTests
         game.Click("obj_addFriend(Clone)/UI_button_1");
         game.Click("ToggleBT_1");
         game.Click("obj_myFriend(Clone)[2]/UI_button_3");
-        Assert.Contains("Clara", game.WaitFor("好友 1/30"));
+        game.WaitFor("好友 1/30", "Clara");
         game.Click("mb_1123(Clone)/X_BT");
 
         game.Click("Middle_BT05");
-        string shown = game.WaitFor("好友 2/30");
-        Assert.Contains("Anna", shown);
-        Assert.Contains("Clara", shown);
+        string shown = game.WaitFor("好友 2/30", "Anna", "Clara");
         Assert.DoesNotContain("Boris", shown);
         Assert.DoesNotContain("obj_addFriend", shown);
 
         game.Click("obj_myFriend(Clone)[1]/frame01");
-        shown = game.WaitFor("mb_009(Clone)");
-        Assert.Contains("LV 12", shown);
+        shown = game.WaitFor("mb_009(Clone)", "LV 12");
         Assert.DoesNotContain("UI_check_button_2", shown);
         game.Click("mb_009(Clone)/X_BT");
 
         game.Click("obj_myFriend(Clone)[1]/UI_button_2");
-        Assert.Contains("FLabel \"與 Anna 切磋\"", game.WaitFor("UI_Fight"));
+        game.WaitFor("UI_Fight", "FLabel \"與 Anna 切磋\"");
         game.WaitFor("遭遇 Lv12 Anna", 40);
     }
 
@@ -193,7 +184,7 @@ public class SocialTests
         game.WaitFor("player_info_2 \"Ready to roll\"");
 
         game.Click("BLACK_INFO_2/button_01");
-        Assert.Contains("已獲得稱號 1/3", game.WaitFor("Rookie"));
+        game.WaitFor("Rookie", "已獲得稱號 1/3");
         game.Click("obj_title(Clone)[1]/Checkbox");
         game.Click("OK_button");
         game.WaitFor("Gold_name \"Rookie\"");
@@ -203,9 +194,7 @@ public class SocialTests
         game.Click("mb_005(Clone)/Check_button");
         game.WaitFor("player_Label \"Tank\"");
         game.Click("mb_11212(Clone)/X_BT");
-        string shown = game.WaitFor("簽名:\\nReady to roll");
-        Assert.Contains("player_Label \"Tank\"", shown);
-        Assert.Contains("Gold_name \"Rookie\"", shown);
+        game.WaitFor("簽名:\\nReady to roll", "player_Label \"Tank\"", "Gold_name \"Rookie\"");
         Assert.Equal("Tank", game.Get("PlayerData", "Nick"));
         Account me = game.Server.Players.FindByName("92g_guest");
         Assert.Equal((byte)1, me.Player.TitleNo);
@@ -240,13 +229,15 @@ public class SocialTests
         game.Click("Middle_BT02");
         var sent = Sent(2, 15, () =>
         {
+            int asked = 0;
             foreach (string key in new[] { "", "WELCOME", "WELCOME", "NOPE" })
             {
                 game.Click("CDKey_button");
                 game.Run("type mb_005(Clone)/Talk/Control - Simple Input Field " + key);
                 game.Click("mb_005(Clone)/Check_button");
                 if (key == "") game.Click("mb_005(Clone)/X_BT");
-                game.Wait(0.5f);
+                else asked++;
+                game.Until(_ => game.Log().Split("ProtocolAnalyzer 2_15 ").Length > asked, "the answer to " + key);
             }
         });
         Assert.Equal(3, sent.Count);
@@ -260,12 +251,8 @@ public class SocialTests
     {
         using GameClient game = Enter();
         game.Click("Middle_BT04");
-        string shown = game.WaitFor("等級第一 Clara");
-        Assert.Contains("item_info_1 \"戰力第一 Clara\"", shown);
-        Assert.Contains("item_info_1 \"戰車第一 Anna\"", shown);
-        Assert.Contains("item_info_1 \"驅逐戰車第一 Boris\"", shown);
-        Assert.Contains("item_info_1 \"自走砲第一 Clara\"", shown);
-        Assert.Contains("item_info_2 \"戰力 2600\"", shown);
+        game.WaitFor("等級第一 Clara", "item_info_1 \"戰力第一 Clara\"", "item_info_1 \"戰車第一 Anna\"",
+            "item_info_1 \"驅逐戰車第一 Boris\"", "item_info_1 \"自走砲第一 Clara\"", "item_info_2 \"戰力 2600\"");
     }
 
     // the league ranking (the custom ranking box of 001_220 kind 7): a row's icon opens that player's profile (002_020)
@@ -282,16 +269,15 @@ public class SocialTests
         w.Members[0].Info.Rank = 0;
         Handlers.AddMember(w, a, 2);
         game.LogIn();
-        for (int i = 0; i < 100 && game.Get("PlayerData", "BrigadeInfo") == null; i++) game.Wait(0.1f);
+        game.Until(_ => game.Get("PlayerData", "BrigadeInfo") != null, "the league (065_060)");
         game.Click("menu_home");
         game.Click("Job_menu_01");
         game.Click("mb_1052(Clone)/button_01");
         game.WaitFor("item_info_1 \"Wolves\"");
-        game.Wait(2);   // the client asks for a profile at most once in 2 s of its clock (from its start)
+        // the client asks for a profile at most once in 2 s of its clock (from its start)
+        game.Until(_ => (float)game.Get("UnityEngine.Time", "time") > 2, "2 s of the client's clock");
         game.Click("obj_sortCustom(Clone)/CH");
-        string shown = game.WaitFor("mb_009(Clone)");
-        Assert.Contains("title_Label \"leader\"", shown);
-        Assert.Contains("LV \"LV 20\"", shown);
+        game.WaitFor("mb_009(Clone)", "title_Label \"leader\"", "LV \"LV 20\"");
     }
 
     // two players: one finds the other by nick and asks, the other accepts, then mails it; each is told (its main
@@ -328,6 +314,6 @@ public class SocialTests
         pal.WaitFor("Middle_BT03\n        new");
         pal.Click("Middle_BT03");
         pal.Click("ToggleBT_2");
-        Assert.Contains("來自 tester", pal.WaitFor("See you at the front"));
+        pal.WaitFor("See you at the front", "來自 tester");
     }
 }

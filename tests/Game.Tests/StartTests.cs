@@ -10,9 +10,7 @@ public class StartTests
         using var game = new GameClient();
         game.Start();
         game.WaitFor("ver \"ver G47-1.0.3.2:01g\"");
-        string login = game.WaitFor("Alpha 1");
-        Assert.Contains("Best_Server", login);
-        Assert.Contains("Beta 2", login);
+        game.WaitFor("Alpha 1", "Best_Server", "Beta 2");
     }
 
     // the server's bundle list raises ui to version 2 and serves a ui bundle whose login screen has a note of its own
@@ -35,7 +33,7 @@ public class StartTests
 
         using var game = new GameClient(www);
         game.Start();
-        Assert.Contains("Note \"bundle 2\"", game.WaitFor("Beta 2"));
+        game.WaitFor("Beta 2", "Note \"bundle 2\"");
     }
 
     // a bundle that neither the server nor the client has: the loading screen shows its error picture and stops there
@@ -46,10 +44,8 @@ public class StartTests
         File.WriteAllText(Path.Combine(catchDir, "assetbundle.xml"), "<root>\n  <data ver=\"1\"/>\n  <sound ver=\"1\"/>\n  <ui ver=\"1\"/>\n</root>\n");
         using var game = new GameClient(www);
         game.Start();
-        game.WaitFor("    01\n");
-        game.Wait(1);
-        Assert.DoesNotContain("UI_Login", game.Show());
-        Assert.Contains("market://details?id=com.example.test", game.Log());
+        game.Until(_ => game.Log().Contains("market://details?id=com.example.test"), "the bundle error");
+        Assert.DoesNotContain("UI_Login", game.WaitFor("    01\n"));   // the error picture (hidden by Ui_Loading.Start)
     }
 
     // no server: the client loads its own bundles; the server list can't be had, so the login screen asks for an update
@@ -58,10 +54,9 @@ public class StartTests
     {
         using var game = new GameClient(serverUp: false);
         game.Start();
-        string shown = game.WaitFor("UI_Login(Clone)");
-        game.Wait(1);
+        game.WaitFor("UI_Login(Clone)");
+        game.Until(_ => game.Log().Contains("market://details?id="), "the update notice");
         Assert.DoesNotContain("Best_Server", game.Show());
-        Assert.Contains("market://details?id=", game.Log());
     }
 
     static string CopyWww(out string catchDir)
