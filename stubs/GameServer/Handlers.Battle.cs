@@ -69,8 +69,9 @@ namespace GameServer
             done();
         }
 
-        /// <summary>The game's fight of a player against mobs on a map point (GameBattle.Play): its record, winner and rounds.</summary>
-        public static GameBattle RunFight(RNet_PlayerBaseInfo p, ushort map, int kind, int[] mobs)
+        /// <summary>The game's fight of a player against a side (mobs, a player, a boss) on a map point (GameBattle.Play):
+        /// its record, winner and rounds.</summary>
+        public static GameBattle RunFight(RNet_PlayerBaseInfo p, ushort map, int kind, vs_side enemy)
         {
             lock (s_Battle)
             {
@@ -80,10 +81,25 @@ namespace GameServer
                 gb._map.apply_map(map);
                 gb._map._fightKind = kind;
                 gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
-                gb.init_enemy(new vs_side { _mid = new vs_mobid { us = mobs } });
+                gb.init_enemy(enemy);
                 gb.Play();
                 return gb;
             }
+        }
+
+        // the fight kept as the account's last (010_021 settles it) and 010_020's answer: ok, kind, compressed, int
+        // length, the fight record XML compressed as the client decompresses it; whether the player won
+        static bool ReplyFight(Session s, byte kind, GameBattle gb, int[] mobs, ByteArrayBuffer reply)
+        {
+            bool win = gb.IsWinner();
+            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = win, Round = gb._round, Mobs = mobs };
+            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            reply.WriteByte(0);
+            reply.WriteByte(kind);
+            reply.WriteBool(true);
+            reply.WriteInt(record.Length);
+            reply.WriteByteS(record);
+            return win;
         }
 
         // the map point of an area's mission and its mobs (Map_Mission, Map_Mob)
@@ -131,15 +147,8 @@ namespace GameServer
                 reply.WriteByte(1);
                 return;
             }
-            GameBattle gb = RunFight(p, map, kind - 1, mobs);
-            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = mobs };
-            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
+            ReplyFight(s, kind, RunFight(p, map, kind - 1, new vs_side { _mid = new vs_mobid { us = mobs } }), mobs, reply);
             AskCompute(s, mobs);
-            reply.WriteByte(0);
-            reply.WriteByte(kind);
-            reply.WriteBool(true);
-            reply.WriteInt(record.Length);
-            reply.WriteByteS(record);
         }
 
         // -> ok, kind, DateTime next fight, RNet_OverFight of the last fight sent: a win gives its mobs' Exp (Mob_Main),
@@ -196,21 +205,7 @@ namespace GameServer
         // 001_100 kinds 2 (gold and the other resources) and 3 (level, exp, skill slots) as the player now has them
         static void PushEarnings(Session s)
         {
-            RNet_PlayerBaseInfo p = s.Account.Player;
-            ByteArrayBuffer m = new ByteArrayBuffer();
-            m.WriteByte(2);
-            new RNet_Resources
-            {
-                GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky,
-                Contribution = p.Contribution, FashionChip = p.FashionChip,
-            }.Serialize(m);
-            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
-            m = new ByteArrayBuffer();
-            m.WriteByte(3);
-            m.WriteUShort(p.Lv);
-            m.WriteInt(p.Exp);
-            m.WriteByte(p.SkillNum);
-            s.Server.Push(s.Account.GUID, 1, 100, m.CopyBuff());
+            PushRecords(s, 2, 3);
         }
 
         // once an account: 001_025 asks its client to compute a fight against these mobs (RNet_FightNpc kind 0)

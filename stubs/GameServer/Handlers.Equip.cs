@@ -80,33 +80,6 @@ namespace GameServer
             return true;
         }
 
-        static void EqGiveItem(RNet_PlayerBaseInfo p, int itemId)
-        {
-            RItem[] box = p.ItemData.ItemBox;
-            int i = Array.FindIndex(box, x => x.Item_ID == itemId);
-            if (i < 0)
-            {
-                i = Array.FindIndex(box, x => x.Item_ID == 0);
-                box[i] = new RItem { Ind = (ushort)i, SearialNum = EqNewSerial(p), Item_ID = itemId };
-            }
-            box[i].Capacity++;
-        }
-
-        // 001_100 before the answer, as the server tells the client its changed records: kind 10 the backpack's
-        // equipment, 11 its items, 6 the flags
-        static void EqPush(Session s, byte kind)
-        {
-            RNet_PlayerBaseInfo p = s.Account.Player;
-            ByteArrayBuffer b = new ByteArrayBuffer();
-            b.WriteByte(1);
-            b.WriteByte(100);
-            b.WriteByte(kind);
-            if (kind == 10) new REquipBox { EQ = p.ItemData.EquipBox }.Serialize(b);
-            else if (kind == 11) new RItemBox { Item = p.ItemData.ItemBox }.Serialize(b);
-            else p.Flag.Serialize(b);
-            s.Send(b.ReadAllData());
-        }
-
         static void EqInfo(ByteArrayBuffer reply, byte place, REquip e)
         {
             reply.WriteByte(0);
@@ -124,7 +97,7 @@ namespace GameServer
                 if (EqAt(p, 1, ind) != null) p.ItemData.EquipBox[ind] = new REquip { Ind = ind };
             }
             bool showmsg = req.ReadBool();
-            EqPush(s, 10);
+            PushRecords(s, 10);
             reply.WriteByte(0);
             reply.WriteUShort(n);
             reply.WriteInt(0);
@@ -220,7 +193,7 @@ namespace GameServer
                 inds[i] = req.ReadUShort();
                 if (EqAt(p, 1, inds[i]) != null) p.ItemData.EquipBox[inds[i]] = new REquip { Ind = inds[i] };
             }
-            EqPush(s, 10);
+            PushRecords(s, 10);
             reply.WriteByte(0);
             new RNet_Destruct { Material = 0, EquipIndS = inds, EQItem = new RNet_DropItem[0] }.Serialize(reply);
         }
@@ -247,7 +220,7 @@ namespace GameServer
             e.Ind = (ushort)free;
             e.SearialNum = EqNewSerial(p);
             p.ItemData.EquipBox[free] = e;
-            EqPush(s, 10);
+            PushRecords(s, 10);
             reply.WriteByte(0);
             new RNet_DropItem { ID = e.Item_ID, Capacity = 1, BoxKind = 1 }.Serialize(reply);
         }
@@ -278,7 +251,7 @@ namespace GameServer
             e.Elit_Kind = (byte)(star + 2);
             e.Elit_Star = 1;
             p.ItemData.EquipBox[free] = e;
-            EqPush(s, 10);
+            PushRecords(s, 10);
             reply.WriteByte(0);
             new RNet_DropItem { ID = id, Capacity = 1, BoxKind = 1 }.Serialize(reply);
         }
@@ -406,10 +379,10 @@ namespace GameServer
             for (int i = 0; i < e.Slot.Length; i++)
             {
                 if (e.Slot[i] == 0) continue;
-                EqGiveItem(p, e.Slot[i]);
+                AddItem(p, e.Slot[i], 1);
                 e.Slot[i] = 0;
             }
-            EqPush(s, 11);
+            PushRecords(s, 11);
             EqInfo(reply, place, e);
         }
 
@@ -427,8 +400,8 @@ namespace GameServer
                 reply.WriteByte(1);
                 return;
             }
-            EqGiveItem(p, next.ItemIdS[d.Kind]);
-            EqPush(s, 11);
+            AddItem(p, next.ItemIdS[d.Kind], 1);
+            PushRecords(s, 11);
             reply.WriteByte(0);
         }
 
@@ -484,7 +457,7 @@ namespace GameServer
                 reply.WriteByte(1);
                 return false;
             }
-            EqPush(s, 11);
+            PushRecords(s, 11);
             reply.WriteByte(0);
             return true;
         }
@@ -505,7 +478,7 @@ namespace GameServer
                 p.Flag.FlagS_Temporary = t;
             }
             t[i].EvntStatus++;
-            EqPush(s, 6);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             reply.WriteUShort(kind);
         }

@@ -76,33 +76,46 @@ namespace GameServer
             s.Server.Push(s.Account.GUID, 1, 103, b.ReadAllData());
         }
 
-        // 001_100 of each kind named: 2 resources, 5 diamonds/VIP/cards, 6 flags and 11 item box (EqPush)
+        // 001_100 before the answer, as the server tells the client a part of the player that changed: the kind, then
+        // what write puts (12 a mercenary, 15 spirit, 16 first clears, 18 general store, 21 fashion stars; PushRecords)
+        static void PushRecord(Session s, byte kind, Action<ByteArrayBuffer> write)
+        {
+            ByteArrayBuffer b = new ByteArrayBuffer();
+            b.WriteByte(kind);
+            write(b);
+            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
+        }
+
+        // 001_100 of each kind named, as the player has it: 2 resources, 3 level, exp and skill slots, 5 diamonds/VIP/cards,
+        // 6 flags, 10 the backpack's equipment, 11 the item box
         static void PushRecords(Session s, params byte[] kinds)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
             foreach (byte kind in kinds)
-            {
-                if (kind == 6 || kind == 11)
+                PushRecord(s, kind, b =>
                 {
-                    EqPush(s, kind);
-                    continue;
-                }
-                ByteArrayBuffer b = new ByteArrayBuffer();
-                b.WriteByte(kind);
-                if (kind == 2)
-                    new RNet_Resources { GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation,
-                        Lucky = p.Lucky, Contribution = p.Contribution, FashionChip = p.FashionChip }.Serialize(b);
-                if (kind == 5)
-                {
-                    b.WriteInt(s.Account.Cash);
-                    b.WriteByte(p.VIP);
-                    b.WriteInt(p.TRealCash);
-                    b.WriteDateTime(p.MonthCardTime);
-                    b.WriteDateTime(p.WeekCardTime);
-                    b.WriteDateTime(p.TreasureBowlTime);
-                }
-                s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-            }
+                    if (kind == 2)
+                        new RNet_Resources { GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation,
+                            Lucky = p.Lucky, Contribution = p.Contribution, FashionChip = p.FashionChip }.Serialize(b);
+                    else if (kind == 3)
+                    {
+                        b.WriteUShort(p.Lv);
+                        b.WriteInt(p.Exp);
+                        b.WriteByte(p.SkillNum);
+                    }
+                    else if (kind == 5)
+                    {
+                        b.WriteInt(s.Account.Cash);
+                        b.WriteByte(p.VIP);
+                        b.WriteInt(p.TRealCash);
+                        b.WriteDateTime(p.MonthCardTime);
+                        b.WriteDateTime(p.WeekCardTime);
+                        b.WriteDateTime(p.TreasureBowlTime);
+                    }
+                    else if (kind == 6) p.Flag.Serialize(b);
+                    else if (kind == 10) new REquipBox { EQ = p.ItemData.EquipBox }.Serialize(b);
+                    else new RItemBox { Item = p.ItemData.ItemBox }.Serialize(b);
+                });
         }
 
         // a counter flag: ids from 30000 are the day's (DayFlagS_Temporary), the others FlagS_Temporary
@@ -129,18 +142,20 @@ namespace GameServer
             return true;
         }
 
-        // n of the item into the box: onto the same item, else into the first free slot
-        static void AddItem(RNet_PlayerBaseInfo p, int id, int n)
+        // n of the item into the box: onto the same item, else into the first free slot; false when the box is full
+        static bool AddItem(RNet_PlayerBaseInfo p, int id, int n)
         {
-            if (id == 0 || n == 0) return;
+            if (id == 0 || n == 0) return true;
             RItem[] box = p.ItemData.ItemBox;
             int i = Array.FindIndex(box, x => x.Item_ID == id);
             if (i < 0)
             {
                 i = Array.FindIndex(box, x => x.Item_ID == 0);
+                if (i < 0) return false;
                 box[i] = new RItem { Ind = (ushort)i, SearialNum = EqNewSerial(p), Item_ID = id };
             }
             box[i].Capacity += (ushort)n;
+            return true;
         }
 
         // ushort kind 13 (diamonds to gold) -> ok, kind, int gold got; the price of msgbox_markToGold by today's count

@@ -191,16 +191,6 @@ namespace GameServer
                 LimitPower = l.Info.LimitPower, MemberCount = (ushort)l.Members.Count }).ToArray() };
         }
 
-        // 001_100 kind 6 (flags), 11 (item box): the player's records as a league answer changed them
-        static void PushLeagueRecord(Session s, byte kind)
-        {
-            ByteArrayBuffer b = new ByteArrayBuffer();
-            b.WriteByte(kind);
-            if (kind == 6) s.Account.Player.Flag.Serialize(b);
-            else new RItemBox { Item = s.Account.Player.ItemData.ItemBox }.Serialize(b);
-            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-        }
-
         static void AddTemporaryFlag(RFlagTmpType[] flags, Action<RFlagTmpType[]> set, ushort id)
         {
             RFlagTmpType f = Array.Find(flags, x => x.EvntID == id);
@@ -304,7 +294,7 @@ namespace GameServer
                 return;
             }
             PlayerStore.SetFlag(s.Account.Player.Flag.DayFlagS_Infinity, (ushort)flag);
-            PushLeagueRecord(s, 6);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             WriteLeague(s, l, reply);
         }
@@ -442,18 +432,13 @@ namespace GameServer
                 return;
             }
             RNetBrigadeShopItem it = l.Info.Shop.ItemS[ind];
-            RItem[] box = s.Account.Player.ItemData.ItemBox;
-            int slot = Array.FindIndex(box, x => x.Item_ID == it.ItemID);
-            if (slot < 0) slot = Array.FindIndex(box, x => x.Item_ID == 0);
-            if (slot < 0)
+            if (!AddItem(s.Account.Player, it.ItemID, it.Capacity))
             {
                 reply.WriteByte(1);
                 return;
             }
-            if (box[slot].Item_ID == 0) box[slot] = new RItem { Ind = (ushort)slot, SearialNum = 900000 + slot, Item_ID = it.ItemID };
-            box[slot].Capacity += it.Capacity;
             it.BuyCount++;
-            PushLeagueRecord(s, 11);
+            PushRecords(s, 11);
             reply.WriteByte(0);
             reply.WriteByte(ind);
             reply.WriteInt(it.BuyCount);
@@ -494,7 +479,7 @@ namespace GameServer
             RFlag f = s.Account.Player.Flag;
             AddTemporaryFlag(f.FlagS_Temporary, x => f.FlagS_Temporary = x, FLAG_BOSS_BOUGHT);
             AddTemporaryFlag(f.DayFlagS_Temporary, x => f.DayFlagS_Temporary = x, FLAG_DAY_BOSS_BOUGHT);
-            PushLeagueRecord(s, 6);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             reply.WriteUShort(kind);
         }
@@ -515,20 +500,9 @@ namespace GameServer
             }
             RNet_PlayerBaseInfo p = s.Account.Player;
             int[] mobs = { l.Boss.PveMapID };
-            game_protocol.GameBattle gb;
-            lock (s_Battle)
-            {
-                LoadGameData();
-                gb = new game_protocol.GameBattle();
-                gb._map = new game_protocol.GameMap();
-                gb._map.apply_map(MapOf(p.Area, p.Mission));
-                gb._map._fightKind = kind;
-                gb.init_npcs(new game_protocol.vs_side { _p = new game_protocol.vs_player { u = p } });
-                game_protocol.vs_side boss = new game_protocol.vs_side { _mid = new game_protocol.vs_mobid { us = mobs } };
-                boss._mid.set_hp(l.Boss.PveBossHp);
-                gb.init_enemy(boss);
-                gb.Play();
-            }
+            game_protocol.vs_side boss = new game_protocol.vs_side { _mid = new game_protocol.vs_mobid { us = mobs } };
+            boss._mid.set_hp(l.Boss.PveBossHp);
+            game_protocol.GameBattle gb = RunFight(p, MapOf(p.Area, p.Mission), kind, boss);
             int damage = Math.Min(l.Boss.PveBossHp, (l.Boss.PveBossHp - gb.GetRightHp()) * (twice ? 2 : 1));
             Me(l, s).BossDamage += damage;
             l.Boss.PveBossHp -= damage;
@@ -544,14 +518,8 @@ namespace GameServer
             else
                 AddTemporaryFlag(f.DayFlagS_Temporary, x => f.DayFlagS_Temporary = x, FLAG_DAY_BOSS_FREE);
             if (twice) AddTemporaryFlag(f.DayFlagS_Temporary, x => f.DayFlagS_Temporary = x, FLAG_DAY_BOSS_TWICE);
-            PushLeagueRecord(s, 6);
-            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = mobs };
-            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
-            reply.WriteByte(0);
-            reply.WriteByte(kind);
-            reply.WriteBool(true);
-            reply.WriteInt(record.Length);
-            reply.WriteByteS(record);
+            PushRecords(s, 6);
+            ReplyFight(s, kind, gb, mobs, reply);
         }
 
         // byte kind 7 -> ok, kind, RNet_BrigadeRankS (the leagues by level, then exp)

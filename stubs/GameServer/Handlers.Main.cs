@@ -78,8 +78,7 @@ namespace GameServer
             p.Honor += (ushort)r.Honor;
             p.Reputation += (ushort)r.Reputation;
             s.Account.Cash += r.Cash;
-            foreach (Teach_Item.RItem i in r.ItemS)
-                for (int n = 0; i.ItemID != 0 && n < i.ItemNum; n++) EqGiveItem(p, i.ItemID);
+            foreach (Teach_Item.RItem i in r.ItemS) AddItem(p, i.ItemID, i.ItemNum);
             PlayerStore.SetFlag(p.Flag.FlagS_Infinity, (ushort)r.Flag_I);
             PushRecords(s, 2, 5, 11, 6);
             reply.WriteByte(0);
@@ -96,7 +95,7 @@ namespace GameServer
                 return;
             }
             PlayerStore.SetFlag(p.Flag.FlagS_Infinity, (ushort)id);
-            EqPush(s, 6);
+            PushRecords(s, 6);
             reply.WriteByte(0);
         }
 

@@ -51,36 +51,6 @@ namespace GameServer
             lock (s_Battle) LoadGameData();
         }
 
-        // 001_100: a part of the player that changed (6 flags, 11 item box, 16 first clears, 18 general store)
-        static void MissionPush(Session s, byte kind, Action<ByteArrayBuffer> write)
-        {
-            ByteArrayBuffer b = new ByteArrayBuffer();
-            b.WriteByte(kind);
-            write(b);
-            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-        }
-
-        static void PushFlags(Session s)
-        {
-            MissionPush(s, 6, s.Account.Player.Flag.Serialize);
-        }
-
-        // goods bought go into the item box: onto a stack of the same item, else into a free slot
-        static void MissionAddItem(Session s, int id, int count)
-        {
-            RItem[] box = s.Account.Player.ItemData.ItemBox;
-            RItem it = Array.Find(box, x => x.Item_ID == id) ?? Array.Find(box, x => x.Item_ID == 0);
-            if (it == null) return;
-            if (it.Item_ID == 0)
-            {
-                int serial = 0;
-                foreach (RItem x in box) serial = Math.Max(serial, x.SearialNum);
-                box[it.Ind] = it = new RItem { Ind = it.Ind, Item_ID = id, SearialNum = serial + 1 };
-            }
-            it.Capacity += (ushort)count;
-            MissionPush(s, 11, new RItemBox { Item = box }.Serialize);
-        }
-
         // ---- fights of these boxes (010_020 kinds 3 sky, 5 PVP, 7 special boss), as the battle's own kinds are fought ----
 
         // the game's fight of the player against that side on the player's map point; 010_021 settles it; the reply
@@ -88,27 +58,7 @@ namespace GameServer
         static bool MissionFight(Session s, byte kind, vs_side enemy, int[] mobs, ByteArrayBuffer reply)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
-            ushort map = MapOf(p.Area, p.Mission);
-            GameBattle gb;
-            lock (s_Battle)
-            {
-                gb = new GameBattle();
-                gb._map = new GameMap();
-                gb._map.apply_map(map);
-                gb._map._fightKind = kind - 1;
-                gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
-                gb.init_enemy(enemy);
-                gb.Play();
-            }
-            bool win = gb.IsWinner();
-            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = win, Round = gb._round, Mobs = mobs };
-            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
-            reply.WriteByte(0);
-            reply.WriteByte(kind);
-            reply.WriteBool(true);
-            reply.WriteInt(record.Length);
-            reply.WriteByteS(record);
-            return win;
+            return ReplyFight(s, kind, RunFight(p, MapOf(p.Area, p.Mission), kind - 1, enemy), mobs, reply);
         }
 
         static vs_side Mobs(int[] mobs)
@@ -135,7 +85,7 @@ namespace GameServer
                 p.Confidential_LastStage = stage.Stage_ID;
             ushort used = (ushort)(30100 + stage.ID - 1);
             PlayerStore.SetCounter(p, used, PlayerStore.Counter(p, used) + 1);
-            PushFlags(s);
+            PushRecords(s, 6);
         }
 
         // byte 5, byte rival (its place in the list last sent) -> the fight with that rival (a made-up rival fights as
@@ -163,7 +113,7 @@ namespace GameServer
             }
             RNet_PlayerBaseInfo p = s.Account.Player;
             PlayerStore.SetCounter(p, 30013, PlayerStore.Counter(p, 30013) + 1);
-            PushFlags(s);
+            PushRecords(s, 6);
             Rivals(s).Serialize(reply);
         }
 
@@ -183,7 +133,7 @@ namespace GameServer
             RNet_PlayerBaseInfo p = s.Account.Player;
             if (PlayerStore.Counter(p, 30022) < 3) PlayerStore.SetCounter(p, 30022, PlayerStore.Counter(p, 30022) + 1);
             else PlayerStore.SetCounter(p, 10012, PlayerStore.Counter(p, 10012) - 1);
-            PushFlags(s);
+            PushRecords(s, 6);
         }
 
         // ---- daily missions and achievements ----
@@ -196,7 +146,7 @@ namespace GameServer
             {
                 DailyMission_Main.RData signIn = DailyMission_Main.Data(1);
                 PlayerStore.SetCounter(s.Account.Player, signIn.D_Flag_T, signIn.N1);
-                PushFlags(s);
+                PushRecords(s, 6);
             }
             reply.WriteByte(0);
         }
@@ -207,7 +157,7 @@ namespace GameServer
             MissionTables();
             for (int n = req.ReadByte(); n > 0; n--)
                 PlayerStore.SetFlag(s.Account.Player.Flag.DayFlagS_Infinity, DailyMission_Main.Set(req.ReadInt()).D_Flag_I);
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
         }
 
@@ -216,7 +166,7 @@ namespace GameServer
         {
             MissionTables();
             PlayerStore.SetFlag(s.Account.Player.Flag.FlagS_Infinity, Achievement_Main.Data(req.ReadInt()).Flag_I);
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
         }
 
@@ -280,7 +230,7 @@ namespace GameServer
                 return;
             }
             PlayerStore.SetFlag(s.Account.Player.Flag.DayFlagS_Infinity, (ushort)row.DayFlag_I);
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
         }
 
@@ -308,7 +258,7 @@ namespace GameServer
         static void PvpBuy(Session s, ByteArrayBuffer req, ByteArrayBuffer reply, int n)
         {
             PlayerStore.SetCounter(s.Account.Player, 10003, PlayerStore.Counter(s.Account.Player, 10003) + n);
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             reply.WriteUShort(req.ReadUShort());
         }
@@ -482,7 +432,7 @@ namespace GameServer
             RNet_PlayerBaseInfo p = s.Account.Player;
             PlayerStore.SetCounter(p, 10012, PlayerStore.Counter(p, 10012) + 1);
             PlayerStore.SetCounter(p, 30023, PlayerStore.Counter(p, 30023) + 1);
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             reply.WriteUShort(req.ReadUShort());
         }
@@ -492,7 +442,7 @@ namespace GameServer
         // 001_100 kind 16: who first cleared each sky stage (nobody here); the sky box reads it
         static void PushFirstClears(Session s)
         {
-            MissionPush(s, 16, b => b.WriteInt(0));
+            PushRecord(s, 16, b => b.WriteInt(0));
         }
 
         // -> ok, RNet_Confidential: every stage up to the last one cleared that has tries left today (vip_main) is
@@ -509,7 +459,7 @@ namespace GameServer
                 PlayerStore.SetCounter(p, used, PlayerStore.Counter(p, used) + 1);
                 done.Add(new RNet_Confidential_Stage { Stage_ID = d.Stage_ID, Win = true });
             }
-            PushFlags(s);
+            PushRecords(s, 6);
             reply.WriteByte(0);
             new RNet_Confidential { Stage = done.ToArray() }.Serialize(reply);
         }
@@ -520,7 +470,7 @@ namespace GameServer
         static void StoreRefresh_025_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
-            MissionPush(s, 18, b => { b.WriteUShort(p.StoreLuck); p.Shop_Store.Serialize(b); });
+            PushRecord(s, 18, b => { b.WriteUShort(p.StoreLuck); p.Shop_Store.Serialize(b); });
             reply.WriteByte(0);
         }
 
@@ -528,23 +478,35 @@ namespace GameServer
         static void StoreBuy_025_002(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             RStoreItem[] goods = s.Account.Player.Shop_Store.ItemS;
+            ShopBuy(s, req, reply, slot =>
+            {
+                if (slot >= goods.Length || goods[slot].ItemID == 0) return false;
+                AddItem(s.Account.Player, goods[slot].ItemID, goods[slot].Capacity);
+                goods[slot] = new RStoreItem();
+                return true;
+            });
+        }
+
+        // byte count, byte slots, each taken into the item box (001_100 kind 11 before the answer) -> ok, count, slots;
+        // 1 when none was
+        static bool ShopBuy(Session s, ByteArrayBuffer req, ByteArrayBuffer reply, Func<byte, bool> take)
+        {
             List<byte> bought = new List<byte>();
             for (int n = req.ReadByte(); n > 0; n--)
             {
                 byte slot = req.ReadByte();
-                if (slot >= goods.Length || goods[slot].ItemID == 0) continue;
-                MissionAddItem(s, goods[slot].ItemID, goods[slot].Capacity);
-                goods[slot] = new RStoreItem();
-                bought.Add(slot);
+                if (take(slot)) bought.Add(slot);
             }
             if (bought.Count == 0)
             {
                 reply.WriteByte(1);
-                return;
+                return false;
             }
+            PushRecords(s, 11);
             reply.WriteByte(0);
             reply.WriteByte((byte)bought.Count);
             reply.Write(bought.ToArray());
+            return true;
         }
 
         // refresh the honor shop -> ok, RShop_Honor (its goods as they are: the stand-in draws none)
@@ -559,24 +521,14 @@ namespace GameServer
         {
             MissionTables();
             int[] goods = s.Account.Player.Shop_Honor.ItemIdS;
-            List<byte> bought = new List<byte>();
-            for (int n = req.ReadByte(); n > 0; n--)
+            bool ok = ShopBuy(s, req, reply, slot =>
             {
-                byte slot = req.ReadByte();
-                if (slot >= goods.Length || goods[slot] == 0) continue;
-                MissionAddItem(s, goods[slot], Shop_Honor.Data(goods[slot]).Present);
+                if (slot >= goods.Length || goods[slot] == 0) return false;
+                AddItem(s.Account.Player, goods[slot], Shop_Honor.Data(goods[slot]).Present);
                 goods[slot] = 0;
-                bought.Add(slot);
-            }
-            if (bought.Count == 0)
-            {
-                reply.WriteByte(1);
-                return;
-            }
-            reply.WriteByte(0);
-            reply.WriteByte((byte)bought.Count);
-            reply.Write(bought.ToArray());
-            s.Account.Player.Shop_Honor.Serialize(reply);
+                return true;
+            });
+            if (ok) s.Account.Player.Shop_Honor.Serialize(reply);
         }
     }
 }

@@ -13,30 +13,6 @@ namespace GameServer
         // the book every draw of the skill page yields (the data bundle's skill book of skill 1001)
         const int SkBook = 2101001;
 
-        // 001_100: a part of the player that changed (2 resources, 6 flags, 10 equipment box, 11 item box, 12 a mercenary, 15 spirit,
-        // 21 fashion stars)
-        static void SkPush(Session s, byte kind, Action<ByteArrayBuffer> write)
-        {
-            ByteArrayBuffer b = new ByteArrayBuffer();
-            b.WriteByte(kind);
-            write(b);
-            s.Server.Push(s.Account.GUID, 1, 100, b.ReadAllData());
-        }
-
-        // an item into the item box: onto its stack, else into the first free place
-        static void SkAddItem(Session s, int id)
-        {
-            RItem[] box = s.Account.Player.ItemData.ItemBox;
-            int i = Array.FindIndex(box, x => x.Item_ID == id);
-            if (i < 0)
-            {
-                i = Array.FindIndex(box, x => x.Item_ID == 0);
-                box[i] = new RItem { Ind = (ushort)i, SearialNum = 1000000 + i, Item_ID = id };
-            }
-            box[i].Capacity++;
-            SkPush(s, 11, new RItemBox { Item = box }.Serialize);
-        }
-
         // byte set, REqSkillS -> ok, set, REqSkillS
         static void SkillEquip_030_001(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
@@ -53,7 +29,8 @@ namespace GameServer
         static void SkillMerge_030_003(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
             int id = req.ReadInt();
-            SkAddItem(s, id);
+            AddItem(s.Account.Player, id, 1);
+            PushRecords(s, 11);
             reply.WriteByte(0);
             reply.WriteInt(id);
         }
@@ -75,11 +52,9 @@ namespace GameServer
             ushort kind = req.ReadUShort();
             reply.WriteByte(0);
             reply.WriteUShort(kind);
-            for (int i = 0; i < n; i++)
-            {
-                SkAddItem(s, SkBook);
-                reply.WriteInt(SkBook);
-            }
+            AddItem(s.Account.Player, SkBook, n);
+            PushRecords(s, 11);
+            for (int i = 0; i < n; i++) reply.WriteInt(SkBook);
         }
 
         static RMercenary Soldier(Session s, byte ind)
@@ -89,7 +64,7 @@ namespace GameServer
 
         static void SoldierPush(Session s, RMercenary m)
         {
-            SkPush(s, 12, m.Serialize);
+            PushRecord(s, 12, m.Serialize);
         }
 
         // byte mercenary, ushort equipment box place -> ok: the equipment goes to the mercenary's place of its kind
@@ -112,7 +87,7 @@ namespace GameServer
             box[ind].Ind = ind;
             e.Ind = (ushort)slot;
             SoldierPush(s, m);
-            SkPush(s, 10, new REquipBox { EQ = box }.Serialize);
+            PushRecords(s, 10);
             reply.WriteByte(0);
         }
 
@@ -132,7 +107,7 @@ namespace GameServer
             box[ind].Ind = (ushort)ind;
             m.EquipS.EQ[slot] = new REquip { Ind = slot };
             SoldierPush(s, m);
-            SkPush(s, 10, new REquipBox { EQ = box }.Serialize);
+            PushRecords(s, 10);
             reply.WriteByte(0);
         }
 
@@ -221,7 +196,7 @@ namespace GameServer
         static void SpiritPush(Session s)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
-            SkPush(s, 15, new RNet_Spirit
+            PushRecord(s, 15, new RNet_Spirit
             {
                 Fire_Spi = p.Fire_Spi, Earth_Spi = p.Earth_Spi, Wind_Spi = p.Wind_Spi, Water_Spi = p.Water_Spi,
                 Fire_Exp = p.Fire_Exp, Earth_Exp = p.Earth_Exp, Wind_Exp = p.Wind_Exp, Water_Exp = p.Water_Exp
@@ -242,7 +217,7 @@ namespace GameServer
                 f.DayFlagS_Temporary = t;
             }
             f.DayFlagS_Temporary[i].EvntStatus++;
-            SkPush(s, 6, f.Serialize);
+            PushRecords(s, 6);
         }
 
         // byte spirit (0 fire, 1 earth, 2 wind, 3 water) -> ok, spirit: its level goes up one
@@ -295,7 +270,7 @@ namespace GameServer
         static void FashionResources(Session s)
         {
             RNet_PlayerBaseInfo p = s.Account.Player;
-            SkPush(s, 2, new RNet_Resources
+            PushRecord(s, 2, new RNet_Resources
             {
                 GameGold = p.GameGold, Material = p.Material, Honor = p.Honor, Reputation = p.Reputation, Lucky = p.Lucky,
                 Contribution = p.Contribution, FashionChip = p.FashionChip
@@ -307,7 +282,7 @@ namespace GameServer
         {
             byte[] star = s.Account.Player.FashionStar;
             star[req.ReadByte() - 1]++;
-            SkPush(s, 21, b => b.WriteByteS(star));
+            PushRecord(s, 21, b => b.WriteByteS(star));
             FashionResources(s);
             reply.WriteByte(0);
         }

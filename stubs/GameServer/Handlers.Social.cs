@@ -194,25 +194,8 @@ namespace GameServer
                 return;
             }
             RNet_PlayerBaseInfo p = s.Account.Player;
-            GameBattle gb;
-            lock (s_Battle)
-            {
-                ushort map = MapOf(p.Area, p.Mission);
-                gb = new GameBattle();
-                gb._map = new GameMap();
-                gb._map.apply_map(map);
-                gb._map._fightKind = kind - 1;
-                gb.init_npcs(new vs_side { _p = new vs_player { u = p } });
-                gb.init_enemy(new vs_side { _p = new vs_player { u = other.Player } });
-                gb.Play();
-            }
-            lock (s_Fights) s_Fights[s.Account] = new Fight { Kind = kind, Win = gb.IsWinner(), Round = gb._round, Mobs = new int[0] };
-            byte[] record = EngineTools.CompressBytes(System.Text.Encoding.UTF8.GetBytes(gb._desc.ToString()));
-            reply.WriteByte(0);
-            reply.WriteByte(kind);
-            reply.WriteBool(true);
-            reply.WriteInt(record.Length);
-            reply.WriteByteS(record);
+            GameBattle gb = RunFight(p, MapOf(p.Area, p.Mission), kind - 1, new vs_side { _p = new vs_player { u = other.Player } });
+            ReplyFight(s, kind, gb, new int[0], reply);
         }
 
         // -> ok, RNet_FriendS (each as its player is now; online: the time 1899-12-30)
