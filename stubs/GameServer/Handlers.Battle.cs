@@ -167,7 +167,7 @@ namespace GameServer
             if (f.Win)
                 foreach (int m in f.Mobs) exp += Mob_Main.Data((ushort)m).EXP;
             RNet_PlayerBaseInfo p = s.Account.Player;
-            p.Exp += exp;
+            AddExp(p, exp);
             p.GameGold += exp;
             p.NextFightTime = DateTime.Now;
             FightRecord r = RecordOf(s.Account);
@@ -264,7 +264,7 @@ namespace GameServer
         {
             int fights = p.AvgFtTime == 0 ? 0 : minutes * 60 / p.AvgFtTime;
             int wins = fights * p.VictoryRatio / 100;
-            p.Exp += wins * p.AvgExp;
+            AddExp(p, wins * p.AvgExp);
             p.GameGold += wins * p.AvgGameGold;
             RNet_OpenBox[] boxes = new RNet_OpenBox[3];
             for (int i = 0; i < boxes.Length; i++) boxes[i] = new RNet_OpenBox { Item = new RNet_BoxItem[0] };
@@ -273,6 +273,34 @@ namespace GameServer
                 Time = (ushort)minutes, FightCount = (ushort)fights, WinCount = (ushort)wins, Exp = wins * p.AvgExp,
                 GameGold = wins * p.AvgGameGold, ItemGetCount = new ushort[5], ItemSellCount = new ushort[5], OpenBox = boxes,
             };
+        }
+
+        // experience added to the player (none at a login not away): while it reaches its level's Char_Grow Exp and the
+        // table holds the next level, that is taken off, the level goes up and its skill slots (Sk_Num of the
+        // occupation) are added
+        static void AddExp(RNet_PlayerBaseInfo p, int exp)
+        {
+            p.Exp += exp;
+            if (exp == 0) return;
+            lock (s_Battle)
+            {
+                LoadGameData();
+                Char_Grow.RData g = Grow(p.Lv), next = Grow(p.Lv + 1);
+                while (g != null && next != null && p.Exp >= g.Exp)
+                {
+                    p.Exp -= g.Exp;
+                    p.Lv++;
+                    p.SkillNum += next.Sk_Num[p.Occupation - 1];
+                    g = next;
+                    next = Grow(p.Lv + 1);
+                }
+            }
+        }
+
+        static Char_Grow.RData Grow(int lv)
+        {
+            try { return Char_Grow.Data((ushort)lv); }
+            catch (KeyNotFoundException) { return null; }
         }
 
         // quick fight -> ok, RNet_OfflineFt: the hours of Base_Main 301 fought (Fought)

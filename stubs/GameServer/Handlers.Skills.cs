@@ -253,17 +253,35 @@ namespace GameServer
             for (int i = 0; i < 4; i++) reply.WriteInt(0);
         }
 
-        // byte from, byte to -> ok, byte 1, int 0, to, int its experience: the element transform draws no experience
+        // byte from, byte to -> ok, byte 1, int 0, to, int its experience: Base_Main 234 N1 of the first spirit's
+        // experience becomes N2 of the second's
         static void SpiritTransform_050_004(Session s, ByteArrayBuffer req, ByteArrayBuffer reply)
         {
-            req.ReadByte();
+            byte from = req.ReadByte();
             byte to = req.ReadByte();
             RNet_PlayerBaseInfo p = s.Account.Player;
+            Base_Main.RData n;
+            lock (s_Battle)
+            {
+                LoadGameData();
+                n = Base_Main.Data(234);
+            }
+            SpiritExp(p, from) -= n.N1;
+            SpiritExp(p, to) += n.N2;
+            SpiritPush(s);
             reply.WriteByte(0);
             reply.WriteByte(1);
             reply.WriteInt(0);
             reply.WriteByte(to);
-            reply.WriteInt(to == 0 ? p.Fire_Exp : to == 1 ? p.Earth_Exp : to == 2 ? p.Wind_Exp : p.Water_Exp);
+            reply.WriteInt(SpiritExp(p, to));
+        }
+
+        static ref int SpiritExp(RNet_PlayerBaseInfo p, byte spirit)
+        {
+            if (spirit == 0) return ref p.Fire_Exp;
+            if (spirit == 1) return ref p.Earth_Exp;
+            if (spirit == 2) return ref p.Wind_Exp;
+            return ref p.Water_Exp;
         }
 
         // 001_100 kind 2: gold and the other resources with the fashion chips (the client compares the chips it had)

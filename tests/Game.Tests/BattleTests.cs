@@ -44,10 +44,11 @@ public class BattleTests
         public void Dispose() { Handlers.Table[(10, 20)] = _fight; }
     }
 
-    static GameClient FightingGame(out QuickFights fights)
+    static GameClient FightingGame(out QuickFights fights, int exp = 0)
     {
         fights = new QuickFights();
         GameClient game = new GameClient();
+        game.Server.Players.Login(ACCOUNT).Player.Exp = exp;
         game.LogIn("tester", 1);
         return game;
     }
@@ -56,17 +57,18 @@ public class BattleTests
     public void AFightRecordIsReplayedRoundByRoundToItsResultAndTheNextFightStarts()
     {
         QuickFights fights;
-        using (GameClient game = FightingGame(out fights))
+        using (GameClient game = FightingGame(out fights, 70))
         using (fights)
         {
             string shown = game.WaitFor("戰鬥勝利", 30);
             Assert.Contains("Label \"LV1 Scout\"", shown);           // the enemies' HP bars
             Assert.Contains("擊中 Scout, 造成", shown);              // a line of the replayed rounds
             game.WaitFor("獲得經驗 40");                              // 010_021: two Scouts, 20 each (Mob_Main EXP)
+            game.WaitFor("LV2 tester");                               // 70 + 40 past Lv 1's 100 (Char_Grow)
             Until(game, () => fights.Count >= 2);                     // the next fight is asked for
             game.WaitGone("hit(Clone)");                              // the hit effects end at their last frame
             Assert.Equal("1", fights.Asked[1]);                       // kind 1: the idle fight
-            Assert.True(AccountOf(game).Player.Exp >= 40);
+            Assert.True(AccountOf(game).Player.Exp >= 10);
         }
     }
 

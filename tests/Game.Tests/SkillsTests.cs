@@ -135,7 +135,8 @@ public class SkillsTests
     }
 
     // the equipment page's power button (Lv 20): the fire spirit goes up a level as the server's answer says; the
-    // free trainings of the day (2 at VIP 1) are counted by the server, and the third is refused before it is sent
+    // free trainings of the day (2 at VIP 1) are counted by the server, and the third is refused before it is sent;
+    // a transform moves experience from one spirit to another
     [Fact]
     public void SpiritTrainingRaisesALevelAndCountsTheFreeTrainings()
     {
@@ -164,6 +165,12 @@ public class SkillsTests
             Assert.Equal(2, sent);
         }
         finally { Handlers.Table[(50, 2)] = train; }
+
+        // the transform (Base_Main 234): 100 of the fire spirit's 300 experience become 200 of the earth spirit's
+        game.Click("mb_message(Clone)/INFO_button_Y");
+        game.Click("mb_303(Clone)/MindView02/WarView05/UI_button_G01");
+        game.WaitFor("地靈氣經驗 +200");
+        Assert.Contains("MindBT_info_1 \"火靈氣 200\"", In(game, "mb_303(Clone)", "MindBT_info_4 \"地靈氣 200\""));
     }
 
     // below Lv 15 the mercenary page is refused; the skill page's places open at the levels of the growth table
