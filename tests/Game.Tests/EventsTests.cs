@@ -148,7 +148,7 @@ public class EventsTests
     }
 
     [Fact]
-    public void TheVipPackIsBoughtAndTodaysVipRewardClaimed()
+    public void TheVipPackIsBought()
     {
         using GameClient game = MainScreen();
         game.Click("UI_Main(Clone)/top_base/UI_Vip_button");
@@ -157,17 +157,10 @@ public class EventsTests
         game.WaitFor("禮包已放入背包");
         Assert.DoesNotContain("List_01", Part(game, "mb_012(Clone)"));
         Assert.Equal(450, game.Get("PlayerData", "Cash"));
-        game.Click("mb_012(Clone)/X_BT");
-
-        game.Click("UI_Main(Clone)/aa View/obj(Clone)[6]");
-        game.WaitFor("mb_118(Clone)", "Label \"可領取\"");
-        game.Click("mb_118(Clone)/Button_02");
-        game.WaitFor("獲得 1000 金幣", "Label \"今日已領取\"");
-        Assert.Contains("Label \"今日已領取\"", Part(game, "sortCustom_1"));
-        Assert.Equal(6000, game.Get("PlayerData", "GameGold"));
     }
 
-    // a second claim the same day is refused by the box: nothing is sent; the box's other button opens the top-up box
+    // today's VIP reward is claimed; a second claim the same day is refused by the box: nothing is sent; the box's
+    // other button opens the top-up box
     [Fact]
     public void TodaysVipRewardIsClaimedOnce()
     {
@@ -178,8 +171,10 @@ public class EventsTests
         try
         {
             game.Click("UI_Main(Clone)/aa View/obj(Clone)[6]");
+            game.WaitFor("mb_118(Clone)", "Label \"可領取\"");
             game.Click("mb_118(Clone)/Button_02");
-            game.WaitFor("獲得 1000 金幣");
+            game.WaitFor("獲得 1000 金幣", "Label \"今日已領取\"");
+            Assert.Contains("Label \"今日已領取\"", Part(game, "sortCustom_1"));
             game.Click("mb_118(Clone)/Button_02");
             Assert.Contains("[fast_log] 今日已領取", game.Log());   // refused in the click
             Assert.Equal(1, claims);
