@@ -19,7 +19,7 @@ public class UI_Flog : MonoBehaviour
 	static public void Add(string text, Color c)
 	{
 		line l = new line();
-		l._text = string.Format("[{0:X2}{1:X2}{2:X2}]{3}[-]", (int)(c.r * 255), (int)(c.g * 255), (int)(c.b * 255), text);
+		l._text = string.Format("[{0:X2}{1:X2}{2:X2}]{3}[-]", Mathf.Min((int)(c.r * 255), 255), Mathf.Min((int)(c.g * 255), 255), Mathf.Min((int)(c.b * 255), 255), text);
 		l._end = Time.time + _show;
 		_lines.Add(l);
 		if (_lines.Count > _max)

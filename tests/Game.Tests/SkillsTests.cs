@@ -169,7 +169,7 @@ public class SkillsTests
         // the transform (Base_Main 234): 100 of the fire spirit's 300 experience become 200 of the earth spirit's
         game.Click("mb_message(Clone)/INFO_button_Y");
         game.Click("mb_303(Clone)/MindView02/WarView05/UI_button_G01");
-        game.WaitFor("地靈氣經驗 +200");
+        game.WaitFor("[FF00FF]大成功! 地靈氣經驗 +200[-]");
         Assert.Contains("MindBT_info_1 \"火靈氣 200\"", In(game, "mb_303(Clone)", "MindBT_info_4 \"地靈氣 200\""));
     }
 
