@@ -208,6 +208,7 @@ namespace DataType
 
             float MainPowerValue = 0;
             REQAttr[] att = EQ_MainAttr();
+            if (att == null) att = new REQAttr[0];
             for (int i = 0; i < att.Length; i++)
             {
                 MainPowerValue += att[i].Value;
@@ -250,6 +251,7 @@ namespace DataType
                 if (_Basic_Item.Equip_Id == 0) return 0;
 
                 REQAttr[] att = EQ_MainAttr(0);
+                if (att == null) att = new REQAttr[0];
 
                 float Value = 0;
                 for (int i = 0; i < att.Length; i++)
