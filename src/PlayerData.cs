@@ -1011,7 +1011,7 @@ public class PlayerData: IMobileNetInfo {
     public static int BlackMarketNeedMaterial(byte kind) {
         switch(kind) {
             case 0: { return Base_Main.Data(214).N2; }
-            case 1: { return Base_Main.Data(214).N2; }
+            case 1: { return Base_Main.Data(214).N4; }
             default: { return -1; }
         }
     }

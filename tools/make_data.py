@@ -245,7 +245,7 @@ BASE = {
     201: (100, 0, 0, 0),                       # gold per enchant stone
     204: (0, 10, 5, 100),                      # adjust with lock: base, per time, max diamonds
     210: (100, 200, 300, 400), 211: (500, 500, 0, 0), 212: (0, 3, 10, 0),  # crafting
-    214: (100, 50, 200, 0),                    # black market reputation / material
+    214: (100, 50, 200, 100),                  # black market reputation / material
     217: (10, 100, 100, 100), 218: (100, 100, 100, 100), 219: (100, 100, 100, 0),  # first gem slot price
     220: (100, 200, 300, 400), 221: (1000, 2000, 3000, 4000),  # reform gold
     223: (1, 50, 250, 450), 224: (20, 40, 60, 80), 227: (10, 20, 40, 80),  # skill boxes and books

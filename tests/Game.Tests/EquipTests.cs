@@ -359,6 +359,7 @@ public class EquipTests
         Assert.NotNull(Box(a, 1090001));
 
         game.Click("mb_4041(Clone)/UI_BK_button");
+        game.WaitFor("item_info_4 \"需要材料 50\"", "item_info_4 \"需要材料 100\"");             // Base_Main 214 N2, N4
         game.Click("mb_4042(Clone)/Scroll View/Sprite/obj_market(Clone)[1]/INFO_button_R");
         game.WaitFor("購買滅火器?\\n需要聲望 100, 材料 50");                              // Base_Main 214
         game.Click("mb_talk(Clone)/INFO_button_Y");
