@@ -306,11 +306,15 @@ public class TGiftBox : TBase
     {
         Byte count = iData.ReadByte();
 
-        count = (Byte)Math.Min(count, Ratio.Length);
+        Byte kept = (Byte)Math.Min(count, Ratio.Length);
 
         for (int i = 0; i < count; i++)
         {
-            Ratio[i] = iData.ReadInt();
+            int value = iData.ReadInt();
+            if (i < kept)
+            {
+                Ratio[i] = value;
+            }
         }
     }
 
@@ -631,6 +635,11 @@ public class GiftMgr
 
     private static int NewSerialNo()
     {
+        while (_Datas.ContainsKey(LastSerialNo))
+        {
+            LastSerialNo++;
+        }
+
         int serialNo = LastSerialNo;
 
         LastSerialNo++;
