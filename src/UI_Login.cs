@@ -241,7 +241,8 @@ public class UI_Login : UIBase
 				{
 					return;
 				}
-				_ui_all.SetActive(false);
+				if(_ui_all != null)
+					_ui_all.SetActive(false);
 				transform.FindChild("view1").gameObject.SetActive(false);
 				transform.FindChild("view2").gameObject.SetActive(true);
 				sdk_final._inst.login_stop();
