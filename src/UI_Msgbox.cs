@@ -378,7 +378,7 @@ public class UI_Msgbox : UIBase
 			if (t2 == null) {
 				return m1;
 			}
-			m1 = t1.GetComponentInChildren<msgbox_base>();
+			m1 = t2.GetComponentInChildren<msgbox_base>();
 			t1 = t2;
 		}
 	}
