@@ -1082,7 +1082,7 @@ public class battle_ctrl : MonoBehaviour
 			}
 
 			Stage_ScriptActive pp = (Stage_ScriptActive)_parent;
-			if(pp!=null)
+			if(pp!=null && pp._userTank!=null)
 			{
 				game_global.SoundPlayOne(pp._userTank._sound.Attribute("hit"));	
 			}
