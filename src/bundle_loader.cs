@@ -36,6 +36,9 @@ public class bundle_loader {
         }
         public void Clear()
         {
+            if (_data != null)
+                foreach (UpdateTag u_tag in _data.Values)
+                    u_tag.Unload();
             _data = new Dictionary<string, UpdateTag>();
             _isDone = false;
         }
@@ -157,6 +160,12 @@ public class bundle_loader {
                     WWW www = new WWW(h_path);
                     while (!www.isDone)
                         yield return www;
+
+                    if (!string.IsNullOrEmpty(www.error) || www.assetBundle == null)
+                    {
+                        bundle_loader.DeleteFile(f_path);
+                        continue;
+                    }
 
                     Debug.Log(string.Format("_pkg_server {0}:{1}", f_id, f_path));
                     Push(tag_name, f_id, f_md5, www.assetBundle);
@@ -290,6 +299,8 @@ public class bundle_loader {
                         continue;
 
                     string re_id = file.Attribute("ref");
+                    if (string.IsNullOrEmpty(re_id))
+                        return null;
 
                     return Get(re_id);
                 }
@@ -357,6 +368,12 @@ public class bundle_loader {
         public UpdateTag()
         {
             _data = new Dictionary<string, UpdateBundle>();
+        }
+        public void Unload()
+        {
+            foreach (UpdateBundle ub in _data.Values)
+                if (ub.data != null)
+                    ub.data.Unload(false);
         }
         public void Push(string id, string md5, AssetBundle ab) {
             UpdateBundle ub = new UpdateBundle();
@@ -444,6 +461,8 @@ public class bundle_loader {
         }
         public bool IsFinish()
         {
+            if ((game_global._error & game_global._ERROR_BUNDLE) != 0)
+                return true;
             if (_data.Count == 0)
                 return false;
 

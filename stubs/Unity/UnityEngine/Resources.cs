@@ -123,6 +123,14 @@ namespace UnityEngine
                 m_Loaded[key] = o = Make.Asset(m_Names.Find(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)), e.Key, e.Value, type);
             return Make.As(o, type);
         }
+
+        /// <summary>Frees the bundle's files; with true, what was loaded from it goes too.</summary>
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            m_Names.Clear();
+            m_Entries.Clear();
+            if (unloadAllLoadedObjects) m_Loaded.Clear();
+        }
     }
 
     public static class Caching
