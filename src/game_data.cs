@@ -2034,6 +2034,7 @@ public static class game_data
 	/// <returns><c>true</c>, if sub leader, <c>false</c> otherwise.</returns>
 	public static bool LengueSub()
 	{
+		if(PlayerData.BrigadeInfo == null) return false; // 沒有軍團
 		for(int i=0; i<PlayerData.BrigadeInfo.MemberS.Length; ++i)
 		{
 			if(PlayerData.BrigadeInfo.MemberS[i].Rank == 1 && PlayerData.BrigadeInfo.MemberS[i].ID == PlayerData.Init().GUID)
