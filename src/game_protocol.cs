@@ -237,7 +237,7 @@ public static class game_protocol {
 
             //学习技能
             skillObj = _j.GetField("Learn");
-            for (int i = 0; i < EqSkillS.Ind.Length; i++)
+            for (int i = 0; i < PlayerData.SkillS.Skill.Length; i++)
             {
                 string str;
                 DataType.RSkill rs = PlayerData.SkillS.Skill[i];
@@ -2369,6 +2369,7 @@ public static class game_protocol {
             return 1;
         }
 
+        [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int user_dir(System.IntPtr L)
         {
             int user_ptr = (int)(LuaDLL.lua_tonumber(L, 1));
