@@ -44,8 +44,8 @@ public class game_tip
             if (_aaA [i].g != g)
                 continue;
 
-            //if tag is exsit, do not pop or save any information
-            if (is_tag(_aaA[i].id) == true)
+            //if tag is exsit and tip has no reset time, do not pop or save any information
+            if (is_tag(_aaA[i].id) == true && has_reset_time(_aaA[i].id) == false)
                 return;
 
             SecurityElement se = get_tag (_aaA [i].id);
@@ -67,6 +67,19 @@ public class game_tip
 
             break;
         }
+    }
+
+    private bool has_reset_time (string id)
+    {
+        if (_xml.Children == null)
+            return false;
+
+        foreach (SecurityElement se in _xml.Children) {
+            if (se.Tag == id)
+                return !string.IsNullOrEmpty (se.Attribute ("reset_time"));
+        }
+
+        return false;
     }
 
     private void new_tip (SecurityElement se)
