@@ -921,7 +921,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 		k = 0;
 		for (int i = 0; i < ra.Length; ++i)
 		{
-			if (ra[i].ID <= 3)
+			if (ra[i].ID <= 3 || a_a.get_class(ra[i]) == null)
 				continue;
 			++k;
 		}
@@ -930,7 +930,7 @@ public class msgbox_gameBoard_2 : msgbox_base
 		j = 0;
 		for (int i = 0; i < ra.Length; ++i)
 		{
-			if (ra[i].ID <= 3)
+			if (ra[i].ID <= 3 || a_a.get_class(ra[i]) == null)
 				continue;
 			rb[j++] = ra[i];
 		}
@@ -984,6 +984,8 @@ public class msgbox_gameBoard_2 : msgbox_base
 				if (rsa == null)
 					continue;
 
+				if (ab_n >= ab.Length)
+					break;
 				ab[ab_n] = get_class(act);
 				// 구현 preload가 없다. 임시 로딩이니까. 없으면 넘어가
 				if (ab[ab_n] == null)
