@@ -74,8 +74,8 @@ public class msgbox_icon : msgbox_base {
             t.text = game_global._string.UiString("007");
             _detach.gameObject.SetActive(false);
         }else{
-            _attach.gameObject.SetActive(true);
-            _detach.gameObject.SetActive(true);
+            _attach.gameObject.SetActive(!_only_view);
+            _detach.gameObject.SetActive(!_only_view);
         }
 
 		_name = transform.FindChild("icon_INFO 1").FindChild("item_name").GetComponent<UILabel>();
