@@ -87,6 +87,7 @@ public class msgbox_league : msgbox_base
 	{
 		public int Compare(System.Object x, System.Object y)
 		{
+			if (((itemLengue)x)._d.Lv == ((itemLengue)y)._d.Lv) return 0;
 			return ((itemLengue)x)._d.Lv <= ((itemLengue)y)._d.Lv ? 1 : -1;
 		}
 	}
@@ -95,6 +96,7 @@ public class msgbox_league : msgbox_base
 	{
 		public int Compare(System.Object x, System.Object y)
 		{
+			if (((itemLengue)x)._d.ID == ((itemLengue)y)._d.ID) return 0;
 			return ((itemLengue)x)._d.ID <= ((itemLengue)y)._d.ID ? 1 : -1;
 		}
 	}
@@ -103,6 +105,7 @@ public class msgbox_league : msgbox_base
 	{
 		public int Compare(System.Object x, System.Object y)
 		{
+			if (((itemLengue)x)._d.MemberCount == ((itemLengue)y)._d.MemberCount) return 0;
 			return ((itemLengue)x)._d.MemberCount <= ((itemLengue)y)._d.MemberCount ? 1 : -1;
 		}
 	}
@@ -111,6 +114,7 @@ public class msgbox_league : msgbox_base
 	{
 		public int Compare(System.Object x, System.Object y)
 		{
+			if (((itemLengue)x)._d.LimitPower == ((itemLengue)y)._d.LimitPower) return 0;
 			return ((itemLengue)x)._d.LimitPower <= ((itemLengue)y)._d.LimitPower ? 1 : -1;
 		}
 	}

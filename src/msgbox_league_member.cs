@@ -108,6 +108,7 @@ public class msgbox_league_member : msgbox_base
 
         public int Compare(object x, object y)
         {
+            if (((itemLenSet)x)._d.Lv == ((itemLenSet)y)._d.Lv) return 0;
             return (((itemLenSet)x)._d.Lv <= ((itemLenSet)y)._d.Lv) ? 1 : -1;
         }
     }
@@ -124,6 +125,7 @@ public class msgbox_league_member : msgbox_base
 
         public int Compare(object x, object y)
         {
+            if (((itemLenSet)x)._d.Rank == ((itemLenSet)y)._d.Rank) return 0;
             return (((itemLenSet)x)._d.Rank <= ((itemLenSet)y)._d.Rank) ? 1 : -1;
         }
     }
@@ -140,6 +142,7 @@ public class msgbox_league_member : msgbox_base
 
         public int Compare(object x, object y)
         {
+            if (((itemLenSet)x)._d.Power == ((itemLenSet)y)._d.Power) return 0;
             return (((itemLenSet)x)._d.Power <= ((itemLenSet)y)._d.Power) ? 1 : -1;
         }
     }
@@ -186,6 +189,7 @@ public class msgbox_league_member : msgbox_base
 
         public int Compare(object x, object y)
         {
+            if (((itemLenSet)x)._d.Order == ((itemLenSet)y)._d.Order) return 0;
             return (((itemLenSet)x)._d.Order <= ((itemLenSet)y)._d.Order) ? 1 : -1;
         }
     }

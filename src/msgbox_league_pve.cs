@@ -141,6 +141,7 @@ public class msgbox_league_pve : msgbox_base
         {
             RNet_BrigadePVE_Member a = (RNet_BrigadePVE_Member)x; 
             RNet_BrigadePVE_Member b = (RNet_BrigadePVE_Member)y;
+            if (a.AtkPveBoss == b.AtkPveBoss) return 0;
             return a.AtkPveBoss <= b.AtkPveBoss ? 1 : -1;
         }
     }
