@@ -51,6 +51,8 @@ public class msgbox_mail : msgbox_base
                 this._my.Add(li);
             else
                 this._sys.Add(li);
+            List<itemMail> ls = (m.Kind == 6) ? this._my : this._sys;
+            li.transform.localPosition = new Vector3(0f, -183f * (ls.Count - 1), 1f);
         }
 
         this.ButtonSysMail(null);
