@@ -210,6 +210,8 @@ public class msgbox_pvp : msgbox_base
 
     private void _on_035_050(int res, object o)
     {
+        if (res != 0)
+            return;
         _d = (RNet_ChallengeRoleS)o;
         update_aobj();
     }
