@@ -103,6 +103,11 @@ public class msgbox_server_play : msgbox_base
             int             now_base        = ((now.Hour * 60) + now.Minute) * 60 + now.Second;
             int             rest_time       = end_sec - now_base;
 
+            if(rest_time < 0 && start.h > end.h)
+            {
+                rest_time   += 24 * 60 * 60;
+            }
+
             if(rest_time < 0)
             {
                 rest_time   = 0;
@@ -408,7 +413,10 @@ public class msgbox_server_play : msgbox_base
         UILabel         ctl_info;
 
         ctl_info            = transform.FindChild("CHAT_BASE").FindChild("UI_Place").FindChild("P_Label").GetComponent<UILabel>();
-        ctl_info.text       = _currRound.GetString();
+        if(_currRound != null)
+        {
+            ctl_info.text   = _currRound.GetString();
+        }
 
         UISprite sp_city    = transform.FindChild("City").GetComponent<UISprite>();
 
@@ -462,7 +470,7 @@ public class msgbox_server_play : msgbox_base
         bt                  = transform.FindChild("map_fight");
         bt.gameObject.SetActive(false);
 
-        if(_currRound.curr == _currRound.ready && !rnet.EnterWar)
+        if(_currRound != null && _currRound.curr == _currRound.ready && !rnet.EnterWar)
         {
             bt                  = transform.FindChild("map_button");
             bt.gameObject.SetActive(true);
