@@ -314,6 +314,11 @@ public class msgbox_server_team : msgbox_base
 
         private void _on_080_010(int res , object o)
         {
+            if(res != 0)
+            {
+                return;
+            }
+
             string      strMesaage  = game_global._string.Flog("338");
             game_global.fast_log(strMesaage,0f,1.0f,0f);
             parent.update_update();
