@@ -233,6 +233,12 @@ public class msgbox_skyMission : msgbox_base
 	/// <param name="button"></param>
 	void ButtonPlay(GameObject button)
 	{
+		if (PlayerData.FightKind == 3) //待在戰場就不準進
+		{
+			string log = game_global._string.UiString("201");
+			UI_Msgbox.MsgBox_Text(this, string.Empty, log, null);
+			return;
+		}
 		if (PlayerData.ConfidentialTime > PlayerData.Init().ServerTime)
 		{
 			string log = string.Format(game_global._string.UiString("184"), PlayerData.UseCashForConfidentialTime);
@@ -240,12 +246,6 @@ public class msgbox_skyMission : msgbox_base
 		}
 		else
 		{
-			if (PlayerData.FightKind == 3) //待在戰場就不準進
-			{
-				string log = game_global._string.UiString("201");
-				UI_Msgbox.MsgBox_Text(this, string.Empty, log, null);
-				return;
-			}
 			_playAndClose(0);
 		}
 	}
