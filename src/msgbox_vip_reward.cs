@@ -95,7 +95,7 @@ public class msgbox_vip_reward : msgbox_base
         l = transform.FindChild("Title_base 1").FindChild("title_Label").GetComponent<UILabel>();
         l.text = game_global._string.Flog("500");
 
-        int e = Vip_Main.Data((byte)(PlayerData.VIP + 1)).Exp - Vip_Main.Data(PlayerData.VIP).Exp;
+        int e = 0;
         string s = string.Empty;
         if (PlayerData.VIP + 1 >= Vip_Main.MaxLv)
         {
@@ -103,6 +103,7 @@ public class msgbox_vip_reward : msgbox_base
         }
         else
         {
+            e = Vip_Main.Data((byte)(PlayerData.VIP + 1)).Exp - Vip_Main.Data(PlayerData.VIP).Exp;
             s = game_global._string.Flog("501");
             s = game_global.update_new_line(s);
             s = string.Format(s, e, PlayerData.VIP + 1);

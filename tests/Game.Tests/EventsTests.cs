@@ -11,11 +11,12 @@ public class EventsTests
 {
     // a player with a role, on the main page (the menu's home button); the carousel (aa View) then holds obj = 7 days, obj(Clone)[1] treasure
     // bowl, [3] limited packs, [6] VIP reward, [7] daily deals
-    static GameClient MainScreen()
+    static GameClient MainScreen(byte vip = 1)
     {
         GameClient game = new GameClient();
         Account a = game.Server.Players.Login("92g_guest");
         a.Player.Nick = "tester";
+        a.Player.VIP = vip;
         PlayerStore.SetFlag(a.Player.Flag.FlagS_Infinity, PlayerStore.FLAG_ROLE_CREATED);
         game.Start();
         game.Click("UI_INFO_01_button");
@@ -184,6 +185,15 @@ public class EventsTests
             Assert.DoesNotContain("mb_118", game.WaitFor("mb_0077(Clone)"));
         }
         finally { Handlers.Table[(25, 30)] = old; }
+    }
+
+    // at the top VIP level (Vip_Main.MaxLv) the reward box has no next level to show
+    [Fact]
+    public void TheVipRewardBoxOpensAtTheTopLevel()
+    {
+        using GameClient game = MainScreen(5);
+        game.Click("UI_Main(Clone)/aa View/obj(Clone)[6]");
+        game.WaitFor("mb_118(Clone)", "info_1 \"已是最高VIP等級\"", "VIP_1 \"VIP5\"");
     }
 
     [Fact]
