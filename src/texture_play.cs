@@ -118,7 +118,7 @@ public class texture_play : MonoBehaviour {
     public void Apply() {
         _sprites = new ArrayList();
 
-        if (_path_sprite != null) {
+        if (!string.IsNullOrEmpty(_path_sprite)) {
             Apply_PathSprite();
         } else {
             Apply_CutTexture();
