@@ -71,15 +71,8 @@ public class game_tip
 
     private bool has_reset_time (string id)
     {
-        if (_xml.Children == null)
-            return false;
-
-        foreach (SecurityElement se in _xml.Children) {
-            if (se.Tag == id)
-                return !string.IsNullOrEmpty (se.Attribute ("reset_time"));
-        }
-
-        return false;
+        SecurityElement se = game_global.XmlGetChild (_xml, id);
+        return se != null && !string.IsNullOrEmpty (se.Attribute ("reset_time"));
     }
 
     private void new_tip (SecurityElement se)
