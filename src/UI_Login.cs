@@ -62,7 +62,7 @@ public class UI_Login : UIBase
 
 		Mono.Xml.SecurityParser ser_b = new Mono.Xml.SecurityParser();
 
-		string url = "http://files.example/game/tank/android/"+GameVer+"/"+_VER_A+"/files/server.xml";
+		string url = "https://files.example/game/tank/android/"+GameVer+"/"+_VER_A+"/files/server.xml";
 		WWW w = new WWW(url);
 		yield return w;
 		

@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 public class bundle_loader {
     public static string _VER = "1.0.3.2";
     public static string _VER_A = "01g";
-    private static string _HOST = "http://update.example/tank/android/" + _VER + "/" + _VER_A;
+    private static string _HOST = "https://update.example/tank/android/" + _VER + "/" + _VER_A;
     private static string _DIR = "assetbundle";
     private static Dictionary<string, int> fv;
 
